@@ -1,0 +1,27 @@
+using Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses;
+
+namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
+{
+	/// <summary>
+	/// A one-byte match on 0x12. It never changes PacketType.
+	/// </summary>
+	public sealed class Elem2Elem0Elem1Value8 
+	{
+		private Elem2Elem0Elem1Value8() {}
+
+		public static bool Check(byte[] valueToBeChecked, Variables TheVariables)
+		{
+			bool valueIsValid = (valueToBeChecked.Length == 1);
+
+			if (valueIsValid)
+			{
+				valueIsValid &= (valueToBeChecked[0]==18);
+				
+			}
+
+			valueIsValid = (valueIsValid && true);
+
+			return valueIsValid;
+		}
+	}
+}

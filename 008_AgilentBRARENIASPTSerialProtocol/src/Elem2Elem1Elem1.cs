@@ -1,0 +1,76 @@
+using System;
+using System.Collections;
+
+namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
+{
+/// <summary>
+/// Holds the 12-bit sequence number, shown in binary by default. It is stored without any range
+/// check.
+/// </summary>
+public class Elem2Elem1Elem1 : Field
+{
+	private FieldInformation fi;
+	
+	public Elem2Elem1Elem1(Variables theVariables)
+		: base(8473285500738928696, theVariables)
+	{
+		fieldData = new DataTransport(8473285500738928696, "Sequence Number", DisplayLocations.VariableList, DisplayAlignment.Left);
+		DisplayFormat = DisplayTypes.Binary;
+		fi = new FieldInformation();
+		fi.Variability = FieldInformation.FieldVariability.Fixed;
+		int i = 0;
+		fi.Length = 12;
+		fi.Visibility = DisplayLocations.VariableList;
+		++i;
+		if(fi.Length > 64)
+		{
+		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Binary, DisplayTypes.Hex};
+		}
+		else
+		{
+		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Binary, DisplayTypes.Decimal, DisplayTypes.Hex};
+		}
+	}
+	
+	public override void FillElementList(ObjectHashTable ElementList)
+	{
+		ElementList.Add("Sequence Number", this);
+	}
+	
+	
+	public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
+	{
+		valid = false;
+		int bytesRemaining = data.Length - dataPtr;
+		// Twelve bits, so the value ranges from 0 to 4095.
+		fieldData.RawLength = 12;
+		// Running short of bits fails the field only when underruns are not being ignored.
+		if(!ignoreBufferUnderrun && (bytesRemaining < fieldData.RawLength))
+		{
+			return false;
+		}
+		fieldData.SetField(data, mask, dataPtr);
+		dataPtr += fieldData.RawLength;
+		valid = true;
+		fieldData.Error = "";
+		fieldData.ValueDescription = "";
+		return true;
+	}
+
+
+	public override FieldInformation GetFieldInformation()
+	{
+		return fi;
+	}
+	
+	public override ArrayList GetProtocolStructure()
+	{
+		ArrayList protocolStructure = new ArrayList();
+		{
+			DataTransport childList = new DataTransport(8473285500738928696, "Sequence Number", DisplayLocations.VariableList, DisplayAlignment.Left);
+			protocolStructure.Add(childList);
+		}
+		return protocolStructure;
+	}
+}
+}

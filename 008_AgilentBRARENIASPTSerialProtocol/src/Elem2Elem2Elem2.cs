@@ -1,0 +1,78 @@
+using System;
+using System.Collections;
+
+namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
+{
+/// <summary>
+/// Holds the second pair of reserved bits, which sits between HdrFC and DataFC. A nonzero value is
+/// flagged but not rejected.
+/// </summary>
+public class Elem2Elem2Elem2 : Field
+{
+	private FieldInformation fi;
+	
+	public Elem2Elem2Elem2(Variables theVariables)
+		: base(8473285500738928700, theVariables)
+	{
+		fieldData = new DataTransport(8473285500738928700, "Reserved", DisplayLocations.VariableList, DisplayAlignment.Left);
+		DisplayFormat = DisplayTypes.Hex;
+		fi = new FieldInformation();
+		fi.Variability = FieldInformation.FieldVariability.Fixed;
+		int i = 0;
+		fi.Length = 2;
+		fi.Visibility = DisplayLocations.VariableList;
+		++i;
+		if(fi.Length > 64)
+		{
+		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Binary, DisplayTypes.Hex};
+		}
+		else
+		{
+		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Binary, DisplayTypes.Decimal, DisplayTypes.Hex};
+		}
+	}
+	
+	public override void FillElementList(ObjectHashTable ElementList)
+	{
+		ElementList.Add("Reserved", this);
+	}
+	
+	
+	public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
+	{
+		valid = false;
+		int bytesRemaining = data.Length - dataPtr;
+		// Two bits. Removing this field would shift DataFC and the CRC by two positions.
+		fieldData.RawLength = 2;
+		if(!ignoreBufferUnderrun && (bytesRemaining < fieldData.RawLength))
+		{
+			return false;
+		}
+		fieldData.SetField(data, mask, dataPtr);
+		dataPtr += fieldData.RawLength;
+		valid = true;
+		fieldData.Error = "";
+		// A nonzero value adds to Error, and the field still succeeds so that DataFC is read.
+		if(GlobalFunctions.ToUlong((Byte[])fieldData.RawValue) != 0)
+		{fieldData.Error += "Reserved not 0\n";}
+		fieldData.ValueDescription = "";
+		return true;
+	}
+
+
+	public override FieldInformation GetFieldInformation()
+	{
+		return fi;
+	}
+	
+	public override ArrayList GetProtocolStructure()
+	{
+		ArrayList protocolStructure = new ArrayList();
+		{
+			DataTransport childList = new DataTransport(8473285500738928700, "Reserved", DisplayLocations.VariableList, DisplayAlignment.Left);
+			protocolStructure.Add(childList);
+		}
+		return protocolStructure;
+	}
+}
+}

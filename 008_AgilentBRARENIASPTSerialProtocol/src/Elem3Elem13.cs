@@ -1,0 +1,81 @@
+namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses {
+using System.Collections;
+
+public class Elem3Elem13 : Field
+{
+  private FieldInformation fi;
+
+  public Elem3Elem13(Variables theVariables):base(8473285500738928749ul, theVariables)
+  {
+    fieldData= new DataTransport(8473285500738928749ul, "Attr", DisplayLocations.Table|DisplayLocations.Tooltip, DisplayAlignment.FillCell);
+    DisplayFormat = DisplayTypes.ASCII;
+
+    fi = new FieldInformation();
+    uint index = 0;
+    fi.Variability = FieldInformation.FieldVariability.Variable;
+    fi.Length = 2;
+    fi.Visibility = DisplayLocations.Table|DisplayLocations.Tooltip;
+    index++;
+    // At 2 bits this is never over 64, so Hex is always offered.
+    if (fi.Length > 64) {
+      fi.SupportedDisplayTypes = new DisplayTypes[2] {
+                                                       0,
+                                                       DisplayTypes.ASCII
+                                                     };
+    }
+    else {
+      fi.SupportedDisplayTypes = new DisplayTypes[3] {
+                                                       0,
+                                                       DisplayTypes.Hex,
+                                                       DisplayTypes.ASCII
+                                                     };
+    }
+  }
+
+  public override void FillElementList(ObjectHashTable ElementList)
+  {
+    ElementList.Add("Attr", this);
+  }
+
+  public override bool Execute(byte[] data, byte[] mask,ref int dataPtr, bool ignoreBufferUnderrun)
+  {
+    valid = false;  
+
+    int dataLeft = data.Length - dataPtr;
+    fieldData.RawLength = 2;
+
+    // Always decoded; a short buffer fails unless underruns are ignored.
+    if (!ignoreBufferUnderrun) {
+      if (dataLeft < fieldData.RawLength)
+        return false; //Error
+    }
+
+    fieldData.SetField(data, mask, dataPtr);
+    dataPtr+= fieldData.RawLength;
+
+    valid = true;
+
+    fieldData.Error = "";
+    // All four 2-bit values are accepted with no error and no named description.
+    fieldData.ValueDescription = "";
+
+    return true;
+  }
+
+  public override FieldInformation GetFieldInformation()
+  {
+    return fi;
+  }
+
+  public override ArrayList GetProtocolStructure()
+  {
+    ArrayList protocolStructure = new ArrayList();
+    protocolStructure.Add(new DataTransport(8473285500738928749ul, 
+                                                    "Attr", 
+                                                    DisplayLocations.Table|DisplayLocations.Tooltip,
+                                                    DisplayAlignment.FillCell));
+    return protocolStructure;
+  }
+
+}
+}

@@ -1,0 +1,58 @@
+namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses {
+    using System.Collections;
+
+    public class Elem3Elem17Elem1 : Field {
+        private FieldInformation fi;
+        /// <summary>
+        /// Decodes the 8-bit Tag; no rule checks or shared state depend on it.
+        /// </summary>
+        public Elem3Elem17Elem1(Variables theVariables) : base(8473285500738928758UL, theVariables) {
+            fieldData = new DataTransport(8473285500738928758UL, "Tag", DisplayLocations.Packet, DisplayAlignment.Left);
+            DisplayFormat = DisplayTypes.Big_Endian;
+            FieldInformation i0 = new FieldInformation();
+            i0.Variability = FieldInformation.FieldVariability.Fixed;
+            // Position 0
+            i0.Length = 8;
+            i0.Visibility = DisplayLocations.Packet;
+            if (i0.Length > 64) {
+                i0.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Big_Endian, DisplayTypes.Binary};
+            } else {
+                i0.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Big_Endian, DisplayTypes.Hexadecimal, DisplayTypes.Binary};
+            }
+            fi = i0;
+        }
+
+        public override void FillElementList(ObjectHashTable ElementList) {
+            ElementList.Add("Tag", this);
+        }
+
+        public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun) {
+            valid = false;
+            int nRemainingBytes = data.Length - dataPtr;
+            fieldData.RawLength = 8;
+            // A short buffer fails the field without moving dataPtr unless underrun is ignored.
+            if ((!ignoreBufferUnderrun) && nRemainingBytes < fieldData.RawLength) {
+                return false;
+            }
+            fieldData.SetField(data, mask, dataPtr);
+            dataPtr += fieldData.RawLength;
+            valid = true;
+            // User-defined error codes
+            fieldData.Error = "";
+            // User-defined value descriptions
+            fieldData.ValueDescription = "";
+            return true;
+        }
+
+        public override FieldInformation GetFieldInformation() {
+            return fi;
+        }
+
+        public override System.Collections.ArrayList GetProtocolStructure() {
+            ArrayList Transports = new ArrayList();
+            Transports.Add(new DataTransport(8473285500738928758UL, "Tag", DisplayLocations.Packet, DisplayAlignment.Left));
+            return Transports;
+        }
+
+    }
+}

@@ -1,0 +1,63 @@
+namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses {
+    using System.Collections;
+
+    public class Elem3Elem17Elem2 : Field {
+        private FieldInformation fi;
+        /// <summary>
+        /// Decodes the 4-bit Last DW BE field, shown in binary so each enable bit is visible.
+        /// </summary>
+        public Elem3Elem17Elem2(Variables theVariables) : base(8473285500738928759UL, theVariables) {
+            fieldData = new DataTransport(8473285500738928759UL, "Last DW BE", DisplayLocations.Packet, DisplayAlignment.Left);
+            DisplayFormat = DisplayTypes.Binary;
+            FieldInformation i0 = new FieldInformation();
+            i0.Variability = FieldInformation.FieldVariability.Fixed;
+            // Position 0
+            i0.Length = 4;
+            i0.Visibility = DisplayLocations.Packet;
+            if (i0.Length > 64) {
+                i0.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Big_Endian, DisplayTypes.Binary};
+            } else {
+                i0.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Big_Endian, DisplayTypes.Hexadecimal, DisplayTypes.Binary};
+            }
+            fi = i0;
+        }
+
+        public override void FillElementList(ObjectHashTable ElementList) {
+            ElementList.Add("Last DW BE", this);
+        }
+
+        public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun) {
+            valid = false;
+            int nRemainingBytes = data.Length - dataPtr;
+            fieldData.RawLength = 4;
+            // A short buffer fails the field without moving dataPtr unless underrun is ignored.
+            if ((!ignoreBufferUnderrun) && nRemainingBytes < fieldData.RawLength) {
+                return false;
+            }
+            fieldData.SetField(data, mask, dataPtr);
+            dataPtr += fieldData.RawLength;
+            valid = true;
+            // User-defined error codes
+            fieldData.Error = "";
+            // For TypeB above 2 any nonzero enable value is flagged; the message does not stop
+            // decoding.
+            if (TheVariables.TypeB > (uint)0x02 && GlobalFunctions.ToUlong(fieldData.RawValue) != 0x0) {
+                fieldData.Error = fieldData.Error + "Value must be 0\n";
+            }
+            // User-defined value descriptions
+            fieldData.ValueDescription = "";
+            return true;
+        }
+
+        public override FieldInformation GetFieldInformation() {
+            return fi;
+        }
+
+        public override System.Collections.ArrayList GetProtocolStructure() {
+            ArrayList Transports = new ArrayList();
+            Transports.Add(new DataTransport(8473285500738928759UL, "Last DW BE", DisplayLocations.Packet, DisplayAlignment.Left));
+            return Transports;
+        }
+
+    }
+}

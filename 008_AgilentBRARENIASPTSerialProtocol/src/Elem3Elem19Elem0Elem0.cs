@@ -1,0 +1,72 @@
+namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
+{
+	public class Elem3Elem19Elem0Elem0 : Field
+	{
+		private FieldInformation fi;
+		
+		public Elem3Elem19Elem0Elem0(Variables theVariables) : base(8473285500738928823, theVariables)
+		{
+			// Eight-bit bus number, which forms the high byte of the completer ID.
+			fieldData = new DataTransport(8473285500738928823, "Bus Number (Completer)", ((DisplayLocations)3), ((DisplayAlignment)0));
+			DisplayFormat = ((DisplayTypes)0);
+			fi = new FieldInformation();
+			fi.Variability = ((FieldInformation.FieldVariability)2);
+			fi.Length = 8;
+			fi.Visibility = ((DisplayLocations)3);
+			if (fi.Length > 64)
+			{
+				FieldInformation tempFi;
+				tempFi = fi;
+				tempFi.SupportedDisplayTypes = new DisplayTypes[2] { ((DisplayTypes)0), ((DisplayTypes)1)};
+			}
+			else
+			{
+				FieldInformation tempFi_2;
+				tempFi_2 = fi;
+				tempFi_2.SupportedDisplayTypes = new DisplayTypes[3] { ((DisplayTypes)0), ((DisplayTypes)2), ((DisplayTypes)1)};
+			}
+		}
+
+		public override void FillElementList(ObjectHashTable ElementList)
+		{
+			ElementList.Add("Bus Number (Completer)", this);
+		}
+
+		public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
+		{
+			valid = false;
+			int remainingLength;
+			remainingLength = data.Length - dataPtr;
+			fieldData.RawLength = 8;
+			if ((!ignoreBufferUnderrun) && remainingLength < fieldData.RawLength)
+			{
+				return false;
+			}
+			fieldData.SetField(data, mask, dataPtr);
+			dataPtr = dataPtr + fieldData.RawLength;
+			valid = true;
+			// Assigns rather than ORs, which clears the previous message's CompID. That is why
+			// this field must run before the device and function fields. For example, bus 1 gives
+			// 0x0100.
+			TheVariables.CompID = ((ushort)(GlobalFunctions.ToUlong(fieldData.RawValue) << 8));
+			fieldData.Error = "";
+			fieldData.ValueDescription = "";
+			return true;
+		}
+
+		public override FieldInformation GetFieldInformation()
+		{
+			return fi;
+		}
+
+		public override System.Collections.ArrayList GetProtocolStructure()
+		{
+			System.Collections.ArrayList alist;
+			alist = new System.Collections.ArrayList();
+			alist.Add(new DataTransport(8473285500738928823, "Bus Number (Completer)", ((DisplayLocations)3), ((DisplayAlignment)0)));
+			return alist;
+		}
+
+	}
+
+}

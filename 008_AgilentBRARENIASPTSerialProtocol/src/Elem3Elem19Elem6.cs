@@ -1,0 +1,69 @@
+using System;
+using System.Collections;
+
+namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
+{
+
+	/// <summary>
+	/// One reserved bit inside the completion header, shown in binary.
+	/// </summary>
+	public class Elem3Elem19Elem6 : Field
+	{
+		private FieldInformation fi;
+		
+		public Elem3Elem19Elem6(Variables theVariables):base(0x75972845000300C6, theVariables)
+
+		{
+			fieldData = new DataTransport(0x75972845000300C6, "Reserved", DisplayLocations.Hidden, DisplayAlignment.None);
+			DisplayFormat = DisplayTypes.Binary;
+
+			fi = new FieldInformation();
+			fi.Variability = FieldInformation.FieldVariability.None;
+			fi.Length = 1;
+			fi.Visibility = DisplayLocations.Hidden;
+			if (fi.Length <= 64)
+				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hexadecimal, DisplayTypes.Decimal, DisplayTypes.Binary};
+			else
+				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hexadecimal, DisplayTypes.Binary};
+		}
+		
+		public override void FillElementList(ObjectHashTable ElementList)
+		{
+			ElementList.Add("Reserved", this);
+		}
+		
+		/// <summary>
+		/// This bit is still consumed, so the Lower Address field after it lines up with the
+		/// correct bits.
+		/// </summary>
+		public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
+		{
+			valid = false;
+			int bytesLeft = data.Length - dataPtr;
+			fieldData.RawLength = 1;
+			if (!ignoreBufferUnderrun && (bytesLeft < fieldData.RawLength) ) return false;
+			
+			fieldData.SetField(data, mask, dataPtr);
+			dataPtr += fieldData.RawLength;
+			valid = true;
+			// Evaluate the data.  In this case, nothing is done here.
+			// Set the Error text -- if existing -- automatically here.
+			fieldData.Error = "";
+			// Set the value description here -- if applicable.
+			fieldData.ValueDescription = "";
+			return true;
+		}
+		
+		public override FieldInformation GetFieldInformation()
+		{ 
+			return fi;
+		}
+		
+		public override ArrayList GetProtocolStructure()
+		{
+			ArrayList structure = new ArrayList();
+			structure.Add(new DataTransport(0x75972845000300C6, "Reserved", DisplayLocations.Hidden, DisplayAlignment.None));
+			return structure;
+		}
+	} // end public class Elem3Elem19Elem6
+} // end namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses

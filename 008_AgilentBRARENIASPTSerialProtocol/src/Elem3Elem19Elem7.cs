@@ -1,0 +1,68 @@
+using System;
+using System.Collections;
+
+namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
+{
+
+	/// <summary>
+	/// Seven-bit lower address field, the last field of the completion header group.
+	/// </summary>
+	public class Elem3Elem19Elem7 : Field
+	{
+		private FieldInformation fi;
+		
+		public Elem3Elem19Elem7(Variables theVariables):base(0x75972845000300C7, theVariables)
+
+		{
+			fieldData = new DataTransport(0x75972845000300C7, "Lower Address", DisplayLocations.Hidden, DisplayAlignment.None);
+			DisplayFormat = DisplayTypes.Hexadecimal;
+
+			fi = new FieldInformation();
+			fi.Variability = FieldInformation.FieldVariability.None;
+			fi.Length = 7;
+			fi.Visibility = DisplayLocations.Hidden;
+			if (fi.Length <= 64)
+				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hexadecimal, DisplayTypes.Decimal, DisplayTypes.Binary};
+			else
+				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hexadecimal, DisplayTypes.Binary};
+		}
+		
+		public override void FillElementList(ObjectHashTable ElementList)
+		{
+			ElementList.Add("Lower Address", this);
+		}
+		
+		/// <summary>
+		/// Reads 7 bits with no evaluation.
+		/// </summary>
+		public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
+		{
+			valid = false;
+			int bytesLeft = data.Length - dataPtr;
+			fieldData.RawLength = 7;
+			if (!ignoreBufferUnderrun && (bytesLeft < fieldData.RawLength) ) return false;
+			
+			fieldData.SetField(data, mask, dataPtr);
+			dataPtr += fieldData.RawLength;
+			valid = true;
+			// Evaluate the data.  In this case, nothing is done here.
+			// Set the Error text -- if existing -- automatically here.
+			fieldData.Error = "";
+			// Set the value description here -- if applicable.
+			fieldData.ValueDescription = "";
+			return true;
+		}
+		
+		public override FieldInformation GetFieldInformation()
+		{ 
+			return fi;
+		}
+		
+		public override ArrayList GetProtocolStructure()
+		{
+			ArrayList structure = new ArrayList();
+			structure.Add(new DataTransport(0x75972845000300C7, "Lower Address", DisplayLocations.Hidden, DisplayAlignment.None));
+			return structure;
+		}
+	} // end public class Elem3Elem19Elem7
+} // end namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses

@@ -1,0 +1,86 @@
+namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses {
+using System.Collections;
+
+public class Elem3Elem7 : Field
+{
+  private FieldInformation fi;
+
+  public Elem3Elem7(Variables theVariables):base(8473285500738928739ul, theVariables)
+  {
+    fieldData= new DataTransport(8473285500738928739ul, "Data Packet Messages", DisplayLocations.Table|DisplayLocations.Tooltip, DisplayAlignment.FillCell);
+    DisplayFormat = DisplayTypes.ASCII;
+
+    fi = new FieldInformation();
+    uint index = 0;
+    fi.Variability = FieldInformation.FieldVariability.Variable;
+    fi.Length = 3;
+    fi.Visibility = DisplayLocations.Table|DisplayLocations.Tooltip;
+    index++;
+    // At 3 bits this is never over 64, so Hex is always offered.
+    if (fi.Length > 64) {
+      fi.SupportedDisplayTypes = new DisplayTypes[2] {
+                                                       0,
+                                                       DisplayTypes.ASCII
+                                                     };
+    }
+    else {
+      fi.SupportedDisplayTypes = new DisplayTypes[3] {
+                                                       0,
+                                                       DisplayTypes.Hex,
+                                                       DisplayTypes.ASCII
+                                                     };
+    }
+  }
+
+  public override void FillElementList(ObjectHashTable ElementList)
+  {
+    ElementList.Add("Data Packet Messages", this);
+  }
+
+  public override bool Execute(byte[] data, byte[] mask,ref int dataPtr, bool ignoreBufferUnderrun)
+  {
+    valid = false;  
+
+    int dataLeft = data.Length - dataPtr;
+    fieldData.RawLength = 3;
+
+    // Decoded only when Fmt is 3 and TypeA is 3, the same TypeA as the signaling field but a
+    // different Fmt, so at most one of the two consumes these bits.
+    if (TheVariables.Fmt != 3) return true;
+    if (TheVariables.TypeA != 3) return true;
+
+    // With ignoreBufferUnderrun set, the 3 bits are read even if fewer remain.
+    if (!ignoreBufferUnderrun) {
+      if (dataLeft < fieldData.RawLength)
+        return false; //Error
+    }
+
+    fieldData.SetField(data, mask, dataPtr);
+    dataPtr+= fieldData.RawLength;
+
+    valid = true;
+
+    fieldData.Error = "";
+    // No known values are defined, so the description is always empty.
+    fieldData.ValueDescription = "";
+
+    return true;
+  }
+
+  public override FieldInformation GetFieldInformation()
+  {
+    return fi;
+  }
+
+  public override ArrayList GetProtocolStructure()
+  {
+    ArrayList protocolStructure = new ArrayList();
+    protocolStructure.Add(new DataTransport(8473285500738928739ul, 
+                                                    "Data Packet Messages", 
+                                                    DisplayLocations.Table|DisplayLocations.Tooltip,
+                                                    DisplayAlignment.FillCell));
+    return protocolStructure;
+  }
+
+}
+}

@@ -1,0 +1,85 @@
+namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses {
+using System.Collections;
+
+public class Elem3Elem8 : Field
+{
+  private FieldInformation fi;
+
+  public Elem3Elem8(Variables theVariables):base(8473285500738928740ul, theVariables)
+  {
+    fieldData= new DataTransport(8473285500738928740ul, "Reserved", DisplayLocations.Table|DisplayLocations.Tooltip, DisplayAlignment.FillCell);
+    DisplayFormat = DisplayTypes.ASCII;
+
+    fi = new FieldInformation();
+    uint index = 0;
+    fi.Variability = FieldInformation.FieldVariability.Variable;
+    fi.Length = 1;
+    fi.Visibility = DisplayLocations.Table|DisplayLocations.Tooltip;
+    index++;
+    // At 1 bit this is never over 64, so Hex is always offered.
+    if (fi.Length > 64) {
+      fi.SupportedDisplayTypes = new DisplayTypes[2] {
+                                                       0,
+                                                       DisplayTypes.ASCII
+                                                     };
+    }
+    else {
+      fi.SupportedDisplayTypes = new DisplayTypes[3] {
+                                                       0,
+                                                       DisplayTypes.Hex,
+                                                       DisplayTypes.ASCII
+                                                     };
+    }
+  }
+
+  public override void FillElementList(ObjectHashTable ElementList)
+  {
+    ElementList.Add("Reserved", this);
+  }
+
+  public override bool Execute(byte[] data, byte[] mask,ref int dataPtr, bool ignoreBufferUnderrun)
+  {
+    valid = false;  
+
+    int dataLeft = data.Length - dataPtr;
+    fieldData.RawLength = 1;
+
+    // Always decoded, with no Fmt or type condition; a short buffer fails unless underruns are
+    // ignored.
+    if (!ignoreBufferUnderrun) {
+      if (dataLeft < fieldData.RawLength)
+        return false; //Error
+    }
+
+    fieldData.SetField(data, mask, dataPtr);
+    dataPtr+= fieldData.RawLength;
+
+    valid = true;
+
+    fieldData.Error = "";
+    // Any set bit adds an error but the parse still succeeds; the newline lets further messages be
+    // appended.
+    if (GlobalFunctions.ToUlong(fieldData.RawValue) != 0) 
+      fieldData.Error += "Reserved not 0\n";
+    fieldData.ValueDescription = "";
+
+    return true;
+  }
+
+  public override FieldInformation GetFieldInformation()
+  {
+    return fi;
+  }
+
+  public override ArrayList GetProtocolStructure()
+  {
+    ArrayList protocolStructure = new ArrayList();
+    protocolStructure.Add(new DataTransport(8473285500738928740ul, 
+                                                    "Reserved", 
+                                                    DisplayLocations.Table|DisplayLocations.Tooltip,
+                                                    DisplayAlignment.FillCell));
+    return protocolStructure;
+  }
+
+}
+}
