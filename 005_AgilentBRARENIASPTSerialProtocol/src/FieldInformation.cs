@@ -1,5 +1,4 @@
 using System;
-using Agilent.BRARENIA.SPT.ProtocolUtilities;
 
 namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 {

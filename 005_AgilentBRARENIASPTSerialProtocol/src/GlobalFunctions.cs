@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Agilent.BRARENIA.SPT.ProtocolUtilities;
 
 
 namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
