@@ -383,6 +383,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
         public const char MASK_CHAR_NORMAL = 'X';
         public const char MASK_CHAR_DYNAMIC = 'Y';
         public const char MASK_CHAR_UNKNOWN = '$'; // This character could also be a dynamic or normal mask char
+        public const int MAX_ELEMENT_LENGTH_FOR_SHORT_DISPLAY = 64; // longer fields cannot be shown as Decimal
         #endregion Constants
 
         #region Conversions to Stings

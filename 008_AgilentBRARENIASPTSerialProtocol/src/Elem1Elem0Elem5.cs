@@ -13,15 +13,15 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 
 		public Elem1Elem0Elem5(Variables theVariables) : base(8473285500738928663Ul,theVariables)
 		{
-			fieldData = new DataTransport(8473285500738928663Ul,"Type",DataTransport.AllLocations,DataTransport.AlignLeft);
-			DisplayFormat = DataTransport.Hex;
+			fieldData = new DataTransport(8473285500738928663Ul,"Type",DisplayLocations.both,DisplayAlignment.Left);
+			DisplayFormat = DisplayTypes.Hex;
 			fi = new FieldInformation();
 
-			fi.Variability = FieldInformation.FieldVariability.Static;
+			fi.Variability = FieldInformation.FieldVariability.User;
 					// Length is in bits, 160 bits = 20 bytes, which is the length each value check
 					// requires.
 					fi.Length = 160;
-			fi.Visibility = DataTransport.AllLocations;
+			fi.Visibility = DisplayLocations.both;
 
 			fi.KnownValues = new FieldInformation.KnownValueType[2];
 			fi.KnownValues[ 0 ] = new FieldInformation.KnownValueType("TS1",new byte[]{ 0x0, 0x4A, 0x0, 0x4A, 0x0, 0x4A, 0x0, 0x4A, 0x0, 0x4A, 0x0, 0x4A, 0x0, 0x4A, 0x0, 0x4A, 0x0, 0x4A, 0x0, 0x4A },(ushort) 24, fi.Length);
@@ -32,16 +32,16 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			if (fi.Length > GlobalFunctions.MAX_ELEMENT_LENGTH_FOR_SHORT_DISPLAY)
 			{
 				fi.SupportedDisplayTypes = new DisplayTypes[]{
-								DisplayTypes.Hexadecimal,
-								DisplayTypes.Text
+								DisplayTypes.Hex,
+								DisplayTypes.Binary
 				};
 			}
 			else
 			{
 				fi.SupportedDisplayTypes = new DisplayTypes[]{
-								DisplayTypes.Hexadecimal,
-								DisplayTypes.Binary,
-								DisplayTypes.Text
+								DisplayTypes.Hex,
+								DisplayTypes.Decimal,
+								DisplayTypes.Binary
 				};
 			}
 		}
@@ -105,7 +105,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		{
 			ArrayList list = new ArrayList();
 			// add this
-			list.Add(new DataTransport(8473285500738928663Ul,"Type",DataTransport.AllLocations,DataTransport.AlignLeft));
+			list.Add(new DataTransport(8473285500738928663Ul,"Type",DisplayLocations.both,DisplayAlignment.Left));
 			return list;
 		}
 	}

@@ -12,15 +12,15 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 
 		public Elem1Elem1Elem0(Variables theVariables) : base(8473285500738928667Ul,theVariables)
 		{
-			fieldData = new DataTransport(8473285500738928667Ul,"Type",DataTransport.AllLocations,DataTransport.AlignLeft);
-			DisplayFormat = DataTransport.Hex;
+			fieldData = new DataTransport(8473285500738928667Ul,"Type",DisplayLocations.both,DisplayAlignment.Left);
+			DisplayFormat = DisplayTypes.Hex;
 			fi = new FieldInformation();
 
-			fi.Variability = FieldInformation.FieldVariability.Static;
+			fi.Variability = FieldInformation.FieldVariability.User;
 					// 16 bits is two bytes, yet the compliance values 0x4A and 0xB5 match only
 					// when RawValue comes out one byte long.
 					fi.Length = 16;
-			fi.Visibility = DataTransport.AllLocations;
+			fi.Visibility = DisplayLocations.both;
 
 			fi.KnownValues = new FieldInformation.KnownValueType[6];
 			fi.KnownValues[ 0 ] = new FieldInformation.KnownValueType("Skip Ordered Set",new byte[]{ 0x1, 0x1C },(ushort) 28, fi.Length);
@@ -33,16 +33,16 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			if (fi.Length > GlobalFunctions.MAX_ELEMENT_LENGTH_FOR_SHORT_DISPLAY)
 			{
 				fi.SupportedDisplayTypes = new DisplayTypes[]{
-								DisplayTypes.Hexadecimal,
-								DisplayTypes.Text
+								DisplayTypes.Hex,
+								DisplayTypes.Binary
 				};
 			}
 			else
 			{
 				fi.SupportedDisplayTypes = new DisplayTypes[]{
-								DisplayTypes.Hexadecimal,
-								DisplayTypes.Binary,
-								DisplayTypes.Text
+								DisplayTypes.Hex,
+								DisplayTypes.Decimal,
+								DisplayTypes.Binary
 				};
 			}
 		}
@@ -126,7 +126,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		{
 			ArrayList list = new ArrayList();
 			// add this
-			list.Add(new DataTransport(8473285500738928667Ul,"Type",DataTransport.AllLocations,DataTransport.AlignLeft));
+			list.Add(new DataTransport(8473285500738928667Ul,"Type",DisplayLocations.both,DisplayAlignment.Left));
 			return list;
 		}
 	}

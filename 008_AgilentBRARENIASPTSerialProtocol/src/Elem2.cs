@@ -46,7 +46,7 @@ public class Elem2 : Group
 		ArrayList protocolStructure = new ArrayList();
 		// Unlike the child groups, this one wraps all of its fields under a single "DLLP" node
 		// shown in both display locations.
-		DataTransport childList = new DataTransport(8473285500738928674, "DLLP", DisplayLocations.Both, DisplayAlignment.Left);
+		DataTransport childList = new DataTransport(8473285500738928674, "DLLP", DisplayLocations.both, DisplayAlignment.Left);
 		foreach(Element e in Elems)
 		{
 			childList.Children.AddRange(e.GetProtocolStructure());

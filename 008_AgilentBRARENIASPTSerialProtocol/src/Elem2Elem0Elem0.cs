@@ -13,13 +13,13 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 
 		public Elem2Elem0Elem0(Variables theVariables) : base(8473285500738928676Ul,theVariables)
 		{
-			fieldData = new DataTransport(8473285500738928676Ul,"Type",DataTransport.AllLocations,DataTransport.AlignLeft);
-			DisplayFormat = DisplayTypes.Text;
+			fieldData = new DataTransport(8473285500738928676Ul,"Type",DisplayLocations.both,DisplayAlignment.Left);
+			DisplayFormat = DisplayTypes.Binary;
 			fi = new FieldInformation();
 
-			fi.Variability = FieldInformation.FieldVariability.Dynamic;
+			fi.Variability = FieldInformation.FieldVariability.Never;
 					fi.Length = 8;
-			fi.Visibility = DataTransport.AllLocations;
+			fi.Visibility = DisplayLocations.both;
 
 			fi.KnownValues = new FieldInformation.KnownValueType[7];
 			fi.KnownValues[ 0 ] = new FieldInformation.KnownValueType("Ack",new byte[]{ 0x0 },(ushort) 37, fi.Length);
@@ -33,16 +33,16 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			if (fi.Length > GlobalFunctions.MAX_ELEMENT_LENGTH_FOR_SHORT_DISPLAY)
 			{
 				fi.SupportedDisplayTypes = new DisplayTypes[]{
-								DisplayTypes.Hexadecimal,
-								DisplayTypes.Text
+								DisplayTypes.Hex,
+								DisplayTypes.Binary
 				};
 			}
 			else
 			{
 				fi.SupportedDisplayTypes = new DisplayTypes[]{
-								DisplayTypes.Hexadecimal,
-								DisplayTypes.Binary,
-								DisplayTypes.Text
+								DisplayTypes.Hex,
+								DisplayTypes.Decimal,
+								DisplayTypes.Binary
 				};
 			}
 		}
@@ -147,7 +147,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		{
 			ArrayList list = new ArrayList();
 			// add this
-			list.Add(new DataTransport(8473285500738928676Ul,"Type",DataTransport.AllLocations,DataTransport.AlignLeft));
+			list.Add(new DataTransport(8473285500738928676Ul,"Type",DisplayLocations.both,DisplayAlignment.Left));
 			return list;
 		}
 	}

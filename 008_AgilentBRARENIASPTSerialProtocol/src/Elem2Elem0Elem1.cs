@@ -14,15 +14,15 @@ public class Elem2Elem0Elem1 : Field
 	public Elem2Elem0Elem1(Variables theVariables)
 		: base(8473285500738928676, theVariables)
 	{
-		fieldData = new DataTransport(8473285500738928676, "Type", DisplayLocations.VariableList, DisplayAlignment.Left);
-		DisplayFormat = DisplayTypes.Hex;
+		fieldData = new DataTransport(8473285500738928676, "Type", DisplayLocations.both, DisplayAlignment.Left);
+		DisplayFormat = DisplayTypes.Binary;
 		fi = new FieldInformation();
-		fi.Variability = FieldInformation.FieldVariability.DataDependent;
+		fi.Variability = FieldInformation.FieldVariability.Never;
 		int i = 0;
 		// Length is counted in data elements. Each element of data holds one captured bit, so this
 		// field spans five bits.
 		fi.Length = 5;
-		fi.Visibility = DisplayLocations.VariableList;
+		fi.Visibility = DisplayLocations.both;
 		++i;
 		// Each entry pairs a display name with its pattern. The nine names match the descriptions
 		// tested one by one in Execute.
@@ -39,11 +39,11 @@ public class Elem2Elem0Elem1 : Field
 		// A 5-bit field never exceeds 64, so Decimal display is always offered here.
 		if(fi.Length > 64)
 		{
-		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Binary, DisplayTypes.Hex};
+		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Binary};
 		}
 		else
 		{
-		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Binary, DisplayTypes.Decimal, DisplayTypes.Hex};
+		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 		}
 	}
 	
@@ -147,7 +147,7 @@ public class Elem2Elem0Elem1 : Field
 	{
 		ArrayList protocolStructure = new ArrayList();
 		{
-			DataTransport childList = new DataTransport(8473285500738928676, "Type", DisplayLocations.VariableList, DisplayAlignment.Left);
+			DataTransport childList = new DataTransport(8473285500738928676, "Type", DisplayLocations.both, DisplayAlignment.Left);
 			protocolStructure.Add(childList);
 		}
 		return protocolStructure;

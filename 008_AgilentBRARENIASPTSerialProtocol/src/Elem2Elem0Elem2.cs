@@ -13,22 +13,22 @@ public class Elem2Elem0Elem2 : Field
 	public Elem2Elem0Elem2(Variables theVariables)
 		: base(8473285500738928693, theVariables)
 	{
-		fieldData = new DataTransport(8473285500738928693, "Virtual Channel", DisplayLocations.VariableList, DisplayAlignment.Left);
+		fieldData = new DataTransport(8473285500738928693, "Virtual Channel", DisplayLocations.both, DisplayAlignment.Left);
 		DisplayFormat = DisplayTypes.Decimal;
 		fi = new FieldInformation();
-		fi.Variability = FieldInformation.FieldVariability.Fixed;
+		fi.Variability = FieldInformation.FieldVariability.User;
 		int i = 0;
 		// Three bits, so the value ranges from 0 to 7.
 		fi.Length = 3;
-		fi.Visibility = DisplayLocations.VariableList;
+		fi.Visibility = DisplayLocations.both;
 		++i;
 		if(fi.Length > 64)
 		{
-		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Binary, DisplayTypes.Hex};
+		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Binary};
 		}
 		else
 		{
-		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Binary, DisplayTypes.Decimal, DisplayTypes.Hex};
+		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 		}
 	}
 	
@@ -70,7 +70,7 @@ public class Elem2Elem0Elem2 : Field
 	{
 		ArrayList protocolStructure = new ArrayList();
 		{
-			DataTransport childList = new DataTransport(8473285500738928693, "Virtual Channel", DisplayLocations.VariableList, DisplayAlignment.Left);
+			DataTransport childList = new DataTransport(8473285500738928693, "Virtual Channel", DisplayLocations.both, DisplayAlignment.Left);
 			protocolStructure.Add(childList);
 		}
 		return protocolStructure;

@@ -14,21 +14,21 @@ public class Elem2Elem2Elem2 : Field
 	public Elem2Elem2Elem2(Variables theVariables)
 		: base(8473285500738928700, theVariables)
 	{
-		fieldData = new DataTransport(8473285500738928700, "Reserved", DisplayLocations.VariableList, DisplayAlignment.Left);
-		DisplayFormat = DisplayTypes.Hex;
+		fieldData = new DataTransport(8473285500738928700, "Reserved", DisplayLocations.both, DisplayAlignment.Left);
+		DisplayFormat = DisplayTypes.Binary;
 		fi = new FieldInformation();
-		fi.Variability = FieldInformation.FieldVariability.Fixed;
+		fi.Variability = FieldInformation.FieldVariability.User;
 		int i = 0;
 		fi.Length = 2;
-		fi.Visibility = DisplayLocations.VariableList;
+		fi.Visibility = DisplayLocations.both;
 		++i;
 		if(fi.Length > 64)
 		{
-		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Binary, DisplayTypes.Hex};
+		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Binary};
 		}
 		else
 		{
-		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Binary, DisplayTypes.Decimal, DisplayTypes.Hex};
+		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 		}
 	}
 	
@@ -69,7 +69,7 @@ public class Elem2Elem2Elem2 : Field
 	{
 		ArrayList protocolStructure = new ArrayList();
 		{
-			DataTransport childList = new DataTransport(8473285500738928700, "Reserved", DisplayLocations.VariableList, DisplayAlignment.Left);
+			DataTransport childList = new DataTransport(8473285500738928700, "Reserved", DisplayLocations.both, DisplayAlignment.Left);
 			protocolStructure.Add(childList);
 		}
 		return protocolStructure;

@@ -14,22 +14,22 @@ public class Elem2Elem2Elem3 : Field
 	public Elem2Elem2Elem3(Variables theVariables)
 		: base(8473285500738928701, theVariables)
 	{
-		fieldData = new DataTransport(8473285500738928701, "DataFC", DisplayLocations.VariableList, DisplayAlignment.Left);
-		DisplayFormat = DisplayTypes.Binary;
+		fieldData = new DataTransport(8473285500738928701, "DataFC", DisplayLocations.both, DisplayAlignment.Left);
+		DisplayFormat = DisplayTypes.Hex;
 		fi = new FieldInformation();
-		fi.Variability = FieldInformation.FieldVariability.Fixed;
+		fi.Variability = FieldInformation.FieldVariability.User;
 		int i = 0;
 		// Twelve bits, so the value ranges from 0 to 4095.
 		fi.Length = 12;
-		fi.Visibility = DisplayLocations.VariableList;
+		fi.Visibility = DisplayLocations.both;
 		++i;
 		if(fi.Length > 64)
 		{
-		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Binary, DisplayTypes.Hex};
+		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Binary};
 		}
 		else
 		{
-		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Binary, DisplayTypes.Decimal, DisplayTypes.Hex};
+		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 		}
 	}
 	
@@ -67,7 +67,7 @@ public class Elem2Elem2Elem3 : Field
 	{
 		ArrayList protocolStructure = new ArrayList();
 		{
-			DataTransport childList = new DataTransport(8473285500738928701, "DataFC", DisplayLocations.VariableList, DisplayAlignment.Left);
+			DataTransport childList = new DataTransport(8473285500738928701, "DataFC", DisplayLocations.both, DisplayAlignment.Left);
 			protocolStructure.Add(childList);
 		}
 		return protocolStructure;

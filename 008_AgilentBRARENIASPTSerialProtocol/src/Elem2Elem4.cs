@@ -14,21 +14,21 @@ public class Elem2Elem4 : Field
 	public Elem2Elem4(Variables theVariables)
 		: base(8473285500738928704, theVariables)
 	{
-		fieldData = new DataTransport(8473285500738928704, "CRC", DisplayLocations.VariableList, DisplayAlignment.Left);
-		DisplayFormat = DisplayTypes.Binary;
+		fieldData = new DataTransport(8473285500738928704, "CRC", DisplayLocations.both, DisplayAlignment.Left);
+		DisplayFormat = DisplayTypes.Hex;
 		fi = new FieldInformation();
-		fi.Variability = FieldInformation.FieldVariability.Fixed;
+		fi.Variability = FieldInformation.FieldVariability.User;
 		int i = 0;
 		fi.Length = 16;
-		fi.Visibility = DisplayLocations.VariableList;
+		fi.Visibility = DisplayLocations.both;
 		++i;
 		if(fi.Length > 64)
 		{
-		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Binary, DisplayTypes.Hex};
+		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Binary};
 		}
 		else
 		{
-		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Binary, DisplayTypes.Decimal, DisplayTypes.Hex};
+		fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 		}
 	}
 	
@@ -90,7 +90,7 @@ if(TheVariables.CRC != GlobalFunctions.ToUlong((Byte[])fieldData.RawValue))
 	{
 		ArrayList protocolStructure = new ArrayList();
 		{
-			DataTransport childList = new DataTransport(8473285500738928704, "CRC", DisplayLocations.VariableList, DisplayAlignment.Left);
+			DataTransport childList = new DataTransport(8473285500738928704, "CRC", DisplayLocations.both, DisplayAlignment.Left);
 			protocolStructure.Add(childList);
 		}
 		return protocolStructure;

@@ -113,13 +113,13 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		private FieldInformation fi;
 		public Elem3Elem2(Variables theVariables) : base(8473285500738928708UL, theVariables)
 		{
-			fieldData = new DataTransport(8473285500738928708UL, "Fmt", (DisplayLocations.Data), (DisplayAlignment.Left));
-			DisplayFormat = (DisplayTypes.Bin);
+			fieldData = new DataTransport(8473285500738928708UL, "Fmt", (DisplayLocations.both), (DisplayAlignment.Left));
+			DisplayFormat = (DisplayTypes.Binary);
 			fi = new FieldInformation();
-			fi.Variability = (FieldInformation.FieldVariability.Fixed);
+			fi.Variability = (FieldInformation.FieldVariability.Never);
 			int FieldItr = 0;	// For Debug
 			fi.Length = 2;
-			fi.Visibility = (DisplayLocations.Data);
+			fi.Visibility = (DisplayLocations.both);
 			FieldItr++;
 			// The known values sit in the same order as the checkers in Execute, 0 to 3.
 			fi.KnownValues = new FieldInformation.KnownValueType[4];
@@ -149,11 +149,11 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				);
 			if (fi.Length > 64)
 			{
-				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Bin};
+				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Binary};
 			}
 			else
 			{
-				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Dec, DisplayTypes.Bin};
+				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 			}
 		}
 		public override void FillElementList(ObjectHashTable ElementList)
@@ -224,7 +224,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override System.Collections.ArrayList GetProtocolStructure()
 		{
 			System.Collections.ArrayList dataStructure = new System.Collections.ArrayList();
-			dataStructure.Add(new DataTransport(8473285500738928708UL, "Fmt", (DisplayLocations.Data), (DisplayAlignment.Left)));
+			dataStructure.Add(new DataTransport(8473285500738928708UL, "Fmt", (DisplayLocations.both), (DisplayAlignment.Left)));
 			return dataStructure;
 		}
 	}

@@ -114,13 +114,13 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		private FieldInformation fi;
 		public Elem3Elem3(Variables theVariables) : base(8473285500738928713UL, theVariables)
 		{
-			fieldData = new DataTransport(8473285500738928713UL, "Type", (DisplayLocations.Data), (DisplayAlignment.Left));
-			DisplayFormat = (DisplayTypes.Bin);
+			fieldData = new DataTransport(8473285500738928713UL, "Type", (DisplayLocations.both), (DisplayAlignment.Left));
+			DisplayFormat = (DisplayTypes.Binary);
 			fi = new FieldInformation();
-			fi.Variability = (FieldInformation.FieldVariability.Fixed);
+			fi.Variability = (FieldInformation.FieldVariability.Never);
 			int FieldItr = 0;	// For Debug
 			fi.Length = 2;
-			fi.Visibility = (DisplayLocations.Data);
+			fi.Visibility = (DisplayLocations.both);
 			FieldItr++;
 			// Entries 0/1 and 2/3 share raw values and differ only by Fmt, which the checkers in
 			// Execute decide and the table alone does not.
@@ -151,11 +151,11 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				);
 			if (fi.Length > 64)
 			{
-				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Bin};
+				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Binary};
 			}
 			else
 			{
-				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Dec, DisplayTypes.Bin};
+				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 			}
 		}
 		public override void FillElementList(ObjectHashTable ElementList)
@@ -240,7 +240,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override System.Collections.ArrayList GetProtocolStructure()
 		{
 			System.Collections.ArrayList dataStructure = new System.Collections.ArrayList();
-			dataStructure.Add(new DataTransport(8473285500738928713UL, "Type", (DisplayLocations.Data), (DisplayAlignment.Left)));
+			dataStructure.Add(new DataTransport(8473285500738928713UL, "Type", (DisplayLocations.both), (DisplayAlignment.Left)));
 			return dataStructure;
 		}
 	}

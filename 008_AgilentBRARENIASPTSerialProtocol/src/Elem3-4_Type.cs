@@ -351,13 +351,13 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		private FieldInformation fi;
 		public Elem3Elem4(Variables theVariables) : base(8473285500738928713UL, theVariables)
 		{
-			fieldData = new DataTransport(8473285500738928713UL, "Type", (DisplayLocations.Data), (DisplayAlignment.Left));
-			DisplayFormat = (DisplayTypes.Bin);
+			fieldData = new DataTransport(8473285500738928713UL, "Type", (DisplayLocations.both), (DisplayAlignment.Left));
+			DisplayFormat = (DisplayTypes.Binary);
 			fi = new FieldInformation();
-			fi.Variability = (FieldInformation.FieldVariability.Fixed);
+			fi.Variability = (FieldInformation.FieldVariability.Never);
 			int FieldItr = 0;	// For Debug
 			fi.Length = 5;
-			fi.Visibility = (DisplayLocations.Data);
+			fi.Visibility = (DisplayLocations.both);
 			FieldItr++;
 			// Several entries share a raw value, e.g. 0 for both Memory Read and Memory Write, so
 			// the table alone cannot name the value; the Fmt checks in Execute do that.
@@ -440,14 +440,14 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				92, // Known Value Name: Completion For Locked Memory Read With Data
 				fi.Length
 				);
-			// Length 5 is below the limit, so Dec display is always offered.
+			// Length 5 is below the limit, so Decimal display is always offered.
 			if (fi.Length > 64)
 			{
-				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Bin};
+				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Binary};
 			}
 			else
 			{
-				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Dec, DisplayTypes.Bin};
+				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 			}
 		}
 		public override void FillElementList(ObjectHashTable ElementList)
@@ -569,7 +569,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override System.Collections.ArrayList GetProtocolStructure()
 		{
 			System.Collections.ArrayList dataStructure = new System.Collections.ArrayList();
-			dataStructure.Add(new DataTransport(8473285500738928713UL, "Type", (DisplayLocations.Data), (DisplayAlignment.Left)));
+			dataStructure.Add(new DataTransport(8473285500738928713UL, "Type", (DisplayLocations.both), (DisplayAlignment.Left)));
 			return dataStructure;
 		}
 	}

@@ -3,7 +3,7 @@ using System.Collections;
 namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 {
 	/// <summary>
-	/// Top-level TLP group: 23 fields decoded strictly in array order, because later fields read
+	/// Top-level TLP group: 25 fields decoded strictly in array order, because later fields read
 	/// flags such as TypeA, TypeB, payload and Digest that earlier fields set in TheVariables.
 	/// </summary>
 	public class Elem3 : Group
@@ -17,7 +17,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				new Elem3Elem8(theVariables),new Elem3Elem9(theVariables),new Elem3Elem10(theVariables),new Elem3Elem11(theVariables),
 				new Elem3Elem12(theVariables),new Elem3Elem13(theVariables),new Elem3Elem14(theVariables),new Elem3Elem15(theVariables),
 				new Elem3Elem16(theVariables),new Elem3Elem17(theVariables),new Elem3Elem18(theVariables),new Elem3Elem19(theVariables),
-				new Elem3Elem20(theVariables),new Elem3Elem21(theVariables),new Elem3Elem22(theVariables)
+				new Elem3Elem20(theVariables),new Elem3Elem21(theVariables),new Elem3Elem22(theVariables),new Elem3Elem23(theVariables),
+				new Elem3Elem24(theVariables)
 				
 			};
 		}
@@ -48,7 +49,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		{
 			ArrayList retval = new ArrayList();
 			// The structure puts every child under one "TLP" node at the top of the display.
-			DataTransport newTransport = new DataTransport(0x7597284500030041, "TLP", DisplayLocations.Top, DisplayAlignment.None);
+			DataTransport newTransport = new DataTransport(0x7597284500030041, "TLP", DisplayLocations.both, DisplayAlignment.Left);
 			foreach (Element element in Elems) 
 				newTransport.Children.AddRange(element.GetProtocolStructure());
 			retval.Add(newTransport);

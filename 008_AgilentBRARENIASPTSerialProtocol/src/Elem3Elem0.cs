@@ -15,23 +15,23 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		/// </summary>
 		public Elem3Elem0(Variables theVariables) : base(8473285500738928706UL, theVariables)
 		{
-			fieldData = new DataTransport(8473285500738928706UL, "Sequence Number", (DisplayLocations.Data), (DisplayAlignment.Left));
+			fieldData = new DataTransport(8473285500738928706UL, "Sequence Number", (DisplayLocations.both), (DisplayAlignment.Left));
 			DisplayFormat = (DisplayTypes.Hex);
 			fi = new FieldInformation();
-			fi.Variability = (FieldInformation.FieldVariability.Variable);
+			fi.Variability = (FieldInformation.FieldVariability.User);
 			int FieldItr = 0;	// For Debug
 			fi.Length = 16;
-			fi.Visibility = (DisplayLocations.Data);
+			fi.Visibility = (DisplayLocations.both);
 			FieldItr++;
 			// The length here is fixed at 16, so only the else branch runs; the test keeps the
 			// same shape as the other fields.
 			if (fi.Length > 64)
 			{
-				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Bin};
+				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Binary};
 			}
 			else
 			{
-				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Dec, DisplayTypes.Bin};
+				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 			}
 		}
 		public override void FillElementList(ObjectHashTable ElementList)
@@ -83,7 +83,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override System.Collections.ArrayList GetProtocolStructure()
 		{
 			System.Collections.ArrayList dataStructure = new System.Collections.ArrayList();
-			dataStructure.Add(new DataTransport(8473285500738928706UL, "Sequence Number", (DisplayLocations.Data), (DisplayAlignment.Left)));
+			dataStructure.Add(new DataTransport(8473285500738928706UL, "Sequence Number", (DisplayLocations.both), (DisplayAlignment.Left)));
 			return dataStructure;
 		}
 	}

@@ -11,22 +11,22 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		private FieldInformation fi;
 		public Elem3Elem1(Variables theVariables) : base(8473285500738928707UL, theVariables)
 		{
-			fieldData = new DataTransport(8473285500738928707UL, "Reserved", (DisplayLocations.Data), (DisplayAlignment.Left));
-			DisplayFormat = (DisplayTypes.Bin);
+			fieldData = new DataTransport(8473285500738928707UL, "Reserved", (DisplayLocations.both), (DisplayAlignment.Left));
+			DisplayFormat = (DisplayTypes.Binary);
 			fi = new FieldInformation();
-			fi.Variability = (FieldInformation.FieldVariability.Variable);
+			fi.Variability = (FieldInformation.FieldVariability.User);
 			int FieldItr = 0;	// For Debug
 			fi.Length = 1;
-			fi.Visibility = (DisplayLocations.Data);
+			fi.Visibility = (DisplayLocations.both);
 			FieldItr++;
 			// The length is 1, so the three-format list is always the one used.
 			if (fi.Length > 64)
 			{
-				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Bin};
+				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Binary};
 			}
 			else
 			{
-				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Dec, DisplayTypes.Bin};
+				fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 			}
 		}
 		public override void FillElementList(ObjectHashTable ElementList)
@@ -73,7 +73,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override System.Collections.ArrayList GetProtocolStructure()
 		{
 			System.Collections.ArrayList dataStructure = new System.Collections.ArrayList();
-			dataStructure.Add(new DataTransport(8473285500738928707UL, "Reserved", (DisplayLocations.Data), (DisplayAlignment.Left)));
+			dataStructure.Add(new DataTransport(8473285500738928707UL, "Reserved", (DisplayLocations.both), (DisplayAlignment.Left)));
 			return dataStructure;
 		}
 	}

@@ -52,30 +52,30 @@ public class Elem3Elem11 : Field
 
   public Elem3Elem11(Variables theVariables):base(8473285500738928743ul, theVariables)
   {
-    fieldData= new DataTransport(8473285500738928743ul, "TLP Digest", DisplayLocations.Table|DisplayLocations.Tooltip, DisplayAlignment.FillCell);
-    DisplayFormat = DisplayTypes.ASCII;
+    fieldData= new DataTransport(8473285500738928743ul, "TLP Digest", DisplayLocations.both, DisplayAlignment.Left);
+    DisplayFormat = DisplayTypes.Binary;
 
     fi = new FieldInformation();
     uint index = 0;
-    fi.Variability = FieldInformation.FieldVariability.Variable;
+    fi.Variability = FieldInformation.FieldVariability.User;
     fi.KnownValues = new FieldInformation.KnownValueType[2];
     fi.Length = 1;
-    fi.Visibility = DisplayLocations.Table|DisplayLocations.Tooltip;
+    fi.Visibility = DisplayLocations.both;
     index++;
     fi.KnownValues[0] = new FieldInformation.KnownValueType("Absent", new byte[] {0}, 106, fi.Length);
     fi.KnownValues[1] = new FieldInformation.KnownValueType("Present", new byte[] {1}, 107, fi.Length);
-    // At 1 bit this is never over 64, so Hex is always offered.
+    // At 1 bit this is never over 64, so Decimal is always offered.
     if (fi.Length > 64) {
       fi.SupportedDisplayTypes = new DisplayTypes[2] {
                                                        0,
-                                                       DisplayTypes.ASCII
+                                                       DisplayTypes.Binary
                                                      };
     }
     else {
       fi.SupportedDisplayTypes = new DisplayTypes[3] {
                                                        0,
-                                                       DisplayTypes.Hex,
-                                                       DisplayTypes.ASCII
+                                                       DisplayTypes.Decimal,
+                                                       DisplayTypes.Binary
                                                      };
     }
   }
@@ -129,8 +129,8 @@ public class Elem3Elem11 : Field
     ArrayList protocolStructure = new ArrayList();
     protocolStructure.Add(new DataTransport(8473285500738928743ul, 
                                                     "TLP Digest", 
-                                                    DisplayLocations.Table|DisplayLocations.Tooltip,
-                                                    DisplayAlignment.FillCell));
+                                                    DisplayLocations.both,
+                                                    DisplayAlignment.Left));
     return protocolStructure;
   }
 

@@ -44,30 +44,30 @@ public class Elem3Elem12 : Field
 
   public Elem3Elem12(Variables theVariables):base(8473285500738928746ul, theVariables)
   {
-    fieldData= new DataTransport(8473285500738928746ul, "TLP poisoned", DisplayLocations.Table|DisplayLocations.Tooltip, DisplayAlignment.FillCell);
-    DisplayFormat = DisplayTypes.ASCII;
+    fieldData= new DataTransport(8473285500738928746ul, "TLP poisoned", DisplayLocations.both, DisplayAlignment.Left);
+    DisplayFormat = DisplayTypes.Binary;
 
     fi = new FieldInformation();
     uint index = 0;
-    fi.Variability = FieldInformation.FieldVariability.Variable;
+    fi.Variability = FieldInformation.FieldVariability.User;
     fi.KnownValues = new FieldInformation.KnownValueType[2];
     fi.Length = 1;
-    fi.Visibility = DisplayLocations.Table|DisplayLocations.Tooltip;
+    fi.Visibility = DisplayLocations.both;
     index++;
     fi.KnownValues[0] = new FieldInformation.KnownValueType("false", new byte[] {0}, 109, fi.Length);
     fi.KnownValues[1] = new FieldInformation.KnownValueType("true", new byte[] {1}, 110, fi.Length);
-    // At 1 bit this is never over 64, so Hex is always offered.
+    // At 1 bit this is never over 64, so Decimal is always offered.
     if (fi.Length > 64) {
       fi.SupportedDisplayTypes = new DisplayTypes[2] {
                                                        0,
-                                                       DisplayTypes.ASCII
+                                                       DisplayTypes.Binary
                                                      };
     }
     else {
       fi.SupportedDisplayTypes = new DisplayTypes[3] {
                                                        0,
-                                                       DisplayTypes.Hex,
-                                                       DisplayTypes.ASCII
+                                                       DisplayTypes.Decimal,
+                                                       DisplayTypes.Binary
                                                      };
     }
   }
@@ -125,8 +125,8 @@ public class Elem3Elem12 : Field
     ArrayList protocolStructure = new ArrayList();
     protocolStructure.Add(new DataTransport(8473285500738928746ul, 
                                                     "TLP poisoned", 
-                                                    DisplayLocations.Table|DisplayLocations.Tooltip,
-                                                    DisplayAlignment.FillCell));
+                                                    DisplayLocations.both,
+                                                    DisplayAlignment.Left));
     return protocolStructure;
   }
 

@@ -8,17 +8,17 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses {
         /// decoding.
         /// </summary>
         public Elem3Elem16(Variables theVariables) : base(8473285500738928752UL, theVariables) {
-            fieldData = new DataTransport(8473285500738928752UL, "Length", DisplayLocations.Packet, DisplayAlignment.Left);
-            DisplayFormat = DisplayTypes.Big_Endian;
+            fieldData = new DataTransport(8473285500738928752UL, "Length", DisplayLocations.both, DisplayAlignment.Left);
+            DisplayFormat = DisplayTypes.Hex;
             FieldInformation i0 = new FieldInformation();
-            i0.Variability = FieldInformation.FieldVariability.Fixed;
+            i0.Variability = FieldInformation.FieldVariability.User;
             // Position 0
             i0.Length = 10;
-            i0.Visibility = DisplayLocations.Packet;
+            i0.Visibility = DisplayLocations.both;
             if (i0.Length > 64) {
-                i0.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Big_Endian, DisplayTypes.Binary};
+                i0.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
             } else {
-                i0.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Big_Endian, DisplayTypes.Hexadecimal, DisplayTypes.Binary};
+                i0.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
             }
             fi = i0;
         }
@@ -82,7 +82,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses {
 
         public override System.Collections.ArrayList GetProtocolStructure() {
             ArrayList Transports = new ArrayList();
-            Transports.Add(new DataTransport(8473285500738928752UL, "Length", DisplayLocations.Packet, DisplayAlignment.Left));
+            Transports.Add(new DataTransport(8473285500738928752UL, "Length", DisplayLocations.both, DisplayAlignment.Left));
             return Transports;
         }
 

@@ -8,8 +8,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses {
     public class Elem3Elem17Elem0 : Group {
         private DataTransport fieldData;
         public Elem3Elem17Elem0(Variables theVariables) : base(8473285500738928754UL, theVariables) {
-            fieldData = new DataTransport(8473285500738928754UL, "Requester ID", DisplayLocations.Packet, DisplayAlignment.Left);
-            fieldData.DisplayType = DisplayTypes.Big_Endian;
+            fieldData = new DataTransport(8473285500738928754UL, "Requester ID", DisplayLocations.both, DisplayAlignment.Left);
+            fieldData.DisplayType = DisplayTypes.Hex;
             Elems = new Element[3]{new Elem3Elem17Elem0Elem0(theVariables), new Elem3Elem17Elem0Elem1(theVariables), new Elem3Elem17Elem0Elem2(theVariables)};
         }
 
@@ -20,9 +20,9 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses {
 
         public override FieldInformation GetFieldInformation() {
             FieldInformation fieldInfo = new FieldInformation();
-            fieldInfo.Variability = FieldInformation.FieldVariability.Fixed;
+            fieldInfo.Variability = FieldInformation.FieldVariability.User;
             fieldInfo.Length = (ushort)fieldData.RawLength;
-            fieldInfo.Visibility = DisplayLocations.Packet;
+            fieldInfo.Visibility = DisplayLocations.both;
             return fieldInfo;
         }
         /// <summary>
@@ -74,7 +74,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses {
 
         public override ArrayList GetProtocolStructure() {
             ArrayList ret = new ArrayList();
-            DataTransport holder = new DataTransport(8473285500738928754UL, "Requester ID", DisplayLocations.Packet, DisplayAlignment.Left);
+            DataTransport holder = new DataTransport(8473285500738928754UL, "Requester ID", DisplayLocations.both, DisplayAlignment.Left);
             foreach (Element e in Elems) {
                 holder.Children.AddRange(e.GetProtocolStructure());
             }

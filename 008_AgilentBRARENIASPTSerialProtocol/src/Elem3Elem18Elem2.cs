@@ -263,13 +263,13 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
         public Elem3Elem18Elem2(Variables theVariables)
             : base(8473285500738928779uL, theVariables)
         {
-            fieldData = new DataTransport(8473285500738928779uL, "Message Code", DisplayLocations.Protocol, DisplayAlignment.Right);
+            fieldData = new DataTransport(8473285500738928779uL, "Message Code", DisplayLocations.both, DisplayAlignment.Left);
             DisplayFormat = DisplayTypes.Hex;
             fi = new FieldInformation();
-            fi.Variability = FieldInformation.FieldVariability.Required;
+            fi.Variability = FieldInformation.FieldVariability.User;
             int i = 0;
             fi.Length = 8;
-            fi.Visibility = DisplayLocations.Protocol;
+            fi.Visibility = DisplayLocations.both;
             i++;
             // The array size must stay equal to the number of entries below, 26. Each entry pairs
             // a name and a one-byte code with a per-entry number.
@@ -300,7 +300,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
             fi.KnownValues[23] = new FieldInformation.KnownValueType("Power_Indicator_Blink", new byte[] { 71 }, 165, fi.Length);
             fi.KnownValues[24] = new FieldInformation.KnownValueType("Power_Indicator_Off", new byte[] { 68 }, 166, fi.Length);
             fi.KnownValues[25] = new FieldInformation.KnownValueType("Attention_Button_Pressed", new byte[] { 72 }, 167, fi.Length);
-            // With a length of 8 bits this always takes the else branch, so Symbol display is
+            // With a length of 8 bits this always takes the else branch, so Decimal display is
             // offered.
             if (fi.Length > 64)
             {
@@ -308,7 +308,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
             }
             else
             {
-                fi.SupportedDisplayTypes = new DisplayTypes[3] { DisplayTypes.Hex, DisplayTypes.Symbol, DisplayTypes.Binary };
+                fi.SupportedDisplayTypes = new DisplayTypes[3] { DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary };
             }
         }
 
@@ -497,7 +497,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
         public override System.Collections.ArrayList GetProtocolStructure()
         {
             System.Collections.ArrayList temp = new System.Collections.ArrayList();
-            temp.Add(new DataTransport(8473285500738928779uL, "Message Code", DisplayLocations.Protocol, DisplayAlignment.Right));
+            temp.Add(new DataTransport(8473285500738928779uL, "Message Code", DisplayLocations.both, DisplayAlignment.Left));
             return temp;
         }
     }

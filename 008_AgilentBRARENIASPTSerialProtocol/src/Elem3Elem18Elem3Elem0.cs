@@ -11,23 +11,23 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
         public Elem3Elem18Elem3Elem0(Variables theVariables)
             : base(8473285500738928807uL, theVariables)
         {
-            fieldData = new DataTransport(8473285500738928807uL, "Reserved", DisplayLocations.Protocol, DisplayAlignment.Right);
+            fieldData = new DataTransport(8473285500738928807uL, "Reserved", DisplayLocations.both, DisplayAlignment.Left);
             DisplayFormat = DisplayTypes.Hex;
             fi = new FieldInformation();
-            fi.Variability = FieldInformation.FieldVariability.Required;
+            fi.Variability = FieldInformation.FieldVariability.User;
             int i = 0;
             fi.Length = 64;
-            fi.Visibility = DisplayLocations.Protocol;
+            fi.Visibility = DisplayLocations.both;
             i++;
 
-            // A length of exactly 64 is not greater than 64, so Symbol display stays available.
+            // A length of exactly 64 is not greater than 64, so Decimal display stays available.
             if (fi.Length > 64)
             {
                 fi.SupportedDisplayTypes = new DisplayTypes[2] { DisplayTypes.Hex, DisplayTypes.Binary };
             }
             else
             {
-                fi.SupportedDisplayTypes = new DisplayTypes[3] { DisplayTypes.Hex, DisplayTypes.Symbol, DisplayTypes.Binary };
+                fi.SupportedDisplayTypes = new DisplayTypes[3] { DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary };
             }
         }
 
@@ -72,7 +72,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
         public override System.Collections.ArrayList GetProtocolStructure()
         {
             System.Collections.ArrayList temp = new System.Collections.ArrayList();
-            temp.Add(new DataTransport(8473285500738928807uL, "Reserved", DisplayLocations.Protocol, DisplayAlignment.Right));
+            temp.Add(new DataTransport(8473285500738928807uL, "Reserved", DisplayLocations.both, DisplayAlignment.Left));
             return temp;
         }
     }

@@ -11,13 +11,13 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
         public Elem3Elem18Elem5Elem0Elem1(Variables theVariables)
             : base(8473285500738928814uL, theVariables)
         {
-            fieldData = new DataTransport(8473285500738928814uL, "Device Number (Completer)", DisplayLocations.Protocol, DisplayAlignment.Right);
+            fieldData = new DataTransport(8473285500738928814uL, "Device Number (Completer)", DisplayLocations.both, DisplayAlignment.Left);
             DisplayFormat = DisplayTypes.Hex;
             fi = new FieldInformation();
-            fi.Variability = FieldInformation.FieldVariability.Required;
+            fi.Variability = FieldInformation.FieldVariability.User;
             int i = 0;
             fi.Length = 5;
-            fi.Visibility = DisplayLocations.Protocol;
+            fi.Visibility = DisplayLocations.both;
             i++;
 
             if (fi.Length > 64)
@@ -26,7 +26,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
             }
             else
             {
-                fi.SupportedDisplayTypes = new DisplayTypes[3] { DisplayTypes.Hex, DisplayTypes.Symbol, DisplayTypes.Binary };
+                fi.SupportedDisplayTypes = new DisplayTypes[3] { DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary };
             }
         }
 
@@ -73,7 +73,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
         public override System.Collections.ArrayList GetProtocolStructure()
         {
             System.Collections.ArrayList temp = new System.Collections.ArrayList();
-            temp.Add(new DataTransport(8473285500738928814uL, "Device Number (Completer)", DisplayLocations.Protocol, DisplayAlignment.Right));
+            temp.Add(new DataTransport(8473285500738928814uL, "Device Number (Completer)", DisplayLocations.both, DisplayAlignment.Left));
             return temp;
         }
     }

@@ -15,17 +15,17 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public Elem3Elem19Elem2(Variables theVariables):base(0x75972845000300BF, theVariables)
 
 		{
-			fieldData = new DataTransport(0x75972845000300BF, "BCM", DisplayLocations.Hidden, DisplayAlignment.None);
+			fieldData = new DataTransport(0x75972845000300BF, "BCM", DisplayLocations.both, DisplayAlignment.Left);
 			DisplayFormat = DisplayTypes.Binary;
 
 			fi = new FieldInformation();
-			fi.Variability = FieldInformation.FieldVariability.None;
+			fi.Variability = FieldInformation.FieldVariability.User;
 			fi.Length = 1;
-			fi.Visibility = DisplayLocations.Hidden;
+			fi.Visibility = DisplayLocations.both;
 			if (fi.Length <= 64)
-				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hexadecimal, DisplayTypes.Decimal, DisplayTypes.Binary};
+				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 			else
-				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hexadecimal, DisplayTypes.Binary};
+				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 		}
 		
 		public override void FillElementList(ObjectHashTable ElementList)
@@ -66,7 +66,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList structure = new ArrayList();
-			structure.Add(new DataTransport(0x75972845000300BF, "BCM", DisplayLocations.Hidden, DisplayAlignment.None));
+			structure.Add(new DataTransport(0x75972845000300BF, "BCM", DisplayLocations.both, DisplayAlignment.Left));
 			return structure;
 		}
 	} // end public class Elem3Elem19Elem2

@@ -17,16 +17,16 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		{
 			FieldInformation fi; 
 			fi = new FieldInformation();
-			fi.Variability = FieldInformation.FieldVariability.None;
+			fi.Variability = FieldInformation.FieldVariability.User;
 			fi.Length = (ushort)fieldData.RawLength;
-			fi.Visibility = DisplayLocations.Hidden;
+			fi.Visibility = DisplayLocations.both;
 			return fi;
 		}
 		
 		public Elem3Elem19Elem4(Variables theVariables):base(0x75972845000300C1, theVariables)
 		{
-			fieldData = new DataTransport(0x75972845000300C1, "Requester ID", DisplayLocations.Hidden, DisplayAlignment.None);
-			fieldData.DisplayType = DisplayTypes.Hexadecimal;
+			fieldData = new DataTransport(0x75972845000300C1, "Requester ID", DisplayLocations.both, DisplayAlignment.Left);
+			fieldData.DisplayType = DisplayTypes.Hex;
 			Elems = new Element[]{
 				new Elem3Elem19Elem4Elem0(theVariables),new Elem3Elem19Elem4Elem1(theVariables),new Elem3Elem19Elem4Elem2(theVariables)
 				
@@ -98,7 +98,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList retval = new ArrayList();
-			DataTransport newTransport = new DataTransport(0x75972845000300C1, "Requester ID", DisplayLocations.Hidden, DisplayAlignment.None);
+			DataTransport newTransport = new DataTransport(0x75972845000300C1, "Requester ID", DisplayLocations.both, DisplayAlignment.Left);
 			foreach (Element element in Elems) 
 				newTransport.Children.AddRange(element.GetProtocolStructure());
 			retval.Add(newTransport);

@@ -14,17 +14,17 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public Elem3Elem19Elem4Elem1(Variables theVariables):base(0x75972845000300C3, theVariables)
 
 		{
-			fieldData = new DataTransport(0x75972845000300C3, "Device Number (Requester)", DisplayLocations.Hidden, DisplayAlignment.None);
-			DisplayFormat = DisplayTypes.Hexadecimal;
+			fieldData = new DataTransport(0x75972845000300C3, "Device Number (Requester)", DisplayLocations.both, DisplayAlignment.Left);
+			DisplayFormat = DisplayTypes.Hex;
 
 			fi = new FieldInformation();
-			fi.Variability = FieldInformation.FieldVariability.None;
+			fi.Variability = FieldInformation.FieldVariability.User;
 			fi.Length = 5;
-			fi.Visibility = DisplayLocations.Hidden;
+			fi.Visibility = DisplayLocations.both;
 			if (fi.Length <= 64)
-				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hexadecimal, DisplayTypes.Decimal, DisplayTypes.Binary};
+				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 			else
-				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hexadecimal, DisplayTypes.Binary};
+				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 		}
 		
 		public override void FillElementList(ObjectHashTable ElementList)
@@ -64,7 +64,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList structure = new ArrayList();
-			structure.Add(new DataTransport(0x75972845000300C3, "Device Number (Requester)", DisplayLocations.Hidden, DisplayAlignment.None));
+			structure.Add(new DataTransport(0x75972845000300C3, "Device Number (Requester)", DisplayLocations.both, DisplayAlignment.Left));
 			return structure;
 		}
 	} // end public class Elem3Elem19Elem4Elem1

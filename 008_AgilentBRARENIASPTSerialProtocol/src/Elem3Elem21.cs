@@ -14,19 +14,19 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public Elem3Elem21(Variables theVariables):base(0x75972845000300C9, theVariables)
 
 		{
-			fieldData = new DataTransport(0x75972845000300C9, "Data", DisplayLocations.Hidden, DisplayAlignment.None);
-			DisplayFormat = DisplayTypes.Hexadecimal;
+			fieldData = new DataTransport(0x75972845000300C9, "Data", DisplayLocations.both, DisplayAlignment.Left);
+			DisplayFormat = DisplayTypes.Hex;
 
 			fi = new FieldInformation();
-			fi.Variability = FieldInformation.FieldVariability.Variable;
+			fi.Variability = FieldInformation.FieldVariability.Always;
 			// The length is captured once, at construction, and truncated to 16 bits. Later
 			// payloadLength changes show up only in Execute.
 			fi.Length = (UInt16)(TheVariables.payloadLength);
-			fi.Visibility = DisplayLocations.Hidden;
+			fi.Visibility = DisplayLocations.both;
 			if (fi.Length <= 64)
-				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hexadecimal, DisplayTypes.Decimal, DisplayTypes.Binary};
+				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 			else
-				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hexadecimal, DisplayTypes.Binary};
+				fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 		}
 		
 		public override void FillElementList(ObjectHashTable ElementList)
@@ -67,7 +67,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList structure = new ArrayList();
-			structure.Add(new DataTransport(0x75972845000300C9, "Data", DisplayLocations.Hidden, DisplayAlignment.None));
+			structure.Add(new DataTransport(0x75972845000300C9, "Data", DisplayLocations.both, DisplayAlignment.Left));
 			return structure;
 		}
 	} // end public class Elem3Elem21

@@ -7,16 +7,16 @@ public class Elem3Elem5 : Field
 
   public Elem3Elem5(Variables theVariables):base(8473285500738928731ul, theVariables)
   {
-    fieldData= new DataTransport(8473285500738928731ul, "Routing Mechanism", DisplayLocations.Table|DisplayLocations.Tooltip, DisplayAlignment.FillCell);
-    DisplayFormat = DisplayTypes.ASCII;
+    fieldData= new DataTransport(8473285500738928731ul, "Routing Mechanism", DisplayLocations.both, DisplayAlignment.Left);
+    DisplayFormat = DisplayTypes.Binary;
 
     fi = new FieldInformation();
     uint index = 0;
-    fi.Variability = FieldInformation.FieldVariability.Variable;
+    fi.Variability = FieldInformation.FieldVariability.User;
     // Six known values, 0 to 5, on a 3-bit field; values 6 and 7 have no name.
     fi.KnownValues = new FieldInformation.KnownValueType[6];
     fi.Length = 3;
-    fi.Visibility = DisplayLocations.Table|DisplayLocations.Tooltip;
+    fi.Visibility = DisplayLocations.both;
     index++;
     fi.KnownValues[0] = new FieldInformation.KnownValueType("Routed to Root Complex", new byte[] {0}, 94, fi.Length);
     fi.KnownValues[1] = new FieldInformation.KnownValueType("Routed by Address", new byte[] {1}, 95, fi.Length);
@@ -24,18 +24,18 @@ public class Elem3Elem5 : Field
     fi.KnownValues[3] = new FieldInformation.KnownValueType("Broadcast from Root Complex", new byte[] {3}, 97, fi.Length);
     fi.KnownValues[4] = new FieldInformation.KnownValueType("Local", new byte[] {4}, 98, fi.Length);
     fi.KnownValues[5] = new FieldInformation.KnownValueType("Gathered and routed to Root Complex", new byte[] {5}, 99, fi.Length);
-    // Fields longer than 64 bits cannot be shown as Hex; at 3 bits the else branch always applies.
+    // Fields longer than 64 bits cannot be shown as Decimal; at 3 bits the else branch always applies.
     if (fi.Length > 64) {
       fi.SupportedDisplayTypes = new DisplayTypes[2] {
                                                        0,
-                                                       DisplayTypes.ASCII
+                                                       DisplayTypes.Binary
                                                      };
     }
     else {
       fi.SupportedDisplayTypes = new DisplayTypes[3] {
                                                        0,
-                                                       DisplayTypes.Hex,
-                                                       DisplayTypes.ASCII
+                                                       DisplayTypes.Decimal,
+                                                       DisplayTypes.Binary
                                                      };
     }
   }
@@ -113,8 +113,8 @@ public class Elem3Elem5 : Field
     ArrayList protocolStructure = new ArrayList();
     protocolStructure.Add(new DataTransport(8473285500738928731ul, 
                                                     "Routing Mechanism", 
-                                                    DisplayLocations.Table|DisplayLocations.Tooltip,
-                                                    DisplayAlignment.FillCell));
+                                                    DisplayLocations.both,
+                                                    DisplayAlignment.Left));
     return protocolStructure;
   }
 

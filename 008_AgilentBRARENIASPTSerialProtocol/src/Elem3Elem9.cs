@@ -7,27 +7,27 @@ public class Elem3Elem9 : Field
 
   public Elem3Elem9(Variables theVariables):base(8473285500738928741ul, theVariables)
   {
-    fieldData= new DataTransport(8473285500738928741ul, "Traffic Class", DisplayLocations.Table|DisplayLocations.Tooltip, DisplayAlignment.FillCell);
-    DisplayFormat = DisplayTypes.ASCII;
+    fieldData= new DataTransport(8473285500738928741ul, "Traffic Class", DisplayLocations.both, DisplayAlignment.Left);
+    DisplayFormat = DisplayTypes.Binary;
 
     fi = new FieldInformation();
     uint index = 0;
-    fi.Variability = FieldInformation.FieldVariability.Variable;
+    fi.Variability = FieldInformation.FieldVariability.User;
     fi.Length = 3;
-    fi.Visibility = DisplayLocations.Table|DisplayLocations.Tooltip;
+    fi.Visibility = DisplayLocations.both;
     index++;
-    // At 3 bits this is never over 64, so Hex is always offered.
+    // At 3 bits this is never over 64, so Decimal is always offered.
     if (fi.Length > 64) {
       fi.SupportedDisplayTypes = new DisplayTypes[2] {
                                                        0,
-                                                       DisplayTypes.ASCII
+                                                       DisplayTypes.Binary
                                                      };
     }
     else {
       fi.SupportedDisplayTypes = new DisplayTypes[3] {
                                                        0,
-                                                       DisplayTypes.Hex,
-                                                       DisplayTypes.ASCII
+                                                       DisplayTypes.Decimal,
+                                                       DisplayTypes.Binary
                                                      };
     }
   }
@@ -72,8 +72,8 @@ public class Elem3Elem9 : Field
     ArrayList protocolStructure = new ArrayList();
     protocolStructure.Add(new DataTransport(8473285500738928741ul, 
                                                     "Traffic Class", 
-                                                    DisplayLocations.Table|DisplayLocations.Tooltip,
-                                                    DisplayAlignment.FillCell));
+                                                    DisplayLocations.both,
+                                                    DisplayAlignment.Left));
     return protocolStructure;
   }
 

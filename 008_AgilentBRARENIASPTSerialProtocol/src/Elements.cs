@@ -224,7 +224,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			get
 			{
 				// Groups have no display format of their own; the setter discards any value.
-				return DisplayTypes.VOID;
+				return DisplayTypes.Invalid;
 			}
 			set
 			{
@@ -322,8 +322,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		/// </summary>
 		public TrashField(Variables theVariables) : base(8473285500738994175,  theVariables)
 		{
-			fieldData = new DataTransport(8473285500738994175 ,"Unconsumed data", DisplayLocations.ALL, DisplayAlignment.LEFT);
-			fieldData.DisplayType = DisplayTypes.HEX;
+			fieldData = new DataTransport(8473285500738994175 ,"Unconsumed data", DisplayLocations.both, DisplayAlignment.Left);
+			fieldData.DisplayType = DisplayTypes.Hex;
 		}
 
 		public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
@@ -357,12 +357,12 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		{
 			FieldInformation fi;
 			fi = new FieldInformation();
-			fi.Variability = FieldInformation.FieldVariability.VARIABLE_LENGTH;
+			fi.Variability = FieldInformation.FieldVariability.User;
 			// Math.Max keeps a negative length at zero before the cast to ushort; lengths above
 			// 65535 wrap in the cast.
 			fi.Length = (ushort)System.Math.Max(fieldData.RawLength, 0);
 			
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.HEX, DisplayTypes.DECIMAL, DisplayTypes.DEFAULT};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.String, DisplayTypes.Binary};
 			return fi;
 		}
 		public override void FillElementList(ObjectHashTable ElementList)
@@ -372,7 +372,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override System.Collections.ArrayList GetProtocolStructure()
 		{
 			ArrayList al = new ArrayList();
-			al.Add(new DataTransport(8473285500738994175 ,"Unconsumed data", DisplayLocations.ALL, DisplayAlignment.LEFT));
+			al.Add(new DataTransport(8473285500738994175 ,"Unconsumed data", DisplayLocations.both, DisplayAlignment.Left));
 			return al;
 		}
 	}
@@ -562,22 +562,22 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			
 			#region messageFieldInitializationCode
 
-			fieldData = new DataTransport(8473285500738928641, "StartTag", DisplayLocations.ALL, DisplayAlignment.LEFT);
-			this.DisplayFormat = DisplayTypes.HEX;
+			fieldData = new DataTransport(8473285500738928641, "StartTag", DisplayLocations.both, DisplayAlignment.Left);
+			this.DisplayFormat = DisplayTypes.Hex;
 
 			// fieldInformation Objekt
 			int fieldponter;
 			
 			// creation of field information
 			this.fi = new FieldInformation();
-			this.fi.Variability = FieldInformation.FieldVariability.FIXED_LENGTH;
+			this.fi.Variability = FieldInformation.FieldVariability.Never;
 			fieldponter=0;
 
 			// length definition
 			this.fi.Length = 8;
 			// The start tag is fixed at 8 units; the training sequence fields below are 16 and
 			// marked variable length.
-			this.fi.Visibility = DisplayLocations.ALL;
+			this.fi.Visibility = DisplayLocations.both;
 			fieldponter++;
 
 			// known values definition
@@ -592,9 +592,9 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			this.fi.KnownValues[5] = new FieldInformation.KnownValueType("Invalid 10b symbol Pseudo Packet", new byte[]{0x02} ,((ushort)(7)), this.fi.Length);
 			// supported display types for pkt, downsampled for values > 64 bit
 			if (this.fi.Length > 64)
-				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.HEX, DisplayTypes.DEFAULT};
+				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 			else
-				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.HEX, DisplayTypes.BINARY, DisplayTypes.DEFAULT};
+				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 			#endregion
 
 		}
@@ -720,7 +720,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			
 			System.Collections.ArrayList al = new System.Collections.ArrayList();
 			/** Adding element  to list . **/
-			al.Add(new DataTransport(8473285500738928641,"StartTag", DisplayLocations.ALL, DisplayAlignment.LEFT));
+			al.Add(new DataTransport(8473285500738928641,"StartTag", DisplayLocations.both, DisplayAlignment.Left));
 						 
 			return al;
 		}
@@ -777,20 +777,20 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			
 			#region messageFieldInitializationCode
 
-			fieldData = new DataTransport(8473285500738928650, "LinkNumber", DisplayLocations.ALL, DisplayAlignment.LEFT);
-			this.DisplayFormat = DisplayTypes.BINARY;
+			fieldData = new DataTransport(8473285500738928650, "LinkNumber", DisplayLocations.both, DisplayAlignment.Left);
+			this.DisplayFormat = DisplayTypes.Decimal;
 
 			// fieldInformation Objekt
 			int fieldponter;
 			
 			// creation of field information
 			this.fi = new FieldInformation();
-			this.fi.Variability = FieldInformation.FieldVariability.VARIABLE_LENGTH;
+			this.fi.Variability = FieldInformation.FieldVariability.User;
 			fieldponter=0;
 
 			// length definition
 			this.fi.Length = 16;
-			this.fi.Visibility = DisplayLocations.ALL;
+			this.fi.Visibility = DisplayLocations.both;
 			fieldponter++;
 
 			// known values definition
@@ -800,9 +800,9 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			this.fi.KnownValues[0] = new FieldInformation.KnownValueType("PAD", new byte[]{0x01, 0xf7} ,((ushort)(11)), this.fi.Length);
 			// supported display types for pkt, downsampled for values > 64 bit
 			if (this.fi.Length > 64)
-				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.HEX, DisplayTypes.DEFAULT};
+				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 			else
-				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.HEX, DisplayTypes.BINARY, DisplayTypes.DEFAULT};
+				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 			#endregion
 
 		}
@@ -880,7 +880,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			
 			System.Collections.ArrayList al = new System.Collections.ArrayList();
 			/** Adding element  to list . **/
-			al.Add(new DataTransport(8473285500738928650,"LinkNumber", DisplayLocations.ALL, DisplayAlignment.LEFT));
+			al.Add(new DataTransport(8473285500738928650,"LinkNumber", DisplayLocations.both, DisplayAlignment.Left));
 						 
 			return al;
 		}
@@ -935,20 +935,20 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			
 			#region messageFieldInitializationCode
 
-			fieldData = new DataTransport(8473285500738928652, "LaneNumber", DisplayLocations.ALL, DisplayAlignment.LEFT);
-			this.DisplayFormat = DisplayTypes.BINARY;
+			fieldData = new DataTransport(8473285500738928652, "LaneNumber", DisplayLocations.both, DisplayAlignment.Left);
+			this.DisplayFormat = DisplayTypes.Decimal;
 
 			// fieldInformation Objekt
 			int fieldponter;
 			
 			// creation of field information
 			this.fi = new FieldInformation();
-			this.fi.Variability = FieldInformation.FieldVariability.VARIABLE_LENGTH;
+			this.fi.Variability = FieldInformation.FieldVariability.User;
 			fieldponter=0;
 
 			// length definition
 			this.fi.Length = 16;
-			this.fi.Visibility = DisplayLocations.ALL;
+			this.fi.Visibility = DisplayLocations.both;
 			fieldponter++;
 
 			// known values definition
@@ -956,9 +956,9 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			this.fi.KnownValues[0] = new FieldInformation.KnownValueType("PAD", new byte[]{0x01, 0xf7} ,((ushort)(13)), this.fi.Length);
 			// supported display types for pkt, downsampled for values > 64 bit
 			if (this.fi.Length > 64)
-				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.HEX, DisplayTypes.DEFAULT};
+				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 			else
-				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.HEX, DisplayTypes.BINARY, DisplayTypes.DEFAULT};
+				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 			#endregion
 
 		}
@@ -1036,7 +1036,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			
 			System.Collections.ArrayList al = new System.Collections.ArrayList();
 			/** Adding element  to list . **/
-			al.Add(new DataTransport(8473285500738928652,"LaneNumber", DisplayLocations.ALL, DisplayAlignment.LEFT));
+			al.Add(new DataTransport(8473285500738928652,"LaneNumber", DisplayLocations.both, DisplayAlignment.Left));
 						 
 			return al;
 		}
@@ -1062,27 +1062,27 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			
 			#region messageFieldInitializationCode
 
-			fieldData = new DataTransport(8473285500738928654, "N_FTS", DisplayLocations.ALL, DisplayAlignment.LEFT);
-			this.DisplayFormat = DisplayTypes.BINARY;
+			fieldData = new DataTransport(8473285500738928654, "N_FTS", DisplayLocations.both, DisplayAlignment.Left);
+			this.DisplayFormat = DisplayTypes.Decimal;
 
 			// fieldInformation Objekt
 			int fieldponter;
 			
 			// creation of field information
 			this.fi = new FieldInformation();
-			this.fi.Variability = FieldInformation.FieldVariability.VARIABLE_LENGTH;
+			this.fi.Variability = FieldInformation.FieldVariability.User;
 			fieldponter=0;
 
 			// length definition
 			this.fi.Length = 16;
-			this.fi.Visibility = DisplayLocations.ALL;
+			this.fi.Visibility = DisplayLocations.both;
 			fieldponter++;
 
 			// supported display types for pkt, downsampled for values > 64 bit
 			if (this.fi.Length > 64)
-				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.HEX, DisplayTypes.DEFAULT};
+				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 			else
-				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.HEX, DisplayTypes.BINARY, DisplayTypes.DEFAULT};
+				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 			#endregion
 
 		}
@@ -1149,7 +1149,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			
 			System.Collections.ArrayList al = new System.Collections.ArrayList();
 			/** Adding element  to list . **/
-			al.Add(new DataTransport(8473285500738928654,"N_FTS", DisplayLocations.ALL, DisplayAlignment.LEFT));
+			al.Add(new DataTransport(8473285500738928654,"N_FTS", DisplayLocations.both, DisplayAlignment.Left));
 						 
 			return al;
 		}
@@ -1204,20 +1204,20 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			
 			#region messageFieldInitializationCode
 
-			fieldData = new DataTransport(8473285500738928655, "Data Rate", DisplayLocations.ALL, DisplayAlignment.LEFT);
-			this.DisplayFormat = DisplayTypes.BINARY;
+			fieldData = new DataTransport(8473285500738928655, "Data Rate", DisplayLocations.both, DisplayAlignment.Left);
+			this.DisplayFormat = DisplayTypes.Decimal;
 
 			// fieldInformation Objekt
 			int fieldponter;
 			
 			// creation of field information
 			this.fi = new FieldInformation();
-			this.fi.Variability = FieldInformation.FieldVariability.VARIABLE_LENGTH;
+			this.fi.Variability = FieldInformation.FieldVariability.User;
 			fieldponter=0;
 
 			// length definition
 			this.fi.Length = 16;
-			this.fi.Visibility = DisplayLocations.ALL;
+			this.fi.Visibility = DisplayLocations.both;
 			fieldponter++;
 
 			// known values definition
@@ -1225,9 +1225,9 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			this.fi.KnownValues[0] = new FieldInformation.KnownValueType("2.5 GBit/s", new byte[]{0x02} ,((ushort)(16)), this.fi.Length);
 			// supported display types for pkt, downsampled for values > 64 bit
 			if (this.fi.Length > 64)
-				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.HEX, DisplayTypes.DEFAULT};
+				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 			else
-				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.HEX, DisplayTypes.BINARY, DisplayTypes.DEFAULT};
+				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 			#endregion
 
 		}
@@ -1305,7 +1305,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			
 			System.Collections.ArrayList al = new System.Collections.ArrayList();
 			/** Adding element  to list . **/
-			al.Add(new DataTransport(8473285500738928655,"Data Rate", DisplayLocations.ALL, DisplayAlignment.LEFT));
+			al.Add(new DataTransport(8473285500738928655,"Data Rate", DisplayLocations.both, DisplayAlignment.Left));
 						 
 			return al;
 		}
@@ -1464,20 +1464,20 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			
 			#region messageFieldInitializationCode
 
-			fieldData = new DataTransport(8473285500738928657, "Training Control", DisplayLocations.ALL, DisplayAlignment.LEFT);
-			this.DisplayFormat = DisplayTypes.HEX;
+			fieldData = new DataTransport(8473285500738928657, "Training Control", DisplayLocations.both, DisplayAlignment.Left);
+			this.DisplayFormat = DisplayTypes.Hex;
 
 			// fieldInformation Objekt
 			int fieldponter;
 			
 			// creation of field information
 			this.fi = new FieldInformation();
-			this.fi.Variability = FieldInformation.FieldVariability.VARIABLE_LENGTH;
+			this.fi.Variability = FieldInformation.FieldVariability.User;
 			fieldponter=0;
 
 			// length definition
 			this.fi.Length = 16;
-			this.fi.Visibility = DisplayLocations.ALL;
+			this.fi.Visibility = DisplayLocations.both;
 			fieldponter++;
 
 			// known values definition
@@ -1491,9 +1491,9 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			this.fi.KnownValues[4] = new FieldInformation.KnownValueType("Disable Scrambling", new byte[]{0x08} ,((ushort)(22)), this.fi.Length);
 			// supported display types for pkt, downsampled for values > 64 bit
 			if (this.fi.Length > 64)
-				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.HEX, DisplayTypes.DEFAULT};
+				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 			else
-				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.HEX, DisplayTypes.BINARY, DisplayTypes.DEFAULT};
+				this.fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 			#endregion
 
 		}
@@ -1587,7 +1587,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			
 			System.Collections.ArrayList al = new System.Collections.ArrayList();
 			/** Adding element  to list . **/
-			al.Add(new DataTransport(8473285500738928657,"Training Control", DisplayLocations.ALL, DisplayAlignment.LEFT));
+			al.Add(new DataTransport(8473285500738928657,"Training Control", DisplayLocations.both, DisplayAlignment.Left));
 						 
 			return al;
 		}

@@ -18,7 +18,7 @@ private DataTransport fieldData;
 #region Library-Defined Methods
 public Elem3Elem17Elem5Elem0(Variables theVariables) : base(8473285500738928765, theVariables) //Element
 {
-	fieldData = new DataTransport(8473285500738928765,"Completer ID",DisplayLocations.Hex,DisplayAlignment.Left);
+	fieldData = new DataTransport(8473285500738928765,"Completer ID",DisplayLocations.both,DisplayAlignment.Left);
 	fieldData.DisplayType = DisplayTypes.Hex;
 
 	// The order of the children is the order of the fields in the data. Each child advances
@@ -40,9 +40,9 @@ public Elem3Elem17Elem5Elem0(Variables theVariables) : base(8473285500738928765,
 	public override FieldInformation GetFieldInformation()
 	{
 		FieldInformation fi = new FieldInformation();
-		fi.Variability = FieldInformation.FieldVariability.Variable;
+		fi.Variability = FieldInformation.FieldVariability.User;
 		fi.Length = (ushort)fieldData.RawLength;
-		fi.Visibility = DisplayLocations.Hex;
+		fi.Visibility = DisplayLocations.both;
 		return fi;
 	}
 	#endregion
@@ -144,7 +144,7 @@ public Elem3Elem17Elem5Elem0(Variables theVariables) : base(8473285500738928765,
 	{
 		ArrayList visuals = new ArrayList();
 		DataTransport rval;
-		rval = new DataTransport(8473285500738928765,"Completer ID",DisplayLocations.Hex,DisplayAlignment.Left);
+		rval = new DataTransport(8473285500738928765,"Completer ID",DisplayLocations.both,DisplayAlignment.Left);
 
 		foreach(Element e in Elems)
 		{
@@ -178,14 +178,14 @@ private FieldInformation fi;
 	public Elem3Elem17Elem5Elem1(Variables theVariables) : base(8473285500738928769,theVariables) //Element
 	{
 	// Initialize the Data Transport
-	fieldData = new DataTransport(8473285500738928769,"Reserved",DisplayLocations.Hex,DisplayAlignment.Left);
+	fieldData = new DataTransport(8473285500738928769,"Reserved",DisplayLocations.both,DisplayAlignment.Left);
 	DisplayFormat = (DisplayTypes)1;
 
 	fi = new FieldInformation();
-	fi.Variability = FieldInformation.FieldVariability.Variable;
+	fi.Variability = FieldInformation.FieldVariability.User;
 	int index = 0;
 	fi.Length = 4;
-	fi.Visibility = DisplayLocations.Hex;
+	fi.Visibility = DisplayLocations.both;
 	index++;
 	// Display Types are based on length
 		if (fi.Length > 64)
@@ -194,7 +194,7 @@ private FieldInformation fi;
 		}
 		else
 		{
-			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Binary,(DisplayTypes)1};
+			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Decimal,(DisplayTypes)1};
 		}
 
 	}
@@ -248,7 +248,7 @@ private FieldInformation fi;
 public override ArrayList GetProtocolStructure()
 {
 	ArrayList visuals = new ArrayList();
-	visuals.Add(new DataTransport(8473285500738928769,"Reserved",DisplayLocations.Hex,DisplayAlignment.Left));
+	visuals.Add(new DataTransport(8473285500738928769,"Reserved",DisplayLocations.both,DisplayAlignment.Left));
 
 	return visuals;
 }
@@ -277,14 +277,14 @@ private FieldInformation fi;
 	public Elem3Elem17Elem5Elem2(Variables theVariables) : base(8473285500738928770,theVariables) //Element
 	{
 	// Initialize the Data Transport
-	fieldData = new DataTransport(8473285500738928770,"Ext. Reg. Number",DisplayLocations.Hex,DisplayAlignment.Left);
+	fieldData = new DataTransport(8473285500738928770,"Ext. Reg. Number",DisplayLocations.both,DisplayAlignment.Left);
 	DisplayFormat = (DisplayTypes)2;
 
 	fi = new FieldInformation();
-	fi.Variability = FieldInformation.FieldVariability.Variable;
+	fi.Variability = FieldInformation.FieldVariability.User;
 	int index = 0;
 	fi.Length = 4;
-	fi.Visibility = DisplayLocations.Hex;
+	fi.Visibility = DisplayLocations.both;
 	index++;
 	// Display Types are based on length
 		if (fi.Length > 64)
@@ -293,7 +293,7 @@ private FieldInformation fi;
 		}
 		else
 		{
-			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Binary,(DisplayTypes)1};
+			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Decimal,(DisplayTypes)1};
 		}
 
 	}
@@ -338,7 +338,7 @@ private FieldInformation fi;
 public override ArrayList GetProtocolStructure()
 {
 	ArrayList visuals = new ArrayList();
-	visuals.Add(new DataTransport(8473285500738928770,"Ext. Reg. Number",DisplayLocations.Hex,DisplayAlignment.Left));
+	visuals.Add(new DataTransport(8473285500738928770,"Ext. Reg. Number",DisplayLocations.both,DisplayAlignment.Left));
 
 	return visuals;
 }
@@ -367,14 +367,14 @@ private FieldInformation fi;
 	public Elem3Elem17Elem5Elem3(Variables theVariables) : base(8473285500738928771,theVariables) //Element
 	{
 	// Initialize the Data Transport
-	fieldData = new DataTransport(8473285500738928771,"Register Number",DisplayLocations.Hex,DisplayAlignment.Left);
+	fieldData = new DataTransport(8473285500738928771,"Register Number",DisplayLocations.both,DisplayAlignment.Left);
 	DisplayFormat = (DisplayTypes)2;
 
 	fi = new FieldInformation();
-	fi.Variability = FieldInformation.FieldVariability.Variable;
+	fi.Variability = FieldInformation.FieldVariability.User;
 	int index = 0;
 	fi.Length = 6;
-	fi.Visibility = DisplayLocations.Hex;
+	fi.Visibility = DisplayLocations.both;
 	index++;
 	// Display Types are based on length
 		if (fi.Length > 64)
@@ -383,7 +383,7 @@ private FieldInformation fi;
 		}
 		else
 		{
-			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Binary,(DisplayTypes)1};
+			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Decimal,(DisplayTypes)1};
 		}
 
 	}
@@ -428,7 +428,7 @@ private FieldInformation fi;
 public override ArrayList GetProtocolStructure()
 {
 	ArrayList visuals = new ArrayList();
-	visuals.Add(new DataTransport(8473285500738928771,"Register Number",DisplayLocations.Hex,DisplayAlignment.Left));
+	visuals.Add(new DataTransport(8473285500738928771,"Register Number",DisplayLocations.both,DisplayAlignment.Left));
 
 	return visuals;
 }
@@ -458,14 +458,14 @@ private FieldInformation fi;
 	public Elem3Elem17Elem5Elem4(Variables theVariables) : base(8473285500738928772,theVariables) //Element
 	{
 	// Initialize the Data Transport
-	fieldData = new DataTransport(8473285500738928772,"Reserved",DisplayLocations.Hex,DisplayAlignment.Left);
+	fieldData = new DataTransport(8473285500738928772,"Reserved",DisplayLocations.both,DisplayAlignment.Left);
 	DisplayFormat = (DisplayTypes)1;
 
 	fi = new FieldInformation();
-	fi.Variability = FieldInformation.FieldVariability.Variable;
+	fi.Variability = FieldInformation.FieldVariability.User;
 	int index = 0;
 	fi.Length = 2;
-	fi.Visibility = DisplayLocations.Hex;
+	fi.Visibility = DisplayLocations.both;
 	index++;
 	// Display Types are based on length
 		if (fi.Length > 64)
@@ -474,7 +474,7 @@ private FieldInformation fi;
 		}
 		else
 		{
-			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Binary,(DisplayTypes)1};
+			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Decimal,(DisplayTypes)1};
 		}
 
 	}
@@ -522,7 +522,7 @@ private FieldInformation fi;
 public override ArrayList GetProtocolStructure()
 {
 	ArrayList visuals = new ArrayList();
-	visuals.Add(new DataTransport(8473285500738928772,"Reserved",DisplayLocations.Hex,DisplayAlignment.Left));
+	visuals.Add(new DataTransport(8473285500738928772,"Reserved",DisplayLocations.both,DisplayAlignment.Left));
 
 	return visuals;
 }
@@ -697,14 +697,14 @@ private FieldInformation fi;
 	public Elem3Elem18Elem0Elem0(Variables theVariables) : base(8473285500738928775,theVariables) //Element
 	{
 	// Initialize the Data Transport
-	fieldData = new DataTransport(8473285500738928775,"Bus Number (Requester)",DisplayLocations.Hex,DisplayAlignment.Left);
+	fieldData = new DataTransport(8473285500738928775,"Bus Number (Requester)",DisplayLocations.both,DisplayAlignment.Left);
 	DisplayFormat = (DisplayTypes)0;
 
 	fi = new FieldInformation();
-	fi.Variability = FieldInformation.FieldVariability.Variable;
+	fi.Variability = FieldInformation.FieldVariability.User;
 	int index = 0;
 	fi.Length = 8;
-	fi.Visibility = DisplayLocations.Hex;
+	fi.Visibility = DisplayLocations.both;
 	index++;
 	// Display Types are based on length
 		if (fi.Length > 64)
@@ -713,7 +713,7 @@ private FieldInformation fi;
 		}
 		else
 		{
-			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Binary,(DisplayTypes)1};
+			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Decimal,(DisplayTypes)1};
 		}
 
 	}
@@ -767,7 +767,7 @@ private FieldInformation fi;
 public override ArrayList GetProtocolStructure()
 {
 	ArrayList visuals = new ArrayList();
-	visuals.Add(new DataTransport(8473285500738928775,"Bus Number (Requester)",DisplayLocations.Hex,DisplayAlignment.Left));
+	visuals.Add(new DataTransport(8473285500738928775,"Bus Number (Requester)",DisplayLocations.both,DisplayAlignment.Left));
 
 	return visuals;
 }
@@ -796,14 +796,14 @@ private FieldInformation fi;
 	public Elem3Elem18Elem0Elem1(Variables theVariables) : base(8473285500738928776,theVariables) //Element
 	{
 	// Initialize the Data Transport
-	fieldData = new DataTransport(8473285500738928776,"Device Number (Requester)",DisplayLocations.Hex,DisplayAlignment.Left);
+	fieldData = new DataTransport(8473285500738928776,"Device Number (Requester)",DisplayLocations.both,DisplayAlignment.Left);
 	DisplayFormat = (DisplayTypes)0;
 
 	fi = new FieldInformation();
-	fi.Variability = FieldInformation.FieldVariability.Variable;
+	fi.Variability = FieldInformation.FieldVariability.User;
 	int index = 0;
 	fi.Length = 5;
-	fi.Visibility = DisplayLocations.Hex;
+	fi.Visibility = DisplayLocations.both;
 	index++;
 	// Display Types are based on length
 		if (fi.Length > 64)
@@ -812,7 +812,7 @@ private FieldInformation fi;
 		}
 		else
 		{
-			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Binary,(DisplayTypes)1};
+			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Decimal,(DisplayTypes)1};
 		}
 
 	}
@@ -862,7 +862,7 @@ private FieldInformation fi;
 public override ArrayList GetProtocolStructure()
 {
 	ArrayList visuals = new ArrayList();
-	visuals.Add(new DataTransport(8473285500738928776,"Device Number (Requester)",DisplayLocations.Hex,DisplayAlignment.Left));
+	visuals.Add(new DataTransport(8473285500738928776,"Device Number (Requester)",DisplayLocations.both,DisplayAlignment.Left));
 
 	return visuals;
 }
@@ -891,14 +891,14 @@ private FieldInformation fi;
 	public Elem3Elem18Elem0Elem2(Variables theVariables) : base(8473285500738928777,theVariables) //Element
 	{
 	// Initialize the Data Transport
-	fieldData = new DataTransport(8473285500738928777,"Function Number (Requester)",DisplayLocations.Hex,DisplayAlignment.Left);
+	fieldData = new DataTransport(8473285500738928777,"Function Number (Requester)",DisplayLocations.both,DisplayAlignment.Left);
 	DisplayFormat = (DisplayTypes)0;
 
 	fi = new FieldInformation();
-	fi.Variability = FieldInformation.FieldVariability.Variable;
+	fi.Variability = FieldInformation.FieldVariability.User;
 	int index = 0;
 	fi.Length = 3;
-	fi.Visibility = DisplayLocations.Hex;
+	fi.Visibility = DisplayLocations.both;
 	index++;
 	// Display Types are based on length
 		if (fi.Length > 64)
@@ -907,7 +907,7 @@ private FieldInformation fi;
 		}
 		else
 		{
-			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Binary,(DisplayTypes)1};
+			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Decimal,(DisplayTypes)1};
 		}
 
 	}
@@ -957,7 +957,7 @@ private FieldInformation fi;
 public override ArrayList GetProtocolStructure()
 {
 	ArrayList visuals = new ArrayList();
-	visuals.Add(new DataTransport(8473285500738928777,"Function Number (Requester)",DisplayLocations.Hex,DisplayAlignment.Left));
+	visuals.Add(new DataTransport(8473285500738928777,"Function Number (Requester)",DisplayLocations.both,DisplayAlignment.Left));
 
 	return visuals;
 }
@@ -981,7 +981,7 @@ private DataTransport fieldData;
 #region Library-Defined Methods
 public Elem3Elem18Elem0(Variables theVariables) : base(8473285500738928774, theVariables) //Element
 {
-	fieldData = new DataTransport(8473285500738928774,"Requester ID",DisplayLocations.Hex,DisplayAlignment.Left);
+	fieldData = new DataTransport(8473285500738928774,"Requester ID",DisplayLocations.both,DisplayAlignment.Left);
 	fieldData.DisplayType = DisplayTypes.Hex;
 
 	// The order must be bus, device, then function. Bus resets ReqID, and the other two OR into
@@ -1003,9 +1003,9 @@ public Elem3Elem18Elem0(Variables theVariables) : base(8473285500738928774, theV
 	public override FieldInformation GetFieldInformation()
 	{
 		FieldInformation fi = new FieldInformation();
-		fi.Variability = FieldInformation.FieldVariability.Variable;
+		fi.Variability = FieldInformation.FieldVariability.User;
 		fi.Length = (ushort)fieldData.RawLength;
-		fi.Visibility = DisplayLocations.Hex;
+		fi.Visibility = DisplayLocations.both;
 		return fi;
 	}
 	#endregion
@@ -1091,7 +1091,7 @@ public Elem3Elem18Elem0(Variables theVariables) : base(8473285500738928774, theV
 	{
 		ArrayList visuals = new ArrayList();
 		DataTransport rval;
-		rval = new DataTransport(8473285500738928774,"Requester ID",DisplayLocations.Hex,DisplayAlignment.Left);
+		rval = new DataTransport(8473285500738928774,"Requester ID",DisplayLocations.both,DisplayAlignment.Left);
 
 		foreach(Element e in Elems)
 		{
@@ -1124,14 +1124,14 @@ private FieldInformation fi;
 	public Elem3Elem18Elem1(Variables theVariables) : base(8473285500738928778,theVariables) //Element
 	{
 	// Initialize the Data Transport
-	fieldData = new DataTransport(8473285500738928778,"Tag",DisplayLocations.Hex,DisplayAlignment.Left);
+	fieldData = new DataTransport(8473285500738928778,"Tag",DisplayLocations.both,DisplayAlignment.Left);
 	DisplayFormat = (DisplayTypes)0;
 
 	fi = new FieldInformation();
-	fi.Variability = FieldInformation.FieldVariability.Variable;
+	fi.Variability = FieldInformation.FieldVariability.User;
 	int index = 0;
 	fi.Length = 8;
-	fi.Visibility = DisplayLocations.Hex;
+	fi.Visibility = DisplayLocations.both;
 	index++;
 	// Display Types are based on length
 		if (fi.Length > 64)
@@ -1140,7 +1140,7 @@ private FieldInformation fi;
 		}
 		else
 		{
-			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Binary,(DisplayTypes)1};
+			fi.SupportedDisplayTypes = new DisplayTypes[3]{DisplayTypes.Hex,DisplayTypes.Decimal,(DisplayTypes)1};
 		}
 
 	}
@@ -1188,7 +1188,7 @@ private FieldInformation fi;
 public override ArrayList GetProtocolStructure()
 {
 	ArrayList visuals = new ArrayList();
-	visuals.Add(new DataTransport(8473285500738928778,"Tag",DisplayLocations.Hex,DisplayAlignment.Left));
+	visuals.Add(new DataTransport(8473285500738928778,"Tag",DisplayLocations.both,DisplayAlignment.Left));
 
 	return visuals;
 }
