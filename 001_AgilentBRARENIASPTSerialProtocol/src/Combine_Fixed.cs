@@ -7,12 +7,12 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		private FieldInformation fi;
 		public Elem7(Variables theVariables) : base(10920377524617805843UL, theVariables)
 		{
-			fieldData = new DataTransport(10920377524617805843UL, "LCRC", DisplayLocations.Both, DisplayAlignment.Left);
+			fieldData = new DataTransport(10920377524617805843UL, "LCRC", DisplayLocations.both, DisplayAlignment.Left);
 			DisplayFormat = DisplayTypes.Hex;
 			fi = new FieldInformation();
-			fi.Variability = FieldInformation.FieldVariability.Fixed;
+			fi.Variability = FieldInformation.FieldVariability.User;
 			fi.Length = 1;
-			fi.Visibility = DisplayLocations.Both;
+			fi.Visibility = DisplayLocations.both;
 			fi.KnownValues = new FieldInformation.KnownValueType[2];
 			// A new byte[1] holds 0, so "Correct" is byte 0 and "Incorrect" is byte 1. These must
 			// stay in line with the byte values compared in the matching Value1 and Value2 Check
@@ -22,14 +22,14 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			{
 				1
 			}, 21, fi.Length);
-			// Length is fixed at 1, so this branch is never taken and Binary is always offered.
+			// Length is fixed at 1, so this branch is never taken and Decimal is always offered.
 			// The same holds for every decoder in this file.
 			if (fi.Length > 64)
 			{
 				fi.SupportedDisplayTypes = new DisplayTypes[2]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Ascii
+					DisplayTypes.Binary
 				};
 			}
 			else
@@ -37,8 +37,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[3]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Binary,
-					DisplayTypes.Ascii
+					DisplayTypes.Decimal,
+					DisplayTypes.Binary
 				};
 			}
 		}
@@ -100,7 +100,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			ArrayList arrayList = new ArrayList();
 			// Each call builds a fresh DataTransport with the same id and name as fieldData, so
 			// callers never get the live field state.
-			arrayList.Add(new DataTransport(10920377524617805843UL, "LCRC", DisplayLocations.Both, DisplayAlignment.Left));
+			arrayList.Add(new DataTransport(10920377524617805843UL, "LCRC", DisplayLocations.both, DisplayAlignment.Left));
 			return arrayList;
 		}
 	}
@@ -161,12 +161,12 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		/// </summary>
 		public Elem8(Variables theVariables) : base(10920377524617805846UL, theVariables)
 		{
-			fieldData = new DataTransport(10920377524617805846UL, "Disparity", DisplayLocations.Both, DisplayAlignment.Left);
+			fieldData = new DataTransport(10920377524617805846UL, "Disparity", DisplayLocations.both, DisplayAlignment.Left);
 			DisplayFormat = DisplayTypes.Hex;
 			fi = new FieldInformation();
-			fi.Variability = FieldInformation.FieldVariability.Fixed;
+			fi.Variability = FieldInformation.FieldVariability.User;
 			fi.Length = 1;
-			fi.Visibility = DisplayLocations.Both;
+			fi.Visibility = DisplayLocations.both;
 			fi.KnownValues = new FieldInformation.KnownValueType[2];
 			fi.KnownValues[0] = new FieldInformation.KnownValueType("Correct", (object)new byte[1], 23, fi.Length);
 			fi.KnownValues[1] = new FieldInformation.KnownValueType("Incorrect", (object)new byte[1]
@@ -178,7 +178,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[2]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Ascii
+					DisplayTypes.Binary
 				};
 			}
 			else
@@ -186,8 +186,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[3]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Binary,
-					DisplayTypes.Ascii
+					DisplayTypes.Decimal,
+					DisplayTypes.Binary
 				};
 			}
 		}
@@ -235,7 +235,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList arrayList = new ArrayList();
-			arrayList.Add(new DataTransport(10920377524617805846UL, "Disparity", DisplayLocations.Both, DisplayAlignment.Left));
+			arrayList.Add(new DataTransport(10920377524617805846UL, "Disparity", DisplayLocations.both, DisplayAlignment.Left));
 			return arrayList;
 		}
 	}
@@ -285,12 +285,12 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		private FieldInformation fi;
 		public Elem9(Variables theVariables) : base(10920377524617805849UL, theVariables)
 		{
-			fieldData = new DataTransport(10920377524617805849UL, "Payload Size", DisplayLocations.Both, DisplayAlignment.Left);
+			fieldData = new DataTransport(10920377524617805849UL, "Payload Size", DisplayLocations.both, DisplayAlignment.Left);
 			DisplayFormat = DisplayTypes.Hex;
 			fi = new FieldInformation();
-			fi.Variability = FieldInformation.FieldVariability.Fixed;
+			fi.Variability = FieldInformation.FieldVariability.User;
 			fi.Length = 1;
-			fi.Visibility = DisplayLocations.Both;
+			fi.Visibility = DisplayLocations.both;
 			fi.KnownValues = new FieldInformation.KnownValueType[2];
 			fi.KnownValues[0] = new FieldInformation.KnownValueType("Correct", (object)new byte[1], 26, fi.Length);
 			fi.KnownValues[1] = new FieldInformation.KnownValueType("Incorrect", (object)new byte[1]
@@ -302,7 +302,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[2]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Ascii
+					DisplayTypes.Binary
 				};
 			}
 			else
@@ -310,8 +310,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[3]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Binary,
-					DisplayTypes.Ascii
+					DisplayTypes.Decimal,
+					DisplayTypes.Binary
 				};
 			}
 		}
@@ -360,7 +360,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList arrayList = new ArrayList();
-			arrayList.Add(new DataTransport(10920377524617805849UL, "Payload Size", DisplayLocations.Both, DisplayAlignment.Left));
+			arrayList.Add(new DataTransport(10920377524617805849UL, "Payload Size", DisplayLocations.both, DisplayAlignment.Left));
 			return arrayList;
 		}
 	}
@@ -410,12 +410,12 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		private FieldInformation fi;
 		public Elem10(Variables theVariables) : base(10920377524617805852UL, theVariables)
 		{
-			fieldData = new DataTransport(10920377524617805852UL, "TLP Poisoned", DisplayLocations.Both, DisplayAlignment.Left);
+			fieldData = new DataTransport(10920377524617805852UL, "TLP Poisoned", DisplayLocations.both, DisplayAlignment.Left);
 			DisplayFormat = DisplayTypes.Hex;
 			fi = new FieldInformation();
-			fi.Variability = FieldInformation.FieldVariability.Fixed;
+			fi.Variability = FieldInformation.FieldVariability.User;
 			fi.Length = 1;
-			fi.Visibility = DisplayLocations.Both;
+			fi.Visibility = DisplayLocations.both;
 			fi.KnownValues = new FieldInformation.KnownValueType[2];
 			// Known values 0 and 1 are labelled Disabled and Enabled rather than Correct and
 			// Incorrect, because this byte is a switch. The labels must match the strings set in
@@ -430,7 +430,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[2]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Ascii
+					DisplayTypes.Binary
 				};
 			}
 			else
@@ -438,8 +438,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[3]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Binary,
-					DisplayTypes.Ascii
+					DisplayTypes.Decimal,
+					DisplayTypes.Binary
 				};
 			}
 		}
@@ -485,7 +485,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList arrayList = new ArrayList();
-			arrayList.Add(new DataTransport(10920377524617805852UL, "TLP Poisoned", DisplayLocations.Both, DisplayAlignment.Left));
+			arrayList.Add(new DataTransport(10920377524617805852UL, "TLP Poisoned", DisplayLocations.both, DisplayAlignment.Left));
 			return arrayList;
 		}
 	}
@@ -535,12 +535,12 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		private FieldInformation fi;
 		public Elem11(Variables theVariables) : base(10920377524617805855UL, theVariables)
 		{
-			fieldData = new DataTransport(10920377524617805855UL, "TLP Nullified", DisplayLocations.Both, DisplayAlignment.Left);
+			fieldData = new DataTransport(10920377524617805855UL, "TLP Nullified", DisplayLocations.both, DisplayAlignment.Left);
 			DisplayFormat = DisplayTypes.Hex;
 			fi = new FieldInformation();
-			fi.Variability = FieldInformation.FieldVariability.Fixed;
+			fi.Variability = FieldInformation.FieldVariability.User;
 			fi.Length = 1;
-			fi.Visibility = DisplayLocations.Both;
+			fi.Visibility = DisplayLocations.both;
 			fi.KnownValues = new FieldInformation.KnownValueType[2];
 			fi.KnownValues[0] = new FieldInformation.KnownValueType("Disabled", (object)new byte[1], 32, fi.Length);
 			fi.KnownValues[1] = new FieldInformation.KnownValueType("Enabled", (object)new byte[1]
@@ -552,7 +552,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[2]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Ascii
+					DisplayTypes.Binary
 				};
 			}
 			else
@@ -560,8 +560,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[3]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Binary,
-					DisplayTypes.Ascii
+					DisplayTypes.Decimal,
+					DisplayTypes.Binary
 				};
 			}
 		}
@@ -606,7 +606,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList arrayList = new ArrayList();
-			arrayList.Add(new DataTransport(10920377524617805855UL, "TLP Nullified", DisplayLocations.Both, DisplayAlignment.Left));
+			arrayList.Add(new DataTransport(10920377524617805855UL, "TLP Nullified", DisplayLocations.both, DisplayAlignment.Left));
 			return arrayList;
 		}
 	}
@@ -653,12 +653,12 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		private FieldInformation fi;
 		public Elem12(Variables theVariables) : base(10920377524617805858UL, theVariables)
 		{
-			fieldData = new DataTransport(10920377524617805858UL, "Replace STP", DisplayLocations.Both, DisplayAlignment.Left);
+			fieldData = new DataTransport(10920377524617805858UL, "Replace STP", DisplayLocations.both, DisplayAlignment.Left);
 			DisplayFormat = DisplayTypes.Hex;
 			fi = new FieldInformation();
-			fi.Variability = FieldInformation.FieldVariability.Fixed;
+			fi.Variability = FieldInformation.FieldVariability.User;
 			fi.Length = 1;
-			fi.Visibility = DisplayLocations.Both;
+			fi.Visibility = DisplayLocations.both;
 			fi.KnownValues = new FieldInformation.KnownValueType[2];
 			fi.KnownValues[0] = new FieldInformation.KnownValueType("Disabled", (object)new byte[1], 35, fi.Length);
 			fi.KnownValues[1] = new FieldInformation.KnownValueType("Enabled", (object)new byte[1]
@@ -670,7 +670,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[2]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Ascii
+					DisplayTypes.Binary
 				};
 			}
 			else
@@ -678,8 +678,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[3]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Binary,
-					DisplayTypes.Ascii
+					DisplayTypes.Decimal,
+					DisplayTypes.Binary
 				};
 			}
 		}
@@ -725,7 +725,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList arrayList = new ArrayList();
-			arrayList.Add(new DataTransport(10920377524617805858UL, "Replace STP", DisplayLocations.Both, DisplayAlignment.Left));
+			arrayList.Add(new DataTransport(10920377524617805858UL, "Replace STP", DisplayLocations.both, DisplayAlignment.Left));
 			return arrayList;
 		}
 	}
@@ -772,12 +772,12 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		private FieldInformation fi;
 		public Elem13(Variables theVariables) : base(10920377524617805861UL, theVariables)
 		{
-			fieldData = new DataTransport(10920377524617805861UL, "Replace END", DisplayLocations.Both, DisplayAlignment.Left);
+			fieldData = new DataTransport(10920377524617805861UL, "Replace END", DisplayLocations.both, DisplayAlignment.Left);
 			DisplayFormat = DisplayTypes.Hex;
 			fi = new FieldInformation();
-			fi.Variability = FieldInformation.FieldVariability.Fixed;
+			fi.Variability = FieldInformation.FieldVariability.User;
 			fi.Length = 1;
-			fi.Visibility = DisplayLocations.Both;
+			fi.Visibility = DisplayLocations.both;
 			fi.KnownValues = new FieldInformation.KnownValueType[2];
 			fi.KnownValues[0] = new FieldInformation.KnownValueType("Disabled", (object)new byte[1], 38, fi.Length);
 			fi.KnownValues[1] = new FieldInformation.KnownValueType("Enabled", (object)new byte[1]
@@ -789,7 +789,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[2]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Ascii
+					DisplayTypes.Binary
 				};
 			}
 			else
@@ -797,8 +797,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[3]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Binary,
-					DisplayTypes.Ascii
+					DisplayTypes.Decimal,
+					DisplayTypes.Binary
 				};
 			}
 		}
@@ -842,7 +842,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList arrayList = new ArrayList();
-			arrayList.Add(new DataTransport(10920377524617805861UL, "Replace END", DisplayLocations.Both, DisplayAlignment.Left));
+			arrayList.Add(new DataTransport(10920377524617805861UL, "Replace END", DisplayLocations.both, DisplayAlignment.Left));
 			return arrayList;
 		}
 	}
@@ -888,12 +888,12 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		private FieldInformation fi;
 		public Elem14(Variables theVariables) : base(10920377524617805864UL, theVariables)
 		{
-			fieldData = new DataTransport(10920377524617805864UL, "Offset Sequence Number", DisplayLocations.Both, DisplayAlignment.Left);
+			fieldData = new DataTransport(10920377524617805864UL, "Offset Sequence Number", DisplayLocations.both, DisplayAlignment.Left);
 			DisplayFormat = DisplayTypes.Hex;
 			fi = new FieldInformation();
-			fi.Variability = FieldInformation.FieldVariability.Fixed;
+			fi.Variability = FieldInformation.FieldVariability.User;
 			fi.Length = 1;
-			fi.Visibility = DisplayLocations.Both;
+			fi.Visibility = DisplayLocations.both;
 			fi.KnownValues = new FieldInformation.KnownValueType[2];
 			fi.KnownValues[0] = new FieldInformation.KnownValueType("Disabled", (object)new byte[1], 41, fi.Length);
 			fi.KnownValues[1] = new FieldInformation.KnownValueType("Enabled", (object)new byte[1]
@@ -905,7 +905,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[2]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Ascii
+					DisplayTypes.Binary
 				};
 			}
 			else
@@ -913,8 +913,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				fi.SupportedDisplayTypes = new DisplayTypes[3]
 				{
 					DisplayTypes.Hex,
-					DisplayTypes.Binary,
-					DisplayTypes.Ascii
+					DisplayTypes.Decimal,
+					DisplayTypes.Binary
 				};
 			}
 		}
@@ -962,7 +962,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList arrayList = new ArrayList();
-			arrayList.Add(new DataTransport(10920377524617805864UL, "Offset Sequence Number", DisplayLocations.Both, DisplayAlignment.Left));
+			arrayList.Add(new DataTransport(10920377524617805864UL, "Offset Sequence Number", DisplayLocations.both, DisplayAlignment.Left));
 			return arrayList;
 		}
 	}
@@ -1005,6 +1005,85 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 				TheVariables.ErrorVariable.Add("Discard Completion");
 			}
 			return flag;
+		}
+	}
+	public class Elem15 : Field
+	{
+		private FieldInformation fi;
+		public Elem15(Variables theVariables) : base(10920377524617805867UL, theVariables)
+		{
+			fieldData = new DataTransport(10920377524617805867UL, "Discard Completion", DisplayLocations.both, DisplayAlignment.Left);
+			DisplayFormat = DisplayTypes.Hex;
+			fi = new FieldInformation();
+			fi.Variability = FieldInformation.FieldVariability.User;
+			fi.Length = 1;
+			fi.Visibility = DisplayLocations.both;
+			fi.KnownValues = new FieldInformation.KnownValueType[2];
+			fi.KnownValues[0] = new FieldInformation.KnownValueType("Disabled", (object)new byte[1], 44, fi.Length);
+			fi.KnownValues[1] = new FieldInformation.KnownValueType("Enabled", (object)new byte[1]
+			{
+				1
+			}, 45, fi.Length);
+			if (fi.Length > 64)
+			{
+				fi.SupportedDisplayTypes = new DisplayTypes[2]
+				{
+					DisplayTypes.Hex,
+					DisplayTypes.Binary
+				};
+			}
+			else
+			{
+				fi.SupportedDisplayTypes = new DisplayTypes[3]
+				{
+					DisplayTypes.Hex,
+					DisplayTypes.Decimal,
+					DisplayTypes.Binary
+				};
+			}
+		}
+		public override void FillElementList(ObjectHashTable ElementList)
+		{
+			ElementList.Add("Discard Completion", this);
+		}
+		public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
+		{
+			valid = false;
+			int num = data.Length - dataPtr;
+			fieldData.RawLength = 1;
+			if (!ignoreBufferUnderrun && num < fieldData.RawLength)
+			{
+				return false;
+			}
+			fieldData.SetField(data, mask, dataPtr);
+			dataPtr += fieldData.RawLength;
+			valid = true;
+			fieldData.Error = "";
+			fieldData.ValueDescription = "";
+			if (Elem15Value1.Check(fieldData.RawValue, TheVariables))
+			{
+				fieldData.ValueDescription = "Disabled";
+				return true;
+			}
+			else if (Elem15Value2.Check(fieldData.RawValue, TheVariables))
+			{
+				fieldData.ValueDescription = "Enabled";
+				return true;
+			}
+			else
+			{
+				return true;
+			}
+		}
+		public override FieldInformation GetFieldInformation()
+		{
+			return fi;
+		}
+		public override ArrayList GetProtocolStructure()
+		{
+			ArrayList arrayList = new ArrayList();
+			arrayList.Add(new DataTransport(10920377524617805867UL, "Discard Completion", DisplayLocations.both, DisplayAlignment.Left));
+			return arrayList;
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Agilent.BRARENIA.Common;
 using Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses;
 
 namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
@@ -136,7 +135,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override DisplayTypes DisplayFormat
 		{
 			set {}
-			get {return DisplayTypes.FILL;}
+			get {return DisplayTypes.Invalid;}
 		}
 	}
 	
@@ -201,8 +200,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 	{
 		public TrashField(Variables theVariables) : base(10920377524617871359ul, theVariables)
 		{
-			this.fieldData = new DataTransport(10920377524617871359ul, "Unconsumed data", DisplayLocations.ADF, DisplayAlignment.LEFT);
-			this.fieldData.DisplayType = DisplayTypes.BINARY;
+			this.fieldData = new DataTransport(10920377524617871359ul, "Unconsumed data", DisplayLocations.both, DisplayAlignment.Left);
+			this.fieldData.DisplayType = DisplayTypes.Hex;
 		}
 	
 		public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
@@ -231,11 +230,11 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override FieldInformation GetFieldInformation()
 		{
 			FieldInformation ret = new FieldInformation();
-			ret.Variability = FieldInformation.FieldVariability.FIXED;
+			ret.Variability = FieldInformation.FieldVariability.User;
 			// Guards the cast against a negative RawLength. RawLength is 0 when no data was
 			// consumed.
 			ret.Length = (ushort)Math.Max(this.fieldData.RawLength, 0);
-			ret.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.ASCII, DisplayTypes.HEX};
+			ret.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.String, DisplayTypes.Binary};
 			return ret;
 		}
 		
@@ -247,7 +246,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList ret = new ArrayList();
-			ret.Add(new DataTransport(10920377524617871359ul, "Unconsumed data", DisplayLocations.ADF, DisplayAlignment.LEFT));
+			ret.Add(new DataTransport(10920377524617871359ul, "Unconsumed data", DisplayLocations.both, DisplayAlignment.Left));
 			return ret;
 		}
 	}
@@ -299,20 +298,20 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 		FieldInformation fi;
 		public Elem0(Variables theVariables) : base(10920377524617805825ul, theVariables)
 		{
-			this.fieldData = new DataTransport(10920377524617805825ul, "Completion Status", DisplayLocations.ADF, DisplayAlignment.LEFT);
-			this.DisplayFormat = DisplayTypes.HEX;
+			this.fieldData = new DataTransport(10920377524617805825ul, "Completion Status", DisplayLocations.both, DisplayAlignment.Left);
+			this.DisplayFormat = DisplayTypes.Binary;
 			
 fi = new FieldInformation();
-fi.Variability = FieldInformation.FieldVariability.FIXED;
+fi.Variability = FieldInformation.FieldVariability.User;
 int fipos = 0;
-fi.Length = 3; fi.Visibility = Agilent.BRARENIA.Common.DisplayLocations.ADF; fipos++;fi.KnownValues = new FieldInformation.KnownValueType[]{new FieldInformation.KnownValueType("Successful Completion (SC)", new byte[]{0x00}, 2, fi.Length), new FieldInformation.KnownValueType("Unsupported Request (UR)", new byte[]{0x01}, 3, fi.Length), new FieldInformation.KnownValueType("Configuration Request Retry Status (CRS)", new byte[]{0x02}, 4, fi.Length), new FieldInformation.KnownValueType("Completer Abort (CA)", new byte[]{0x04}, 5, fi.Length)};
+fi.Length = 3; fi.Visibility = DisplayLocations.both; fipos++;fi.KnownValues = new FieldInformation.KnownValueType[]{new FieldInformation.KnownValueType("Successful Completion (SC)", new byte[]{0x00}, 2, fi.Length), new FieldInformation.KnownValueType("Unsupported Request (UR)", new byte[]{0x01}, 3, fi.Length), new FieldInformation.KnownValueType("Configuration Request Retry Status (CRS)", new byte[]{0x02}, 4, fi.Length), new FieldInformation.KnownValueType("Completer Abort (CA)", new byte[]{0x04}, 5, fi.Length)};
 
 // No field here is longer than 64, so DECIMAL is always offered. The branch only matters for wider
 // fields.
 if (fi.Length > 64)
-fi.SupportedDisplayTypes = new Agilent.BRARENIA.Common.DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.HEX};
+fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 else
-fi.SupportedDisplayTypes = new Agilent.BRARENIA.Common.DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.DECIMAL, DisplayTypes.HEX};
+fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 
 ;
 		}
@@ -362,7 +361,7 @@ else
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList ret = new ArrayList();
-			ret.Add(new DataTransport(10920377524617805825ul, "Completion Status", DisplayLocations.ADF, DisplayAlignment.LEFT));
+			ret.Add(new DataTransport(10920377524617805825ul, "Completion Status", DisplayLocations.both, DisplayAlignment.Left));
 			return ret;
 		}
 	}
@@ -372,17 +371,17 @@ else
 		FieldInformation fi;
 		public Elem1(Variables theVariables) : base(10920377524617805830ul, theVariables)
 		{
-			this.fieldData = new DataTransport(10920377524617805830ul, "Read Completion Boundary", DisplayLocations.ADF, DisplayAlignment.LEFT);
-			this.DisplayFormat = DisplayTypes.DECIMAL;
+			this.fieldData = new DataTransport(10920377524617805830ul, "Read Completion Boundary", DisplayLocations.both, DisplayAlignment.Left);
+			this.DisplayFormat = DisplayTypes.Decimal;
 			
 fi = new FieldInformation();
-fi.Variability = FieldInformation.FieldVariability.FIXED;
+fi.Variability = FieldInformation.FieldVariability.User;
 int fipos = 0;
-fi.Length = 6; fi.Visibility = Agilent.BRARENIA.Common.DisplayLocations.ADF; fipos++;
+fi.Length = 6; fi.Visibility = DisplayLocations.both; fipos++;
 if (fi.Length > 64)
-fi.SupportedDisplayTypes = new Agilent.BRARENIA.Common.DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.HEX};
+fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 else
-fi.SupportedDisplayTypes = new Agilent.BRARENIA.Common.DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.DECIMAL, DisplayTypes.HEX};
+fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 
 ;
 		}
@@ -421,7 +420,7 @@ return true;
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList ret = new ArrayList();
-			ret.Add(new DataTransport(10920377524617805830ul, "Read Completion Boundary", DisplayLocations.ADF, DisplayAlignment.LEFT));
+			ret.Add(new DataTransport(10920377524617805830ul, "Read Completion Boundary", DisplayLocations.both, DisplayAlignment.Left));
 			return ret;
 		}
 	}
@@ -431,17 +430,17 @@ return true;
 		FieldInformation fi;
 		public Elem2(Variables theVariables) : base(10920377524617805831ul, theVariables)
 		{
-			this.fieldData = new DataTransport(10920377524617805831ul, "Read Completion Boundary", DisplayLocations.ADF, DisplayAlignment.LEFT);
-			this.DisplayFormat = DisplayTypes.DECIMAL;
+			this.fieldData = new DataTransport(10920377524617805831ul, "Read Completion Boundary", DisplayLocations.both, DisplayAlignment.Left);
+			this.DisplayFormat = DisplayTypes.Decimal;
 			
 fi = new FieldInformation();
-fi.Variability = FieldInformation.FieldVariability.FIXED;
+fi.Variability = FieldInformation.FieldVariability.User;
 int fipos = 0;
-fi.Length = 6; fi.Visibility = Agilent.BRARENIA.Common.DisplayLocations.ADF; fipos++;
+fi.Length = 6; fi.Visibility = DisplayLocations.both; fipos++;
 if (fi.Length > 64)
-fi.SupportedDisplayTypes = new Agilent.BRARENIA.Common.DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.HEX};
+fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 else
-fi.SupportedDisplayTypes = new Agilent.BRARENIA.Common.DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.DECIMAL, DisplayTypes.HEX};
+fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 
 ;
 		}
@@ -477,7 +476,7 @@ return true;
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList ret = new ArrayList();
-			ret.Add(new DataTransport(10920377524617805831ul, "Read Completion Boundary", DisplayLocations.ADF, DisplayAlignment.LEFT));
+			ret.Add(new DataTransport(10920377524617805831ul, "Read Completion Boundary", DisplayLocations.both, DisplayAlignment.Left));
 			return ret;
 		}
 	}
@@ -487,17 +486,17 @@ return true;
 		FieldInformation fi;
 		public Elem3(Variables theVariables) : base(10920377524617805832ul, theVariables)
 		{
-			this.fieldData = new DataTransport(10920377524617805832ul, "Repeat", DisplayLocations.ADF, DisplayAlignment.LEFT);
-			this.DisplayFormat = DisplayTypes.DECIMAL;
+			this.fieldData = new DataTransport(10920377524617805832ul, "Repeat", DisplayLocations.both, DisplayAlignment.Left);
+			this.DisplayFormat = DisplayTypes.Decimal;
 			
 fi = new FieldInformation();
-fi.Variability = FieldInformation.FieldVariability.FIXED;
+fi.Variability = FieldInformation.FieldVariability.User;
 int fipos = 0;
-fi.Length = 8; fi.Visibility = Agilent.BRARENIA.Common.DisplayLocations.ADF; fipos++;
+fi.Length = 8; fi.Visibility = DisplayLocations.both; fipos++;
 if (fi.Length > 64)
-fi.SupportedDisplayTypes = new Agilent.BRARENIA.Common.DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.HEX};
+fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 else
-fi.SupportedDisplayTypes = new Agilent.BRARENIA.Common.DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.DECIMAL, DisplayTypes.HEX};
+fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 
 ;
 		}
@@ -530,7 +529,7 @@ return true;
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList ret = new ArrayList();
-			ret.Add(new DataTransport(10920377524617805832ul, "Repeat", DisplayLocations.ADF, DisplayAlignment.LEFT));
+			ret.Add(new DataTransport(10920377524617805832ul, "Repeat", DisplayLocations.both, DisplayAlignment.Left));
 			return ret;
 		}
 	}
@@ -553,18 +552,18 @@ return true;
 		FieldInformation fi;
 		public Elem4(Variables theVariables) : base(10920377524617805833ul, theVariables)
 		{
-			this.fieldData = new DataTransport(10920377524617805833ul, "Priority", DisplayLocations.ADF, DisplayAlignment.LEFT);
-			this.DisplayFormat = DisplayTypes.DECIMAL;
+			this.fieldData = new DataTransport(10920377524617805833ul, "Priority", DisplayLocations.both, DisplayAlignment.Left);
+			this.DisplayFormat = DisplayTypes.Decimal;
 			
 fi = new FieldInformation();
-fi.Variability = FieldInformation.FieldVariability.FIXED;
+fi.Variability = FieldInformation.FieldVariability.User;
 int fipos = 0;
-fi.Length = 4; fi.Visibility = Agilent.BRARENIA.Common.DisplayLocations.ADF; fipos++;fi.KnownValues = new FieldInformation.KnownValueType[]{new FieldInformation.KnownValueType("Delay Enabled", new byte[]{0x00}, 10, fi.Length)};
+fi.Length = 4; fi.Visibility = DisplayLocations.both; fipos++;fi.KnownValues = new FieldInformation.KnownValueType[]{new FieldInformation.KnownValueType("Delay Enabled", new byte[]{0x00}, 10, fi.Length)};
 
 if (fi.Length > 64)
-fi.SupportedDisplayTypes = new Agilent.BRARENIA.Common.DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.HEX};
+fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 else
-fi.SupportedDisplayTypes = new Agilent.BRARENIA.Common.DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.DECIMAL, DisplayTypes.HEX};
+fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 
 ;
 		}
@@ -601,7 +600,7 @@ else
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList ret = new ArrayList();
-			ret.Add(new DataTransport(10920377524617805833ul, "Priority", DisplayLocations.ADF, DisplayAlignment.LEFT));
+			ret.Add(new DataTransport(10920377524617805833ul, "Priority", DisplayLocations.both, DisplayAlignment.Left));
 			return ret;
 		}
 	}
@@ -657,18 +656,18 @@ else
 		FieldInformation fi;
 		public Elem5(Variables theVariables) : base(10920377524617805835ul, theVariables)
 		{
-			this.fieldData = new DataTransport(10920377524617805835ul, "TLP Digest", DisplayLocations.ADF, DisplayAlignment.LEFT);
-			this.DisplayFormat = DisplayTypes.BINARY;
+			this.fieldData = new DataTransport(10920377524617805835ul, "TLP Digest", DisplayLocations.both, DisplayAlignment.Left);
+			this.DisplayFormat = DisplayTypes.Hex;
 			
 fi = new FieldInformation();
-fi.Variability = FieldInformation.FieldVariability.FIXED;
+fi.Variability = FieldInformation.FieldVariability.User;
 int fipos = 0;
-fi.Length = 2; fi.Visibility = Agilent.BRARENIA.Common.DisplayLocations.ADF; fipos++;fi.KnownValues = new FieldInformation.KnownValueType[]{new FieldInformation.KnownValueType("Absent", new byte[]{0x00}, 12, fi.Length), new FieldInformation.KnownValueType("Present", new byte[]{0x01}, 13, fi.Length), new FieldInformation.KnownValueType("Marked Present But Missing", new byte[]{0x02}, 14, fi.Length), new FieldInformation.KnownValueType("Marked Absent But Present", new byte[]{0x03}, 15, fi.Length)};
+fi.Length = 2; fi.Visibility = DisplayLocations.both; fipos++;fi.KnownValues = new FieldInformation.KnownValueType[]{new FieldInformation.KnownValueType("Absent", new byte[]{0x00}, 12, fi.Length), new FieldInformation.KnownValueType("Present", new byte[]{0x01}, 13, fi.Length), new FieldInformation.KnownValueType("Marked Present But Missing", new byte[]{0x02}, 14, fi.Length), new FieldInformation.KnownValueType("Marked Absent But Present", new byte[]{0x03}, 15, fi.Length)};
 
 if (fi.Length > 64)
-fi.SupportedDisplayTypes = new Agilent.BRARENIA.Common.DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.HEX};
+fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 else
-fi.SupportedDisplayTypes = new Agilent.BRARENIA.Common.DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.DECIMAL, DisplayTypes.HEX};
+fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 
 ;
 		}
@@ -717,7 +716,7 @@ else
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList ret = new ArrayList();
-			ret.Add(new DataTransport(10920377524617805835ul, "TLP Digest", DisplayLocations.ADF, DisplayAlignment.LEFT));
+			ret.Add(new DataTransport(10920377524617805835ul, "TLP Digest", DisplayLocations.both, DisplayAlignment.Left));
 			return ret;
 		}
 	}
@@ -748,18 +747,18 @@ else
 		FieldInformation fi;
 		public Elem6(Variables theVariables) : base(10920377524617805840ul, theVariables)
 		{
-			this.fieldData = new DataTransport(10920377524617805840ul, "ECRC", DisplayLocations.ADF, DisplayAlignment.LEFT);
-			this.DisplayFormat = DisplayTypes.BINARY;
+			this.fieldData = new DataTransport(10920377524617805840ul, "ECRC", DisplayLocations.both, DisplayAlignment.Left);
+			this.DisplayFormat = DisplayTypes.Hex;
 			
 fi = new FieldInformation();
-fi.Variability = FieldInformation.FieldVariability.FIXED;
+fi.Variability = FieldInformation.FieldVariability.User;
 int fipos = 0;
-fi.Length = 1; fi.Visibility = Agilent.BRARENIA.Common.DisplayLocations.ADF; fipos++;fi.KnownValues = new FieldInformation.KnownValueType[]{new FieldInformation.KnownValueType("Correct", new byte[]{0x00}, 17, fi.Length), new FieldInformation.KnownValueType("Incorrect", new byte[]{0x01}, 18, fi.Length)};
+fi.Length = 1; fi.Visibility = DisplayLocations.both; fipos++;fi.KnownValues = new FieldInformation.KnownValueType[]{new FieldInformation.KnownValueType("Correct", new byte[]{0x00}, 17, fi.Length), new FieldInformation.KnownValueType("Incorrect", new byte[]{0x01}, 18, fi.Length)};
 
 if (fi.Length > 64)
-fi.SupportedDisplayTypes = new Agilent.BRARENIA.Common.DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.HEX};
+fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 else
-fi.SupportedDisplayTypes = new Agilent.BRARENIA.Common.DisplayTypes[]{DisplayTypes.BINARY, DisplayTypes.DECIMAL, DisplayTypes.HEX};
+fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 
 ;
 		}
@@ -803,7 +802,7 @@ else
 		public override ArrayList GetProtocolStructure()
 		{
 			ArrayList ret = new ArrayList();
-			ret.Add(new DataTransport(10920377524617805840ul, "ECRC", DisplayLocations.ADF, DisplayAlignment.LEFT));
+			ret.Add(new DataTransport(10920377524617805840ul, "ECRC", DisplayLocations.both, DisplayAlignment.Left));
 			return ret;
 		}
 	}

@@ -162,13 +162,13 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 
 		/// <summary>
 		/// Groups have no display format of their own: setting is ignored and getting always
-		/// returns Hide.
+		/// returns Invalid.
 		/// </summary>
 		public override DisplayTypes DisplayFormat
 
 		{
 			set{}
-			get {return DisplayTypes.Hide;}
+			get {return DisplayTypes.Invalid;}
 		}
 	}
 
@@ -257,8 +257,8 @@ public class TrashField: Field
 	public TrashField(Variables theVariables): base(17683871969709260799, theVariables)
 	{
 	
-			fieldData = new DataTransport(17683871969709260799, "Unconsumed data", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default);;
-			fieldData.DisplayType = DisplayTypes.Datastream;
+			fieldData = new DataTransport(17683871969709260799, "Unconsumed data", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+			fieldData.DisplayType = DisplayTypes.Hex;
 	}
 	public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
 	{
@@ -288,11 +288,11 @@ public class TrashField: Field
 	public override FieldInformation GetFieldInformation()
 	{	
 		FieldInformation fieldInfo = new FieldInformation();
-		fieldInfo.Variability = FieldInformation.FieldVariability.Constant;
+		fieldInfo.Variability = FieldInformation.FieldVariability.User;
 		// RawLength is zero until Execute has run at least once; the cast to ushort truncates
 		// lengths above 65535.
 		fieldInfo.Length = (ushort)Math.Max(fieldData.RawLength, 0);
-		fieldInfo.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Binary, DisplayTypes.Text};
+		fieldInfo.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.String, DisplayTypes.Binary};
 		return fieldInfo; 	 
 	}
 
@@ -302,7 +302,7 @@ public class TrashField: Field
 	}
 	public override ArrayList GetProtocolStructure() {
 		ArrayList retval = new ArrayList();
-		retval.Add(new DataTransport(17683871969709260799, "Unconsumed data", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default));
+		retval.Add(new DataTransport(17683871969709260799, "Unconsumed data", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
 		return retval;
 	}
 
@@ -312,23 +312,23 @@ public class Elem0: Field
 	private FieldInformation fi;
 	public Elem0(Variables theVariables) :base(17683871969709195265, theVariables)
 	{
-		fieldData = new DataTransport(17683871969709195265, "Chunk Length Of Payload", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default);;
-		DisplayFormat = DisplayTypes.Hex;
+		fieldData = new DataTransport(17683871969709195265, "Chunk Length Of Payload", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Decimal;
 				
 			
 		fi = new FieldInformation();	
-		fi.Variability = FieldInformation.FieldVariability.Constant;
+		fi.Variability = FieldInformation.FieldVariability.User;
 int fieldCount = 0;
 				
 		fi.Length = 12;
-		fi.Visibility = DisplayLocations.Analyzer | DisplayLocations.Instrument;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
 		fieldCount++; 			 
-		// The field is 12 bits, so the branch offering Hex is always taken; fields longer than 64
-		// bits would drop Hex.
+		// The field is 12 bits, so the branch offering Decimal is always taken; fields longer than 64
+		// bits would drop Decimal.
 		if (fi.Length > 64)
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 		else
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Hex, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 	}
 	
 	public override void FillElementList(ObjectHashTable ElementList)
@@ -376,7 +376,7 @@ int fieldCount = 0;
 		}
 	public override ArrayList GetProtocolStructure() {
 		ArrayList retval = new ArrayList();
-		retval.Add(new DataTransport(17683871969709195265, "Chunk Length Of Payload", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default));
+		retval.Add(new DataTransport(17683871969709195265, "Chunk Length Of Payload", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
 		return retval;
 	}
 } //End class Elem0
@@ -386,21 +386,21 @@ public class Elem1: Field
 	private FieldInformation fi;
 	public Elem1(Variables theVariables) :base(17683871969709195266, theVariables)
 	{
-		fieldData = new DataTransport(17683871969709195266, "Repeat", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default);;
-		DisplayFormat = DisplayTypes.Hex;
+		fieldData = new DataTransport(17683871969709195266, "Repeat", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Decimal;
 				
 			
 		fi = new FieldInformation();	
-		fi.Variability = FieldInformation.FieldVariability.Constant;
+		fi.Variability = FieldInformation.FieldVariability.User;
 int fieldCount = 0;
 				
 		fi.Length = 8;
-		fi.Visibility = DisplayLocations.Analyzer | DisplayLocations.Instrument;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
 		fieldCount++; 			 
 		if (fi.Length > 64)
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 		else
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Hex, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 	}
 	
 	public override void FillElementList(ObjectHashTable ElementList)
@@ -435,7 +435,7 @@ int fieldCount = 0;
 		}
 	public override ArrayList GetProtocolStructure() {
 		ArrayList retval = new ArrayList();
-		retval.Add(new DataTransport(17683871969709195266, "Repeat", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default));
+		retval.Add(new DataTransport(17683871969709195266, "Repeat", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
 		return retval;
 	}
 } //End class Elem1
@@ -445,21 +445,21 @@ public class Elem2: Field
 	private FieldInformation fi;
 	public Elem2(Variables theVariables) :base(17683871969709195267, theVariables)
 	{
-		fieldData = new DataTransport(17683871969709195267, "Priority", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default);;
-		DisplayFormat = DisplayTypes.Hex;
+		fieldData = new DataTransport(17683871969709195267, "Priority", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Decimal;
 				
 			
 		fi = new FieldInformation();	
-		fi.Variability = FieldInformation.FieldVariability.Constant;
+		fi.Variability = FieldInformation.FieldVariability.User;
 int fieldCount = 0;
 				
 		fi.Length = 4;
-		fi.Visibility = DisplayLocations.Analyzer | DisplayLocations.Instrument;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
 		fieldCount++; 			 
 		if (fi.Length > 64)
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 		else
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Hex, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 	}
 	
 	public override void FillElementList(ObjectHashTable ElementList)
@@ -493,7 +493,7 @@ int fieldCount = 0;
 		}
 	public override ArrayList GetProtocolStructure() {
 		ArrayList retval = new ArrayList();
-		retval.Add(new DataTransport(17683871969709195267, "Priority", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default));
+		retval.Add(new DataTransport(17683871969709195267, "Priority", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
 		return retval;
 	}
 } //End class Elem2
@@ -542,16 +542,16 @@ public class Elem3: Field
 	private FieldInformation fi;
 	public Elem3(Variables theVariables) :base(17683871969709195268, theVariables)
 	{
-		fieldData = new DataTransport(17683871969709195268, "Automatic Tag", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default);;
-		DisplayFormat = DisplayTypes.Datastream;
+		fieldData = new DataTransport(17683871969709195268, "Automatic Tag", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Hex;
 				
 			
 		fi = new FieldInformation();	
-		fi.Variability = FieldInformation.FieldVariability.Constant;
+		fi.Variability = FieldInformation.FieldVariability.User;
 int fieldCount = 0;
 				
 		fi.Length = 1;
-		fi.Visibility = DisplayLocations.Analyzer | DisplayLocations.Instrument;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
 		fieldCount++; 			 
 		fi.KnownValues = new FieldInformation.KnownValueType[2];
 		// Known values pair the description with the raw byte; the descriptions match those set in
@@ -559,9 +559,9 @@ int fieldCount = 0;
 		fi.KnownValues[0] = new FieldInformation.KnownValueType("Manual Tag", new byte[]{0}, (ushort)5, fi.Length);
 			fi.KnownValues[1] = new FieldInformation.KnownValueType("Automatic Tag", new byte[]{1}, (ushort)6, fi.Length);
 		if (fi.Length > 64)
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 		else
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Hex, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 	}
 	
 	public override void FillElementList(ObjectHashTable ElementList)
@@ -613,7 +613,7 @@ int fieldCount = 0;
 		}
 	public override ArrayList GetProtocolStructure() {
 		ArrayList retval = new ArrayList();
-		retval.Add(new DataTransport(17683871969709195268, "Automatic Tag", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default));
+		retval.Add(new DataTransport(17683871969709195268, "Automatic Tag", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
 		return retval;
 	}
 } //End class Elem3
@@ -623,21 +623,21 @@ public class Elem4: Field
 	private FieldInformation fi;
 	public Elem4(Variables theVariables) :base(17683871969709195271, theVariables)
 	{
-		fieldData = new DataTransport(17683871969709195271, "Tag", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default);;
-		DisplayFormat = DisplayTypes.Datastream;
+		fieldData = new DataTransport(17683871969709195271, "Tag", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Hex;
 				
 			
 		fi = new FieldInformation();	
-		fi.Variability = FieldInformation.FieldVariability.Constant;
+		fi.Variability = FieldInformation.FieldVariability.User;
 int fieldCount = 0;
 				
 		fi.Length = 8;
-		fi.Visibility = DisplayLocations.Analyzer | DisplayLocations.Instrument;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
 		fieldCount++; 			 
 		if (fi.Length > 64)
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 		else
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Hex, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 	}
 	
 	public override void FillElementList(ObjectHashTable ElementList)
@@ -676,7 +676,7 @@ int fieldCount = 0;
 		}
 	public override ArrayList GetProtocolStructure() {
 		ArrayList retval = new ArrayList();
-		retval.Add(new DataTransport(17683871969709195271, "Tag", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default));
+		retval.Add(new DataTransport(17683871969709195271, "Tag", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
 		return retval;
 	}
 } //End class Elem4
@@ -686,21 +686,21 @@ public class Elem5: Field
 	private FieldInformation fi;
 	public Elem5(Variables theVariables) :base(17683871969709195272, theVariables)
 	{
-		fieldData = new DataTransport(17683871969709195272, "Gap", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default);;
-		DisplayFormat = DisplayTypes.Datastream;
+		fieldData = new DataTransport(17683871969709195272, "Gap", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Hex;
 				
 			
 		fi = new FieldInformation();	
-		fi.Variability = FieldInformation.FieldVariability.Constant;
+		fi.Variability = FieldInformation.FieldVariability.User;
 int fieldCount = 0;
 				
 		fi.Length = 14;
-		fi.Visibility = DisplayLocations.Analyzer | DisplayLocations.Instrument;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
 		fieldCount++; 			 
 		if (fi.Length > 64)
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 		else
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Hex, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 	}
 	
 	public override void FillElementList(ObjectHashTable ElementList)
@@ -735,7 +735,7 @@ int fieldCount = 0;
 		}
 	public override ArrayList GetProtocolStructure() {
 		ArrayList retval = new ArrayList();
-		retval.Add(new DataTransport(17683871969709195272, "Gap", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default));
+		retval.Add(new DataTransport(17683871969709195272, "Gap", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
 		return retval;
 	}
 } //End class Elem5
@@ -783,24 +783,24 @@ public class Elem6: Field
 	private FieldInformation fi;
 	public Elem6(Variables theVariables) :base(17683871969709195273, theVariables)
 	{
-		fieldData = new DataTransport(17683871969709195273, "TLP Digest", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default);;
-		DisplayFormat = DisplayTypes.Datastream;
+		fieldData = new DataTransport(17683871969709195273, "TLP Digest", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Hex;
 				
 			
 		fi = new FieldInformation();	
-		fi.Variability = FieldInformation.FieldVariability.Constant;
+		fi.Variability = FieldInformation.FieldVariability.User;
 int fieldCount = 0;
 				
 		fi.Length = 2;
-		fi.Visibility = DisplayLocations.Analyzer | DisplayLocations.Instrument;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
 		fieldCount++; 			 
 		fi.KnownValues = new FieldInformation.KnownValueType[2];
 		fi.KnownValues[0] = new FieldInformation.KnownValueType("Marked Absent", new byte[]{0}, (ushort)10, fi.Length);
 			fi.KnownValues[1] = new FieldInformation.KnownValueType("Marked Present But Missing", new byte[]{1}, (ushort)11, fi.Length);
 		if (fi.Length > 64)
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 		else
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Hex, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 	}
 	
 	public override void FillElementList(ObjectHashTable ElementList)
@@ -852,7 +852,7 @@ int fieldCount = 0;
 		}
 	public override ArrayList GetProtocolStructure() {
 		ArrayList retval = new ArrayList();
-		retval.Add(new DataTransport(17683871969709195273, "TLP Digest", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default));
+		retval.Add(new DataTransport(17683871969709195273, "TLP Digest", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
 		return retval;
 	}
 } //End class Elem6
@@ -898,24 +898,24 @@ public class Elem7: Field
 	private FieldInformation fi;
 	public Elem7(Variables theVariables) :base(17683871969709195276, theVariables)
 	{
-		fieldData = new DataTransport(17683871969709195276, "LCRC", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default);;
-		DisplayFormat = DisplayTypes.Datastream;
+		fieldData = new DataTransport(17683871969709195276, "LCRC", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Hex;
 				
 			
 		fi = new FieldInformation();	
-		fi.Variability = FieldInformation.FieldVariability.Constant;
+		fi.Variability = FieldInformation.FieldVariability.User;
 int fieldCount = 0;
 				
 		fi.Length = 1;
-		fi.Visibility = DisplayLocations.Analyzer | DisplayLocations.Instrument;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
 		fieldCount++; 			 
 		fi.KnownValues = new FieldInformation.KnownValueType[2];
 		fi.KnownValues[0] = new FieldInformation.KnownValueType("Correct", new byte[]{0}, (ushort)13, fi.Length);
 			fi.KnownValues[1] = new FieldInformation.KnownValueType("Incorrect", new byte[]{1}, (ushort)14, fi.Length);
 		if (fi.Length > 64)
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 		else
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Hex, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 	}
 	
 	public override void FillElementList(ObjectHashTable ElementList)
@@ -964,7 +964,7 @@ int fieldCount = 0;
 		}
 	public override ArrayList GetProtocolStructure() {
 		ArrayList retval = new ArrayList();
-		retval.Add(new DataTransport(17683871969709195276, "LCRC", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default));
+		retval.Add(new DataTransport(17683871969709195276, "LCRC", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
 		return retval;
 	}
 } //End class Elem7
@@ -1010,24 +1010,24 @@ public class Elem8: Field
 	private FieldInformation fi;
 	public Elem8(Variables theVariables) :base(17683871969709195279, theVariables)
 	{
-		fieldData = new DataTransport(17683871969709195279, "Disparity", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default);;
-		DisplayFormat = DisplayTypes.Datastream;
+		fieldData = new DataTransport(17683871969709195279, "Disparity", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Hex;
 				
 			
 		fi = new FieldInformation();	
-		fi.Variability = FieldInformation.FieldVariability.Constant;
+		fi.Variability = FieldInformation.FieldVariability.User;
 int fieldCount = 0;
 				
 		fi.Length = 1;
-		fi.Visibility = DisplayLocations.Analyzer | DisplayLocations.Instrument;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
 		fieldCount++; 			 
 		fi.KnownValues = new FieldInformation.KnownValueType[2];
 		fi.KnownValues[0] = new FieldInformation.KnownValueType("Correct", new byte[]{0}, (ushort)16, fi.Length);
 			fi.KnownValues[1] = new FieldInformation.KnownValueType("Incorrect", new byte[]{1}, (ushort)17, fi.Length);
 		if (fi.Length > 64)
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
 		else
-			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Datastream, DisplayTypes.Hex, DisplayTypes.Text};
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
 	}
 	
 	public override void FillElementList(ObjectHashTable ElementList)
@@ -1076,7 +1076,7 @@ int fieldCount = 0;
 		}
 	public override ArrayList GetProtocolStructure() {
 		ArrayList retval = new ArrayList();
-		retval.Add(new DataTransport(17683871969709195279, "Disparity", DisplayLocations.Analyzer | DisplayLocations.Instrument, DisplayAlignment.Default));
+		retval.Add(new DataTransport(17683871969709195279, "Disparity", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
 		return retval;
 	}
 } //End class Elem8
@@ -1116,5 +1116,641 @@ int fieldCount = 0;
 		}
 	}
 
+
+public class Elem9: Field
+{
+	private FieldInformation fi;
+	public Elem9(Variables theVariables) :base(17683871969709195282, theVariables)
+	{
+		fieldData = new DataTransport(17683871969709195282, "Payload Size", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Hex;
+				
+			
+		fi = new FieldInformation();	
+		fi.Variability = FieldInformation.FieldVariability.User;
+int fieldCount = 0;
+				
+		fi.Length = 1;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
+		fieldCount++; 			 
+		fi.KnownValues = new FieldInformation.KnownValueType[2];
+		fi.KnownValues[0] = new FieldInformation.KnownValueType("Correct", new byte[]{0}, (ushort)19, fi.Length);
+			fi.KnownValues[1] = new FieldInformation.KnownValueType("Incorrect", new byte[]{1}, (ushort)20, fi.Length);
+		if (fi.Length > 64)
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
+		else
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
+	}
+	
+	public override void FillElementList(ObjectHashTable ElementList)
+	{
+		ElementList.Add("Payload Size", this);
+		
+	}
+	public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
+	{
+		valid = false;
+		int bitsLeft;
+		{
+		bitsLeft = data.Length - dataPtr;
+			fieldData.RawLength = 1;
+		
+			if(!ignoreBufferUnderrun && bitsLeft < fieldData.RawLength) return false;
+			
+			fieldData.SetField(data, mask, dataPtr);
+			dataPtr += fieldData.RawLength;
+
+			
+			valid = true;
+			fieldData.Error = "";
+			
+			fieldData.ValueDescription = "";
+			if (Elem9Value1.Check(fieldData.RawValue, TheVariables))
+			{
+				fieldData.ValueDescription = "Correct";
+				return true;
+			}
+			
+		
+			if (Elem9Value2.Check(fieldData.RawValue, TheVariables))
+			{
+				fieldData.ValueDescription = "Incorrect";
+				return true;
+			}
+			
+		
+			return true;
+		}
+			}
+	public override FieldInformation GetFieldInformation()
+	{	
+		return fi; 	 
+		}
+	public override ArrayList GetProtocolStructure() {
+		ArrayList retval = new ArrayList();
+		retval.Add(new DataTransport(17683871969709195282, "Payload Size", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
+		return retval;
+	}
+} //End class Elem9
+
+//START OF ELEMENT 10 SUBCLASSES
+	public sealed class Elem10Value1
+		{
+			private Elem10Value1(){}
+		public static bool Check(byte[] valueToBeChecked, Variables TheVariables)
+		{
+			bool retval = (valueToBeChecked.Length == 1);
+			if (retval) retval &= (valueToBeChecked[0] == 0x0);
+			retval = retval == true;
+			
+			if (retval)
+			{
+			}
+			return retval;
+		}
+	}
+	public sealed class Elem10Value2
+		{
+			private Elem10Value2(){}
+		public static bool Check(byte[] valueToBeChecked, Variables TheVariables)
+		{
+			bool retval = (valueToBeChecked.Length == 1);
+			if (retval) retval &= (valueToBeChecked[0] == 0x1);
+			retval = retval == true;
+			
+			if (retval)
+			{
+				
+			(TheVariables.ErrorVariable).Add("TLP Poisoned");
+		
+			}
+			return retval;
+		}
+	}
+
+
+public class Elem10: Field
+{
+	private FieldInformation fi;
+	public Elem10(Variables theVariables) :base(17683871969709195285, theVariables)
+	{
+		fieldData = new DataTransport(17683871969709195285, "TLP Poisoned", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Hex;
+				
+			
+		fi = new FieldInformation();	
+		fi.Variability = FieldInformation.FieldVariability.User;
+int fieldCount = 0;
+				
+		fi.Length = 1;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
+		fieldCount++; 			 
+		fi.KnownValues = new FieldInformation.KnownValueType[2];
+		fi.KnownValues[0] = new FieldInformation.KnownValueType("Disabled", new byte[]{0}, (ushort)22, fi.Length);
+			fi.KnownValues[1] = new FieldInformation.KnownValueType("Enabled", new byte[]{1}, (ushort)23, fi.Length);
+		if (fi.Length > 64)
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
+		else
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
+	}
+	
+	public override void FillElementList(ObjectHashTable ElementList)
+	{
+		ElementList.Add("TLP Poisoned", this);
+		
+	}
+	public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
+	{
+		valid = false;
+		int bitsLeft;
+		{
+		bitsLeft = data.Length - dataPtr;
+			fieldData.RawLength = 1;
+		
+			if(!ignoreBufferUnderrun && bitsLeft < fieldData.RawLength) return false;
+			
+			fieldData.SetField(data, mask, dataPtr);
+			dataPtr += fieldData.RawLength;
+
+			
+			valid = true;
+			fieldData.Error = "";
+			
+			fieldData.ValueDescription = "";
+			if (Elem10Value1.Check(fieldData.RawValue, TheVariables))
+			{
+				fieldData.ValueDescription = "Disabled";
+				return true;
+			}
+			
+		
+			if (Elem10Value2.Check(fieldData.RawValue, TheVariables))
+			{
+				fieldData.ValueDescription = "Enabled";
+				return true;
+			}
+			
+		
+			return true;
+		}
+			}
+	public override FieldInformation GetFieldInformation()
+	{	
+		return fi; 	 
+		}
+	public override ArrayList GetProtocolStructure() {
+		ArrayList retval = new ArrayList();
+		retval.Add(new DataTransport(17683871969709195285, "TLP Poisoned", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
+		return retval;
+	}
+} //End class Elem10
+
+//START OF ELEMENT 11 SUBCLASSES
+	public sealed class Elem11Value1
+		{
+			private Elem11Value1(){}
+		public static bool Check(byte[] valueToBeChecked, Variables TheVariables)
+		{
+			bool retval = (valueToBeChecked.Length == 1);
+			if (retval) retval &= (valueToBeChecked[0] == 0x0);
+			retval = retval == true;
+			
+			if (retval)
+			{
+			}
+			return retval;
+		}
+	}
+	public sealed class Elem11Value2
+		{
+			private Elem11Value2(){}
+		public static bool Check(byte[] valueToBeChecked, Variables TheVariables)
+		{
+			bool retval = (valueToBeChecked.Length == 1);
+			if (retval) retval &= (valueToBeChecked[0] == 0x1);
+			retval = retval == true;
+			
+			if (retval)
+			{
+				
+			(TheVariables.ErrorVariable).Add("TLP Nullified");
+		
+			}
+			return retval;
+		}
+	}
+
+
+public class Elem11: Field
+{
+	private FieldInformation fi;
+	public Elem11(Variables theVariables) :base(17683871969709195288, theVariables)
+	{
+		fieldData = new DataTransport(17683871969709195288, "TLP Nullified", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Hex;
+				
+			
+		fi = new FieldInformation();	
+		fi.Variability = FieldInformation.FieldVariability.User;
+int fieldCount = 0;
+				
+		fi.Length = 1;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
+		fieldCount++; 			 
+		fi.KnownValues = new FieldInformation.KnownValueType[2];
+		fi.KnownValues[0] = new FieldInformation.KnownValueType("Disabled", new byte[]{0}, (ushort)25, fi.Length);
+			fi.KnownValues[1] = new FieldInformation.KnownValueType("Enabled", new byte[]{1}, (ushort)26, fi.Length);
+		if (fi.Length > 64)
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
+		else
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
+	}
+	
+	public override void FillElementList(ObjectHashTable ElementList)
+	{
+		ElementList.Add("TLP Nullified", this);
+		
+	}
+	public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
+	{
+		valid = false;
+		int bitsLeft;
+		{
+		bitsLeft = data.Length - dataPtr;
+			fieldData.RawLength = 1;
+		
+			if(!ignoreBufferUnderrun && bitsLeft < fieldData.RawLength) return false;
+			
+			fieldData.SetField(data, mask, dataPtr);
+			dataPtr += fieldData.RawLength;
+
+			
+			valid = true;
+			fieldData.Error = "";
+			
+			fieldData.ValueDescription = "";
+			if (Elem11Value1.Check(fieldData.RawValue, TheVariables))
+			{
+				fieldData.ValueDescription = "Disabled";
+				return true;
+			}
+			
+		
+			if (Elem11Value2.Check(fieldData.RawValue, TheVariables))
+			{
+				fieldData.ValueDescription = "Enabled";
+				return true;
+			}
+			
+		
+			return true;
+		}
+			}
+	public override FieldInformation GetFieldInformation()
+	{	
+		return fi; 	 
+		}
+	public override ArrayList GetProtocolStructure() {
+		ArrayList retval = new ArrayList();
+		retval.Add(new DataTransport(17683871969709195288, "TLP Nullified", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
+		return retval;
+	}
+} //End class Elem11
+
+//START OF ELEMENT 12 SUBCLASSES
+	public sealed class Elem12Value1
+		{
+			private Elem12Value1(){}
+		public static bool Check(byte[] valueToBeChecked, Variables TheVariables)
+		{
+			bool retval = (valueToBeChecked.Length == 1);
+			if (retval) retval &= (valueToBeChecked[0] == 0x0);
+			retval = retval == true;
+			
+			if (retval)
+			{
+			}
+			return retval;
+		}
+	}
+	public sealed class Elem12Value2
+		{
+			private Elem12Value2(){}
+		public static bool Check(byte[] valueToBeChecked, Variables TheVariables)
+		{
+			bool retval = (valueToBeChecked.Length == 1);
+			if (retval) retval &= (valueToBeChecked[0] == 0x1);
+			retval = retval == true;
+			
+			if (retval)
+			{
+				
+			(TheVariables.ErrorVariable).Add("Replace STP");
+		
+			}
+			return retval;
+		}
+	}
+
+
+public class Elem12: Field
+{
+	private FieldInformation fi;
+	public Elem12(Variables theVariables) :base(17683871969709195291, theVariables)
+	{
+		fieldData = new DataTransport(17683871969709195291, "Replace STP", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Hex;
+				
+			
+		fi = new FieldInformation();	
+		fi.Variability = FieldInformation.FieldVariability.User;
+int fieldCount = 0;
+				
+		fi.Length = 1;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
+		fieldCount++; 			 
+		fi.KnownValues = new FieldInformation.KnownValueType[2];
+		fi.KnownValues[0] = new FieldInformation.KnownValueType("Disabled", new byte[]{0}, (ushort)28, fi.Length);
+			fi.KnownValues[1] = new FieldInformation.KnownValueType("Enabled", new byte[]{1}, (ushort)29, fi.Length);
+		if (fi.Length > 64)
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
+		else
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
+	}
+	
+	public override void FillElementList(ObjectHashTable ElementList)
+	{
+		ElementList.Add("Replace STP", this);
+		
+	}
+	public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
+	{
+		valid = false;
+		int bitsLeft;
+		{
+		bitsLeft = data.Length - dataPtr;
+			fieldData.RawLength = 1;
+		
+			if(!ignoreBufferUnderrun && bitsLeft < fieldData.RawLength) return false;
+			
+			fieldData.SetField(data, mask, dataPtr);
+			dataPtr += fieldData.RawLength;
+
+			
+			valid = true;
+			fieldData.Error = "";
+			
+			fieldData.ValueDescription = "";
+			if (Elem12Value1.Check(fieldData.RawValue, TheVariables))
+			{
+				fieldData.ValueDescription = "Disabled";
+				return true;
+			}
+			
+		
+			if (Elem12Value2.Check(fieldData.RawValue, TheVariables))
+			{
+				fieldData.ValueDescription = "Enabled";
+				return true;
+			}
+			
+		
+			return true;
+		}
+			}
+	public override FieldInformation GetFieldInformation()
+	{	
+		return fi; 	 
+		}
+	public override ArrayList GetProtocolStructure() {
+		ArrayList retval = new ArrayList();
+		retval.Add(new DataTransport(17683871969709195291, "Replace STP", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
+		return retval;
+	}
+} //End class Elem12
+
+//START OF ELEMENT 13 SUBCLASSES
+	public sealed class Elem13Value1
+		{
+			private Elem13Value1(){}
+		public static bool Check(byte[] valueToBeChecked, Variables TheVariables)
+		{
+			bool retval = (valueToBeChecked.Length == 1);
+			if (retval) retval &= (valueToBeChecked[0] == 0x0);
+			retval = retval == true;
+			
+			if (retval)
+			{
+			}
+			return retval;
+		}
+	}
+	public sealed class Elem13Value2
+		{
+			private Elem13Value2(){}
+		public static bool Check(byte[] valueToBeChecked, Variables TheVariables)
+		{
+			bool retval = (valueToBeChecked.Length == 1);
+			if (retval) retval &= (valueToBeChecked[0] == 0x1);
+			retval = retval == true;
+			
+			if (retval)
+			{
+				
+			(TheVariables.ErrorVariable).Add("Replace END");
+		
+			}
+			return retval;
+		}
+	}
+
+
+public class Elem13: Field
+{
+	private FieldInformation fi;
+	public Elem13(Variables theVariables) :base(17683871969709195294, theVariables)
+	{
+		fieldData = new DataTransport(17683871969709195294, "Replace END", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Hex;
+				
+			
+		fi = new FieldInformation();	
+		fi.Variability = FieldInformation.FieldVariability.User;
+int fieldCount = 0;
+				
+		fi.Length = 1;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
+		fieldCount++; 			 
+		fi.KnownValues = new FieldInformation.KnownValueType[2];
+		fi.KnownValues[0] = new FieldInformation.KnownValueType("Disabled", new byte[]{0}, (ushort)31, fi.Length);
+			fi.KnownValues[1] = new FieldInformation.KnownValueType("Enabled", new byte[]{1}, (ushort)32, fi.Length);
+		if (fi.Length > 64)
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
+		else
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
+	}
+	
+	public override void FillElementList(ObjectHashTable ElementList)
+	{
+		ElementList.Add("Replace END", this);
+		
+	}
+	public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
+	{
+		valid = false;
+		int bitsLeft;
+		{
+		bitsLeft = data.Length - dataPtr;
+			fieldData.RawLength = 1;
+		
+			if(!ignoreBufferUnderrun && bitsLeft < fieldData.RawLength) return false;
+			
+			fieldData.SetField(data, mask, dataPtr);
+			dataPtr += fieldData.RawLength;
+
+			
+			valid = true;
+			fieldData.Error = "";
+			
+			fieldData.ValueDescription = "";
+			if (Elem13Value1.Check(fieldData.RawValue, TheVariables))
+			{
+				fieldData.ValueDescription = "Disabled";
+				return true;
+			}
+			
+		
+			if (Elem13Value2.Check(fieldData.RawValue, TheVariables))
+			{
+				fieldData.ValueDescription = "Enabled";
+				return true;
+			}
+			
+		
+			return true;
+		}
+			}
+	public override FieldInformation GetFieldInformation()
+	{	
+		return fi; 	 
+		}
+	public override ArrayList GetProtocolStructure() {
+		ArrayList retval = new ArrayList();
+		retval.Add(new DataTransport(17683871969709195294, "Replace END", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
+		return retval;
+	}
+} //End class Elem13
+
+//START OF ELEMENT 14 SUBCLASSES
+	public sealed class Elem14Value1
+		{
+			private Elem14Value1(){}
+		public static bool Check(byte[] valueToBeChecked, Variables TheVariables)
+		{
+			bool retval = (valueToBeChecked.Length == 1);
+			if (retval) retval &= (valueToBeChecked[0] == 0x0);
+			retval = retval == true;
+			
+			if (retval)
+			{
+			}
+			return retval;
+		}
+	}
+	public sealed class Elem14Value2
+		{
+			private Elem14Value2(){}
+		public static bool Check(byte[] valueToBeChecked, Variables TheVariables)
+		{
+			bool retval = (valueToBeChecked.Length == 1);
+			if (retval) retval &= (valueToBeChecked[0] == 0x1);
+			retval = retval == true;
+			
+			if (retval)
+			{
+				
+			(TheVariables.ErrorVariable).Add("Offset Sequence Number");
+		
+			}
+			return retval;
+		}
+	}
+
+
+public class Elem14: Field
+{
+	private FieldInformation fi;
+	public Elem14(Variables theVariables) :base(17683871969709195297, theVariables)
+	{
+		fieldData = new DataTransport(17683871969709195297, "Offset Sequence Number", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left);;
+		DisplayFormat = DisplayTypes.Hex;
+				
+			
+		fi = new FieldInformation();	
+		fi.Variability = FieldInformation.FieldVariability.User;
+int fieldCount = 0;
+				
+		fi.Length = 1;
+		fi.Visibility = DisplayLocations.overview | DisplayLocations.detail;
+		fieldCount++; 			 
+		fi.KnownValues = new FieldInformation.KnownValueType[2];
+		fi.KnownValues[0] = new FieldInformation.KnownValueType("Disabled", new byte[]{0}, (ushort)34, fi.Length);
+			fi.KnownValues[1] = new FieldInformation.KnownValueType("Enabled", new byte[]{1}, (ushort)35, fi.Length);
+		if (fi.Length > 64)
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Binary};
+		else
+			fi.SupportedDisplayTypes = new DisplayTypes[]{DisplayTypes.Hex, DisplayTypes.Decimal, DisplayTypes.Binary};
+	}
+	
+	public override void FillElementList(ObjectHashTable ElementList)
+	{
+		ElementList.Add("Offset Sequence Number", this);
+		
+	}
+	public override bool Execute(byte[] data, byte[] mask, ref int dataPtr, bool ignoreBufferUnderrun)
+	{
+		valid = false;
+		int bitsLeft;
+		{
+		bitsLeft = data.Length - dataPtr;
+			fieldData.RawLength = 1;
+		
+			if(!ignoreBufferUnderrun && bitsLeft < fieldData.RawLength) return false;
+			
+			fieldData.SetField(data, mask, dataPtr);
+			dataPtr += fieldData.RawLength;
+
+			
+			valid = true;
+			fieldData.Error = "";
+			
+			fieldData.ValueDescription = "";
+			if (Elem14Value1.Check(fieldData.RawValue, TheVariables))
+			{
+				fieldData.ValueDescription = "Disabled";
+				return true;
+			}
+			
+		
+			if (Elem14Value2.Check(fieldData.RawValue, TheVariables))
+			{
+				fieldData.ValueDescription = "Enabled";
+				return true;
+			}
+			
+		
+			return true;
+		}
+			}
+	public override FieldInformation GetFieldInformation()
+	{	
+		return fi; 	 
+		}
+	public override ArrayList GetProtocolStructure() {
+		ArrayList retval = new ArrayList();
+		retval.Add(new DataTransport(17683871969709195297, "Offset Sequence Number", DisplayLocations.overview | DisplayLocations.detail, DisplayAlignment.Left));
+		return retval;
+	}
+} //End class Elem14
 
 }// End namespace
