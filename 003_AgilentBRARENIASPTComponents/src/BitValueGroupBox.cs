@@ -4,12 +4,13 @@ namespace Agilent.BRARENIA.SPT.Components
 	using System.ComponentModel;
 	using System.Drawing;
 	using System.Windows.Forms;
-	using Agilent.BRARENIA.SPT.Serial_Protocol_Suite;
+	using Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses;
+	using Agilent.BRARENIA.SPT.Widgets;
 
 	/// <summary>
 	/// Summary description for BitValueGroupBox.
 	/// </summary>
-	public class BitValueGroupBox : TallalorGroupBox
+	public class BitValueGroupBox : AgtGroupBox
 	{
 		[CategoryAttribute("Property Changed"), DescriptionAttribute("occures when stored numeric value has changed")]
 		public event EventHandler ValueChanged;
@@ -230,7 +231,7 @@ namespace Agilent.BRARENIA.SPT.Components
 			// 
 			// ncb_value
 			// 
-			ncb_value.DisplayCoding = Agilent.BRARENIA.SPT.Components.NUMERIC_VALUE_TEXTBOX_CODING.BIN;
+			ncb_value.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.BIN;
 			ncb_value.Dock = System.Windows.Forms.DockStyle.Top;
 			ncb_value.Name = "ncb_value";
 			ncb_value.Size = new System.Drawing.Size(280, 21);

@@ -4,12 +4,13 @@ namespace Agilent.BRARENIA.SPT.Components
 	using System.ComponentModel;
 	using System.Drawing;
 	using System.Windows.Forms;
-	using Agilent.BRARENIA.SPT.Serial_Protocol_Suite;
+	using Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses;
+	using Agilent.BRARENIA.SPT.Widgets;
 
 	/// <summary>
 	/// Summary description for ComboGroupBox.
 	/// </summary>
-	public class ComboGroupBox : TallalorGroupBox
+	public class ComboGroupBox : AgtGroupBox
 	{
 		[CategoryAttribute("Property Changed"), DescriptionAttribute("occures when stored numeric value has changed")]
 		public event EventHandler ValueChanged;

@@ -3,9 +3,11 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
-using Agilent.BRARENIA.SPT.Serial_Protocol_Suite;
+using Agilent.BRARENIA.SPT.Widgets;
+using Agilent.BRARENIA.SPT.SerialProtocolSuite.Communication;
+using Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses;
 
-namespace Agilent.BRARENIA.SPT.Components
+namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 {
 	/// <summary>
 	/// PacketDecodeViewer is designed to show a nested view of existing protocol data transports, or any
@@ -48,6 +50,37 @@ namespace Agilent.BRARENIA.SPT.Components
 		}
 		#endregion
 
+		#region FieldDisplayEvent
+		/// <summary>
+		/// Asked for every field before its row is made; Skip leaves the row out.
+		/// </summary>
+		public class FieldDisplayEventArgs : EventArgs
+		{
+			private string fieldName;
+			private bool skip = false;
+
+			public FieldDisplayEventArgs(string fieldName)
+			{
+				this.fieldName = fieldName;
+			}
+
+			public string FieldName
+			{
+				get { return fieldName; }
+			}
+
+			public bool Skip
+			{
+				get { return skip; }
+				set { skip = value; }
+			}
+		}
+
+		public delegate void FieldDisplayEventHandler(object sender, FieldDisplayEventArgs e);
+
+		public event FieldDisplayEventHandler FieldDisplayEvent;
+		#endregion
+
 		#region Private Data Members
 		/// <summary>
 		/// Maps our data transports of interest to their bit position data (to track which parts of the packet the
@@ -63,7 +96,7 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// <summary>
 		/// ProtocolInterface object representing the loaded protocol
 		/// </summary>
-		private Agilent.BRARENIA.SPT.Serial_Protocol_Suite.ProtocolWrapper wrapper = null;
+		private ProtocolWrapper wrapper = null;
 
 		/// <summary>
 		/// Tracks the layer of data transports that this PacketDecodeViewer represents.
@@ -79,21 +112,21 @@ namespace Agilent.BRARENIA.SPT.Components
 
 		/// <summary>
 		/// The primary display mechanism to display a tree view of nested data transports.
-		/// Powered by our TallalorTreeView control, which in and of itself can be used as a flexible tree/outline
+		/// Powered by our AgtTreeView control, which in and of itself can be used as a flexible tree/outline
 		/// pane independent and seperate from the PacketDecodeViewer.
 		/// </summary>
-		TallalorTreeView tallalorTreeView = null;
+		AgtTreeView tallalorTreeView = null;
 
 		/// <summary>
-		/// Our TallalorTable object that represents our display for manipulating data within the tallalorTreeView object.
+		/// Our AgtTable object that represents our display for manipulating data within the tallalorTreeView object.
 		/// </summary>
-		TallalorTable tallalorTable = null;
+		AgtTable tallalorTable = null;
 
 		/// <summary>
 		/// Our data transport's header overview which shows "Field", "Value", and various other descriptions of
 		/// the transports.
 		/// </summary>
-		TallalorTableHeaderRow tableHeaderRow = null;
+		AgtTableHeaderRow tableHeaderRow = null;
 
 		/// <summary>
 		/// Event handler called when a row in the tree view is clicked.
@@ -125,13 +158,13 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// <summary>
 		/// Delegate to a handler for SerialProtocolSuite.ProtocolWrapper.DataChangedEvent.
 		/// </summary>
-		private Agilent.BRARENIA.SPT.Serial_Protocol_Suite.ProtocolWrapper.DataChangedEventHandler
+		private ProtocolWrapper.DataChangedEventHandler
 			_wrapper_DataChangedEventHandler = null;
 
 		/// <summary>
 		/// Delegate to the handler which is invoked on the control's thread when the wrapper's data changed.
 		/// </summary>
-		private Agilent.BRARENIA.SPT.Serial_Protocol_Suite.ProtocolWrapper.DataChangedEventHandler
+		private ProtocolWrapper.DataChangedEventHandler
 			_actual_wrapper_DataChangedEventHandler = null;
 
 		/// <summary>
@@ -161,10 +194,10 @@ namespace Agilent.BRARENIA.SPT.Components
 			// Both delegates are created once and kept, so the same instance can later be removed
 			// from the wrapper's event and passed to BeginInvoke.
 			_wrapper_DataChangedEventHandler =
-				new Agilent.BRARENIA.SPT.Serial_Protocol_Suite.ProtocolWrapper.DataChangedEventHandler(
+				new ProtocolWrapper.DataChangedEventHandler(
 					wrapper_DataChangedEventHandler);
 			_actual_wrapper_DataChangedEventHandler =
-				new Agilent.BRARENIA.SPT.Serial_Protocol_Suite.ProtocolWrapper.DataChangedEventHandler(
+				new ProtocolWrapper.DataChangedEventHandler(
 					actual_Wrapper_DataChangedEventHandler);
 			// Set before InitializeComponent and Width, so the base layout computed during
 			// construction already uses the inset.
@@ -184,7 +217,7 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// Allows specification of the ProtocolWrapper object to be used to create the data
 		/// views.  This also registeres the data access/change events with the ProtocolWrapper.
 		/// </summary>
-		public Agilent.BRARENIA.SPT.Serial_Protocol_Suite.ProtocolWrapper Wrapper
+		public ProtocolWrapper Wrapper
 		{
 			set
 			{
@@ -195,9 +228,8 @@ namespace Agilent.BRARENIA.SPT.Components
 
 				wrapper = value;
 
-				// A null value throws here, after the old wrapper has already been detached and
-				// the field overwritten.
-				wrapper.DataChangedEvent += _wrapper_DataChangedEventHandler;
+				if(wrapper != null)
+					wrapper.DataChangedEvent += _wrapper_DataChangedEventHandler;
 				// Resetting to UInt32.MaxValue makes the next PacketIdx assignment differ from the
 				// stored value, so it always reparses against the new wrapper.
 				_packetIdx = UInt32.MaxValue;
@@ -442,12 +474,15 @@ namespace Agilent.BRARENIA.SPT.Components
 		}
 
 		/// <summary>
-		/// Handles the ProtocolWrapper's DataChangedEvent on the control's thread.  Does nothing.
+		/// Handles the ProtocolWrapper's DataChangedEvent on the control's thread: a change of the
+		/// packet on show (or of all packets) rebuilds the rows once the current event is done.
 		/// </summary>
 		/// <param name="sender">The object that called the event</param>
 		/// <param name="packetIdx">The index of the packet which was updated</param>
 		public void actual_Wrapper_DataChangedEventHandler(object sender, uint packetIdx)
 		{
+			if((packetIdx == _packetIdx || packetIdx == UInt32.MaxValue) && IsHandleCreated)
+				BeginInvoke(new MethodInvoker(parse));
 		}
 
 		#endregion
@@ -500,9 +535,15 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// </summary>
 		private void parse()
 		{
-			// With no wrapper there is nothing to parse and the current display stays as it is.
+			// With no wrapper there is nothing to parse and the current display stays as it is;
+			// without the packet the rows are removed.
 			if(wrapper == null)
 				return;
+			if(_packetIdx >= wrapper.PacketCount)
+			{
+				Clear();
+				return;
+			}
 
 			try
 			{
@@ -514,7 +555,7 @@ namespace Agilent.BRARENIA.SPT.Components
 						//add header:
 						if(tallalorTable == null)
 						{
-							tallalorTable = new TallalorTable();
+							tallalorTable = new AgtTable();
 							tallalorTable.Location = new System.Drawing.Point(dataRect.X, dataRect.Y);
 							tallalorTable.Size = new System.Drawing.Size(dataRect.Width, dataRect.Height);
 
@@ -535,7 +576,7 @@ namespace Agilent.BRARENIA.SPT.Components
 
 						if(tallalorTreeView == null)
 						{
-							tallalorTreeView = new TallalorTreeView();
+							tallalorTreeView = new AgtTreeView();
 							tallalorTreeView.Name = "tallalorTreeView";
 							tallalorTreeView.TabIndex = 0;
 							tallalorTreeView.BackColor = Color.White;
@@ -552,7 +593,7 @@ namespace Agilent.BRARENIA.SPT.Components
 
 
 						//For workaround code to make this all draw in the correct order, kind of a bug
-						tableHeaderRow = new TallalorTableHeaderRow();
+						tableHeaderRow = new AgtTableHeaderRow();
 						tableHeaderRow.Location = new System.Drawing.Point(0, 0);
 						tableHeaderRow.BackColor = System.Drawing.Color.White;
 						tableHeaderRow.Dock = System.Windows.Forms.DockStyle.Top;
@@ -567,7 +608,7 @@ namespace Agilent.BRARENIA.SPT.Components
 
 				ArrayList nodeObjects = new ArrayList();
 
-				TallalorTreeViewNode outernode = new TallalorTreeViewNode(createLabel("Packet Data"));
+				AgtTreeViewNode outernode = new AgtTreeViewNode(createLabel("Packet Data"));
 				nodeObjects.Add(outernode);
 
 				//by resetting our bit position to 0, our bit position data is relative to the start of the packet, not the data transport.
@@ -576,13 +617,14 @@ namespace Agilent.BRARENIA.SPT.Components
 
 				// Rebuilds the map from transport to bit range used by RowClickHandler; rows from
 				// an earlier parse find no entry in the cleared map.
-				TallalorTreeViewNode[] nodes = createPacketNodeRepresentation(wrapper.GetPacket(_packetIdx, _layer));
-
-				foreach(TallalorTreeViewNode anode in nodes)
+				foreach(DataTransport field in wrapper[_packetIdx])
 				{
-					outernode.Add(anode);
+					foreach(AgtTreeViewNode anode in createPacketNodeRepresentation(field))
+					{
+						outernode.Add(anode);
+					}
 				}
-				foreach(TallalorTreeViewNode aNode in nodeObjects)
+				foreach(AgtTreeViewNode aNode in nodeObjects)
 				{
 					tallalorTreeView.Add(aNode);
 				}
@@ -616,23 +658,19 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// tree into our nested tallalorTable display, which represents then the datatransports in tree form.
 		/// </summary>
 		/// <param name="data">The data transport whose nodes should be created</param>
-		private TallalorTreeViewNode[] createPacketNodeRepresentation(DataTransport data)
+		private AgtTreeViewNode[] createPacketNodeRepresentation(DataTransport data)
 		{
 			ArrayList nodes = new ArrayList();
 
-			// An INVALID transport contributes no rows and does not move the bit position.
-			if(data.TransportType == DataTransport.TransportTypes.INVALID)
-				return new TallalorTreeViewNode[0];
-
-			TallalorTreeViewNode lNode				= null;
+			AgtTreeViewNode lNode				= null;
 			ArrayList	 list					= null;
-			TallalorTableRow AtLR					= null;
+			AgtTableRow AtLR					= null;
 
 			FieldBitpositionInfo temp;			temp = new FieldBitpositionInfo();
 
 			// The field is read as a bit string; its length without spaces gives the number of
 			// bits it occupies.
-			string dataString = this.wrapper.GetField(_packetIdx, data.ID, ProtocolInterface.DisplayTypes.BITS).Trim();
+			string dataString = this.wrapper.GetField(_packetIdx, data.ID, DisplayTypes.Binary).Trim();
 			if(dataString != null)
 			{
 			    //remove the spaces between the digits
@@ -651,10 +689,12 @@ namespace Agilent.BRARENIA.SPT.Components
 				    }
 			    }
 			    // The start is recorded before the children are visited, so a parent's range
-			    // covers all of its children.
+			    // covers all of its children. Only fields without children move the position,
+			    // since a parent's bits are its children's.
 			    temp.BitPositionStart = bitPosition;
 			    _fieldBitPositions[data] = temp;
-			    bitPosition = bitPosition + dataString.Length;
+			    if(data.Children.Count == 0)
+				    bitPosition = bitPosition + dataString.Length;
 			}
 
 			if(_hiddenFields != null)
@@ -664,32 +704,29 @@ namespace Agilent.BRARENIA.SPT.Components
 					// A hidden field still advances the bit position above, so fields after it
 					// keep their correct byte offsets.
 					if(data.Name == hiddenField)
-					return (TallalorTreeViewNode[])nodes.ToArray(typeof(TallalorTreeViewNode));
+					return (AgtTreeViewNode[])nodes.ToArray(typeof(AgtTreeViewNode));
 				}
 			}
 
-			switch(data.TransportType)
+			if(FieldDisplayEvent != null)
 			{
-				// Container types get no row of their own; their children's rows are lifted up to
-				// the enclosing level.
-				case DataTransport.TransportTypes.SECTION:
-				case DataTransport.TransportTypes.MULTISECTION:
-				case DataTransport.TransportTypes.REPEAT:
-				case DataTransport.TransportTypes.COUNT:
-					foreach(DataTransport dataElem in data.ChildElems)
-					{
-						nodes.AddRange(createPacketNodeRepresentation(dataElem));
-					}
-					break;
-				case DataTransport.TransportTypes.FIELD:
+				FieldDisplayEventArgs fde = new FieldDisplayEventArgs(data.Name);
+				FieldDisplayEvent(this, fde);
+				if(fde.Skip)
+					return (AgtTreeViewNode[])nodes.ToArray(typeof(AgtTreeViewNode));
+			}
+
+			if(data.Children.Count > 0)
+			{
+					// A field with children gets its own row with its children's rows beneath it.
 					// FIELD rows are always created read-only and without mask support, whatever
 					// Editable is set to.
-					AtLR = new TallalorPacketTableRow(Font, tallalorTable, data, wrapper, _packetIdx, false, false);
+					AtLR = new AgtPacketTableRow(Font, tallalorTable, data, wrapper, _packetIdx, false, false);
 					AtLR.Click += rowClickHandler;
-					lNode = new TallalorTreeViewNode(AtLR);
+					lNode = new AgtTreeViewNode(AtLR);
 
 					list = new ArrayList();
-					foreach(DataTransport dataElem in data.ChildElems)
+					foreach(DataTransport dataElem in data.Children)
 					{
 						list.AddRange(createPacketNodeRepresentation(dataElem));
 					}
@@ -698,22 +735,22 @@ namespace Agilent.BRARENIA.SPT.Components
 					// range was recorded.
 					if(list.Count > 0)
 					{
-						foreach(TallalorTreeViewNode node in list)
+						foreach(AgtTreeViewNode node in list)
 						{
 							lNode.Add(node);
 						}
 						nodes.Add(lNode);
 					}
-					break;
-				case DataTransport.TransportTypes.DATA:
+			}
+			else
+			{
 					// Only DATA rows take the Editable and mask settings, so they are the only
 					// rows that can be edited.
-					AtLR = new TallalorPacketTableRow(Font, tallalorTable, data, wrapper, _packetIdx,
+					AtLR = new AgtPacketTableRow(Font, tallalorTable, data, wrapper, _packetIdx,
 						this.Editable,
 						SupportsMaskChars);
 					AtLR.Click += rowClickHandler;
-					nodes.Add(new TallalorTreeViewNode(AtLR));
-					break;
+					nodes.Add(new AgtTreeViewNode(AtLR));
 			}
 
 			// The end is set after all children have been visited, so it covers the whole subtree.
@@ -724,7 +761,7 @@ namespace Agilent.BRARENIA.SPT.Components
 				_fieldBitPositions[data] = temp;
 			}
 
-			return (TallalorTreeViewNode[])nodes.ToArray(typeof(TallalorTreeViewNode));
+			return (AgtTreeViewNode[])nodes.ToArray(typeof(AgtTreeViewNode));
 		}	//createPacketNodeRepresentation(DataTransport data) { .. }
 
 		#endregion
@@ -782,13 +819,13 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// Gets the field information from our packet, and highlights the bytes in the hex editor control
 		/// corresponding to the row/field the user has selected.
 		/// </summary>
-		/// <param name="sender">This should be an TallalorPacketTableRow object</param>
+		/// <param name="sender">This should be an AgtPacketTableRow object</param>
 		/// <param name="ea">EventArgs not used in this method.</param>
 		private void RowClickHandler(object sender, EventArgs ea)
 		{
-			if(sender is TallalorPacketTableRow)
+			if(sender is AgtPacketTableRow)
 			{
-				TallalorPacketTableRow row = (TallalorPacketTableRow)sender;
+				AgtPacketTableRow row = (AgtPacketTableRow)sender;
 				if(_fieldBitPositions[row.Field] != null)
 				{
 					FieldBitpositionInfo fbInfo = (FieldBitpositionInfo)_fieldBitPositions[row.Field];

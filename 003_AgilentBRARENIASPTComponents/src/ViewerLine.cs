@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 
-namespace Agilent.BRARENIA.SPT.Components
+namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 {
 	// This class encapsulates a possibly multi-colored line of viewer data
 	/// <summary>
@@ -149,4 +149,4 @@ namespace Agilent.BRARENIA.SPT.Components
 				itemList.Add(newItem);
 		}
 	}	// End of ViewerLine Class
-}	//End of Agilent.BRARENIA.SPT.Components namespace
+}

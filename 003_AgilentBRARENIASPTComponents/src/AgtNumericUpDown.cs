@@ -1,11 +1,11 @@
 using System;
 
-namespace Agilent.BRARENIA.SPT.Components
+namespace Agilent.BRARENIA.SPT.Widgets
 {
 	/// <summary>
 	/// NumericUpDown which validates its value when it loses the focus.
 	/// </summary>
-	public class TallalorNumericUpDown: System.Windows.Forms.NumericUpDown
+	public class AgtNumericUpDown: System.Windows.Forms.NumericUpDown
 	{
 		protected override void OnLeave(EventArgs e)
 		{

@@ -5,12 +5,12 @@ using System.Windows.Forms;
 using System.Collections;
 
 
-namespace Agilent.BRARENIA.SPT.Components
+namespace Agilent.BRARENIA.SPT.Widgets
 {
 	/// <summary>
 	/// Our own treeview
 	/// </summary>
-	public class TallalorTreeView : System.Windows.Forms.UserControl
+	public class AgtTreeView : System.Windows.Forms.UserControl
 	{
 		private const int control_plusminus_y_dist = 3;
 		/// <summary> 
@@ -38,7 +38,7 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// <summary>
 		/// Constructor (and overload)
 		/// </summary>
-		public TallalorTreeView()
+		public AgtTreeView()
 		{
 			InitializeComponent();
 
@@ -72,13 +72,13 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.Name = "TallalorTreeView";
+			this.Name = "AgtTreeView";
 			this.Size = new Size(664, 440);
 		}
 		#endregion
 
 		/// <summary>
-		/// If true, the tree view will sort its nodes comparing the childs of all nodes. For further information see TallalorTreeviewNode.Compare().
+		/// If true, the tree view will sort its nodes comparing the childs of all nodes. For further information see AgtTreeViewNode.Compare().
 		/// </summary>
 		[Category("Behavior"), Description("Sort nodes comparing all childs to display them.")]
 		public bool SortView
@@ -97,11 +97,11 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// Adds childs to this treeview
 		/// </summary>
 		/// <param name="childs"></param>
-		public void AddRange(TallalorTreeViewNode[] childs)
+		public void AddRange(AgtTreeViewNode[] childs)
 		{
 			if(childs == null)
 				return;
-			foreach(TallalorTreeViewNode child in childs)
+			foreach(AgtTreeViewNode child in childs)
 			{
 				Add(child,false);
 			}
@@ -113,7 +113,7 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// <summary>
 		/// Adds a child to this treeview
 		/// </summary>
-		public void Add(TallalorTreeViewNode child)
+		public void Add(AgtTreeViewNode child)
 		{
 			Add(child, true);
 		}
@@ -122,12 +122,12 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// Removes a child from this treeview
 		/// </summary>
 		/// <param name="child"></param>
-		public void Remove(TallalorTreeViewNode child)
+		public void Remove(AgtTreeViewNode child)
 		{
 			Remove(child, true);
 		}
 
-		private void Add(TallalorTreeViewNode child, bool update_after_add)
+		private void Add(AgtTreeViewNode child, bool update_after_add)
 		{
 			innernodes.Add(child);
 
@@ -143,7 +143,7 @@ namespace Agilent.BRARENIA.SPT.Components
 				iChildNodeAdded_Handler(this, null);
 		}
 
-		private void Remove(TallalorTreeViewNode child, bool update_after_remove)
+		private void Remove(AgtTreeViewNode child, bool update_after_remove)
 		{
 			// The index is taken before removal because the parallel handler lists are addressed
 			// by it.
@@ -174,7 +174,7 @@ namespace Agilent.BRARENIA.SPT.Components
 		{
 			// Removes from the end, so the indices of the entries not yet removed stay valid.
 			for(int index = innernodes.Count-1;index>=0;--index)
-				Remove((TallalorTreeViewNode)innernodes[index],false);
+				Remove((AgtTreeViewNode)innernodes[index],false);
 		
 			iChildNodeRemoved_Handler(this, null);
 		}
@@ -236,7 +236,7 @@ namespace Agilent.BRARENIA.SPT.Components
 			// 37.
 			int level_x_pos = (level_x_dist * (level+1)) + 5;
 
-			foreach(TallalorTreeViewNode node in innernodes)
+			foreach(AgtTreeViewNode node in innernodes)
 			{
 				//ypos of begin of the childs
 				int _ypos_childnode_begin = ypos;
@@ -306,7 +306,7 @@ namespace Agilent.BRARENIA.SPT.Components
 				lines.Add(new Point(offset, _ypos_begin + 4 + control_plusminus_y_dist));
 				// The scroll offset is subtracted back out because the line points are stored
 				// unscrolled and OnPaint adds it again.
-				lines.Add(new Point(offset, ((TallalorTreeViewNode)innernodes[innernodes.Count-1]).control.Location.Y + 4 + control_plusminus_y_dist - AutoScrollPosition.Y));
+				lines.Add(new Point(offset, ((AgtTreeViewNode)innernodes[innernodes.Count-1]).control.Location.Y + 4 + control_plusminus_y_dist - AutoScrollPosition.Y));
 			}
 
 			if(level == 0)
@@ -323,7 +323,7 @@ namespace Agilent.BRARENIA.SPT.Components
 				// Sorting uses the nodes' IComparable implementation and is applied again before
 				// every redraw.
 				innernodes.Sort();
-				foreach(TallalorTreeViewNode node in innernodes)
+				foreach(AgtTreeViewNode node in innernodes)
 				{
 					node.sort();
 				}

@@ -2,12 +2,12 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace Agilent.BRARENIA.SPT.Components
+namespace Agilent.BRARENIA.SPT.Widgets
 {
 	/// <summary>
 	/// GroupBox that can colour his border
 	/// </summary>
-	public class TallalorGroupBox : System.Windows.Forms.GroupBox
+	public class AgtGroupBox : System.Windows.Forms.GroupBox
 	{
 		private Color _borderColor = Color.Black;
 		private	bool _borderColorSet = false;
@@ -46,7 +46,7 @@ namespace Agilent.BRARENIA.SPT.Components
 		}
 
 
-		public TallalorGroupBox()
+		public AgtGroupBox()
 		{
 			// Full user painting with double buffering; OnPaint draws the whole box, so no
 			// background is painted by the system.

@@ -5,13 +5,13 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace Agilent.BRARENIA.SPT.Components
+namespace Agilent.BRARENIA.SPT.Widgets
 {
 	/// <summary>
-	/// Used in the TallalorTreeView class. Contains the data your interested in and additional information
+	/// Used in the AgtTreeView class. Contains the data your interested in and additional information
 	/// such as the list of child nodes.
 	/// </summary>
-	public class TallalorTreeViewNode : System.Object, IComparable
+	public class AgtTreeViewNode : System.Object, IComparable
 	{
 		// helper control (for child update message handling)
 		internal Control control = null;
@@ -96,7 +96,7 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// This constructor is used by the deserializing process and also for the rootnode which
 		/// is used to hold all other nodes.
 		/// </summary>
-		public TallalorTreeViewNode()
+		public AgtTreeViewNode()
 		{
 			// The empty label gives the root or a deserialized node a control with Text, which
 			// CompareTo needs.
@@ -110,7 +110,7 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// <summary>
 		/// You should always use this constructor!
 		/// </summary>
-		public TallalorTreeViewNode(Control control)
+		public AgtTreeViewNode(Control control)
 		{
 			this.control = control;
 			initPlusMinus();
@@ -135,10 +135,10 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// Use this method if you want to add nodes at once.
 		/// E.g displaying the sub directory and file lists.
 		/// </summary>
-		public void AddRange(TallalorTreeViewNode[] childs)
+		public void AddRange(AgtTreeViewNode[] childs)
 		{
 			if(childs == null)return;
-			foreach(TallalorTreeViewNode child in childs)
+			foreach(AgtTreeViewNode child in childs)
 				Add(child, false);
 			// Raises one event for the whole batch instead of one per child.
 			if(iChildNodeAdded != null) 
@@ -150,12 +150,12 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// <summary>
 		/// Use this method to add a single subnode to this treenode.
 		/// </summary>
-		public void Add(TallalorTreeViewNode child)
+		public void Add(AgtTreeViewNode child)
 		{
 			Add(child, true);
 		}
 
-		private void Add(TallalorTreeViewNode child, bool update_after_add)
+		private void Add(AgtTreeViewNode child, bool update_after_add)
 		{
 			innernodes.Add(child);
 			addHandler.Add(new EventHandler(iChildNodeAdded_Handler));
@@ -175,14 +175,14 @@ namespace Agilent.BRARENIA.SPT.Components
 		/// <summary>
 		/// Use this method to remove a single subnode from this treenode.
 		/// </summary>
-		public void Remove(TallalorTreeViewNode child)
+		public void Remove(AgtTreeViewNode child)
 		{
 			Remove(child, true);
 		}
 
 
 
-		private void Remove(TallalorTreeViewNode child, bool update_after_remove)
+		private void Remove(AgtTreeViewNode child, bool update_after_remove)
 		{
 			int pos = innernodes.IndexOf(child);
 			// A node that is not a child is ignored.
@@ -212,7 +212,7 @@ namespace Agilent.BRARENIA.SPT.Components
 			// Goes backwards because Remove shifts the later entries of innernodes and the handler
 			// lists.
 			for(int i=innernodes.Count-1;i>=0;i--)
-				Remove((TallalorTreeViewNode)innernodes[i], false);
+				Remove((AgtTreeViewNode)innernodes[i], false);
 			if(iChildNodeRemoved != null) 
 				iChildNodeRemoved(this, new EventArgs());
 		}
@@ -246,7 +246,7 @@ namespace Agilent.BRARENIA.SPT.Components
 		{
 			// Sorts by control Text through CompareTo, then sorts each child's subtree.
 			innernodes.Sort();
-			foreach(TallalorTreeViewNode t in innernodes)
+			foreach(AgtTreeViewNode t in innernodes)
 				t.sort();
 		}
 
@@ -258,7 +258,7 @@ namespace Agilent.BRARENIA.SPT.Components
 			// with the base type throws.
 			if(obj.GetType() != this.GetType())
 				throw new ArgumentException("object of different types not supported to be compared.");
-			return this.control.Text.CompareTo(((TallalorTreeViewNode)obj).control.Text);
+			return this.control.Text.CompareTo(((AgtTreeViewNode)obj).control.Text);
 		}
 
 
