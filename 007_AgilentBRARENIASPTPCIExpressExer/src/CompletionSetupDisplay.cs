@@ -14,7 +14,6 @@ using Crownwood.DotNetMagic.Menus;
 using Crownwood.DotNetMagic.Controls.Command;
 
 using Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.CompletionSetupDialogs;
-using Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.QueueSetupDialogs;
 
 namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 {
@@ -286,10 +285,10 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
         {
             try
             {
-                // When the test enters HW mode, device memory is read again and becomes the Cancel
+                // When the test goes online, device memory is read again and becomes the Cancel
                 // baseline. The event may arrive off the UI thread, so the work is then queued
                 // with BeginInvoke. Any exception is discarded and the display is left as it was.
-                if (mode == ExerciserTest.TEST_MODES.HW)
+                if (mode == ExerciserTest.TEST_MODES.TEST_MODE_ONLINE)
                 {
                     TestFather.ProgressF.nextStep("Read Completion Behavior Memory From Hardware");
                     if (this.InvokeRequired)
@@ -315,6 +314,14 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
         }
         public void unregisterCallbacksFromExerciser()
         { }
+
+        /// <summary>
+        /// The page reaches the exerciser through TestFather and subscribes no exerciser events.
+        /// </summary>
+        public AgtPCIE.AgtPCIEExerciser Exerciser
+        {
+            set { }
+        }
         #endregion
 
         #region translateXYZ
@@ -527,7 +534,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 
         private void readCompletionLines()
         {
-            if (TestFather.TestMode == ExerciserTest.TEST_MODES.HW)
+            if (TestFather.TestMode == ExerciserTest.TEST_MODES.TEST_MODE_ONLINE)
             {
                 for (int i = 0; i < queues.Length; i++)
                 {
@@ -546,7 +553,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
         #region Event handlers
         private void writeCompletionLines()
         {
-            if (TestFather.TestMode == ExerciserTest.TEST_MODES.HW)
+            if (TestFather.TestMode == ExerciserTest.TEST_MODES.TEST_MODE_ONLINE)
             {
                 for (int i = 0; i < queues.Length; i++)
                 {
@@ -631,7 +638,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
             savesettings.Append("</exerciser_setup>\n");
 
 
-            if (TestFather.TestMode == ExerciserTest.TEST_MODES.HW)
+            if (TestFather.TestMode == ExerciserTest.TEST_MODES.TEST_MODE_ONLINE)
             {
                 if (write_hw)
                 {

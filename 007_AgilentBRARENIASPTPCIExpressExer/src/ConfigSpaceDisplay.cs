@@ -96,6 +96,44 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
         public string PageName {get{ return PAGE_NAME;}}
         public ExerciserTest.TEST_PAGE PageID {get{return ExerciserTest.TEST_PAGE.TEST_PAGE_CONFIGSPACE;}}
 
+        public ConfigSpaceDisplay(ExerciserTest test)
+        {
+            InitializeComponent();
+            helpProvider1.HelpNamespace = HelperFunctions.HelpNamespaceGet();
+            helpProvider1.SetHelpKeyword(this, "PCIEExerciserGUI.chm::/topics/Config_Space.htm");
+            helpProvider1.SetHelpNavigator(this, HelpNavigator.Topic);
+
+            this.testfather = test;
+
+            // A burst of lost-events updates is replayed once, 500 ms after the last one, on the
+            // UI thread.
+            this._timer = new System.Timers.Timer(500);
+            this._timer.AutoReset = false;
+            this._timer.SynchronizingObject = this;
+            this._timer.Elapsed += new ElapsedEventHandler(_timer_Elapsed);
+            this._configspaceChangedEventHandler = new AgtPCIE.IAgtPCIEExerciserEvents_ConfigSpaceChangedEventHandler(this.configSpaceUpdate);
+
+            this.CSM = new ConfigSpaceMaster(test);
+            test.modeStatusChanged += new ExerciserTest.modeStatusChangedHandler(testFatherModeChangedHandler);
+            this.displayCapabilities();
+        }
+
+        private AgtPCIE.AgtPCIEExerciser _exerciser = null;
+
+        /// <summary>
+        /// Drops the config space subscription of the previous exerciser; the mode change handler
+        /// subscribes the new one once the space has been read.
+        /// </summary>
+        public AgtPCIE.AgtPCIEExerciser Exerciser
+        {
+            set
+            {
+                if (this._exerciser != null)
+                    this._exerciser.ConfigSpaceChanged -= this._configspaceChangedEventHandler;
+                this._exerciser = value;
+            }
+        }
+
         public MainWindow.MenuItemTransporter[] getMenuItems()
         {
             return new MainWindow.MenuItemTransporter[0];
@@ -377,7 +415,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
             {
                 // In online mode the space is read from hardware first, and only then is the
                 // change event subscribed. In other modes the data already held is analysed.
-                if (mode==ExerciserTest.TEST_MODES.TEST_MODE_GUI_ONLINE) //read and display data form hardware
+                if (mode==ExerciserTest.TEST_MODES.TEST_MODE_ONLINE) //read and display data form hardware
                 {
                     TestFather.ProgressF.nextStep("Reading Config Space From Hardware");
                     this.readCompleteConfigSpaceFromHardware();

@@ -16,9 +16,9 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
         {
             try
             {
-                // Going offline reads the whole setup from the hardware and only then subscribes
+                // Going online reads the whole setup from the hardware and only then subscribes
                 // to DecoderChanged for further changes.
-                if (mode == ExerciserTest.TEST_MODES.TEST_OFFLINE)
+                if (mode == ExerciserTest.TEST_MODES.TEST_MODE_ONLINE)
                 {
                     this.TestFather.ProgressF.nextStep("Reading Decoder Settings From Hardware");
                     this.cfgbars.readDecoderSetupFromHardware(this.TestFather.Exerciser, this.TestFather.PortHandle);
@@ -26,7 +26,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
                     event_.DecoderChanged += this._decoderChangedEventHandler;
 
                 }
-                else //changed mode to online, decoder settings have possibly changed on interposer
+                else //changed mode to offline
                 {
                     // Passing null to cfgbars_changed is fine because it ignores both arguments.
                     // It only re-evaluates the Apply button.
@@ -175,6 +175,42 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
             this.p_apply.ResumeLayout(false);
             this.panel1.ResumeLayout(false);
             this.ResumeLayout(false);
+        }
+
+        public DecoderDisplay(ExerciserTest test)
+        {
+            InitializeComponent();
+            this.helpProvider1.HelpNamespace = HelperFunctions.HelpNamespaceGet();
+            this.helpProvider1.SetHelpKeyword(this, "PCIEExerciserGUI.chm::/topics/Decoder.htm");
+            this.helpProvider1.SetHelpNavigator(this, HelpNavigator.Topic);
+
+            this.testfather = test;
+
+            this.doDecoderUpdateDelegate = new doDecoderUpdate_TS(this.callDoDecoderUpdate);
+            this._decoderChangedEventHandler = new AgtPCIE.IAgtPCIEExerciserEvents_DecoderChangedEventHandler(this.DecoderUpdateHandler);
+            // A burst of lost-events notifications leads to one read-back, 500 ms after the last.
+            this._timer = new System.Timers.Timer(500);
+            this._timer.AutoReset = false;
+            this._timer.Elapsed += new System.Timers.ElapsedEventHandler(this._timer_Elapsed);
+
+            test.modeStatusChanged += new ExerciserTest.modeStatusChangedHandler(testFatherModeChangedHandler);
+        }
+
+        private AgtPCIE.AgtPCIEExerciser _exerciser = null;
+
+        /// <summary>
+        /// Drops the decoder subscription of the previous exerciser; the mode change handler
+        /// subscribes the new one once the setup has been read.
+        /// </summary>
+        public AgtPCIE.AgtPCIEExerciser Exerciser
+        {
+            set
+            {
+                AgtPCIE.IAgtPCIEExerciserEvents_Event event_ = (this._exerciser as AgtPCIE.IAgtPCIEExerciserEvents_Event);
+                if (event_ != null)
+                    event_.DecoderChanged -= this._decoderChangedEventHandler;
+                this._exerciser = value;
+            }
         }
 
         #region friend page information exchange

@@ -1130,7 +1130,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 			// ncb_nack_err_times
 			// 
 			this.ncb_nack_err_times.BinaryValue = "0000";
-			this.ncb_nack_err_times.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEXADECIMAL;
+			this.ncb_nack_err_times.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
 			this.ncb_nack_err_times.InputEnabled = true;
 			this.ncb_nack_err_times.Location = new System.Drawing.Point(192, 44);
 			this.ncb_nack_err_times.Name = "ncb_nack_err_times";
@@ -1145,7 +1145,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 			// ncb_nak_err_sequencenumber
 			// 
 			this.ncb_nak_err_sequencenumber.BinaryValue = "0000000000000000";
-			this.ncb_nak_err_sequencenumber.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEXADECIMAL;
+			this.ncb_nak_err_sequencenumber.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
 			this.ncb_nak_err_sequencenumber.InputEnabled = true;
 			this.ncb_nak_err_sequencenumber.Location = new System.Drawing.Point(192, 20);
 			this.ncb_nak_err_sequencenumber.Name = "ncb_nak_err_sequencenumber";
@@ -1230,7 +1230,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 			// nv_offset_seqno
 			// 
 			this.nv_offset_seqno.BinaryValue = "000000000000";
-			this.nv_offset_seqno.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.DECIMAL;
+			this.nv_offset_seqno.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.DEC;
 			this.nv_offset_seqno.InputEnabled = true;
 			this.nv_offset_seqno.Location = new System.Drawing.Point(152, 29);
 			this.nv_offset_seqno.Name = "nv_offset_seqno";
@@ -1277,7 +1277,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 			// nv_replace_end
 			// 
 			this.nv_replace_end.BinaryValue = "000000000";
-			this.nv_replace_end.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEXADECIMAL;
+			this.nv_replace_end.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
 			this.nv_replace_end.InputEnabled = true;
 			this.nv_replace_end.Location = new System.Drawing.Point(280, 56);
 			this.nv_replace_end.Name = "nv_replace_end";
@@ -1298,7 +1298,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 			// nv_replace_stp
 			// 
 			this.nv_replace_stp.BinaryValue = "000000000";
-			this.nv_replace_stp.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEXADECIMAL;
+			this.nv_replace_stp.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
 			this.nv_replace_stp.InputEnabled = true;
 			this.nv_replace_stp.Location = new System.Drawing.Point(280, 24);
 			this.nv_replace_stp.Name = "nv_replace_stp";
@@ -1410,12 +1410,12 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 
 		#region Callback from test
 
-		// Reads the error settings from hardware when the test has been stopped.
+		// Reads the error settings from hardware when the test goes online.
 		private void testFatherModeChangedHandler(ExerciserTest sender, ExerciserTest.TEST_MODES mode) {
 			try {
-				// Settings are read back only when the test is stopped. In other modes only the
+				// Settings are read back only when the test goes online. In other modes only the
 				// display is refreshed from the values already held.
-				if (mode == ExerciserTest.TEST_MODES.TM_STOPPED) {
+				if (mode == ExerciserTest.TEST_MODES.TEST_MODE_ONLINE) {
 
 					TestFather.ProgressF.nextStep("Reading Error Settings From Hardware");
 					error_data.ReadFromHardware(TestFather.Exerciser, TestFather.PortHandle);
@@ -1450,6 +1450,13 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 		/// Called when the page is unregistered from the gui.
 		/// </summary>
 		public void unregisterCallbacksFromExerciser() {}
+
+		/// <summary>
+		/// The page reaches the exerciser through TestFather and subscribes no exerciser events.
+		/// </summary>
+		public AgtPCIEExerciser Exerciser {
+			set { }
+		}
 
 		#endregion
 

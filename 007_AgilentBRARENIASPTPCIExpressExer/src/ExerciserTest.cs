@@ -216,6 +216,13 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
                 this.errordisplay.Exerciser = value;
                 this.memorydisplay.Exerciser = value;
                 this.protocol_checker_display.Exerciser = value;
+                this._hwstatuscontainer.bindToPort(value, this.porthandle);
+
+                // the pages read their settings back from the device (online) or refresh (offline)
+                if (this.modeStatusChanged != null)
+                {
+                    this.modeStatusChanged(this, this.TestMode);
+                }
             }
         }
         

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.IO;
 using Microsoft.Win32;
 using System.Drawing.Design;
-using Agilent.BRARENIA.SPT.PCIExpress.Protocol;
-using Agilent.BRARENIA.SPT.PCIExpress.Protocol.Utility;
 
 namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 {
@@ -158,6 +156,22 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
                     regkey.Close();
                 }
             }
+        }
+        #endregion
+
+        #region DWordToByteArray
+        /// <summary>
+        /// Splits a dword into its four bytes, least significant byte first when littleendian
+        /// is set (0x12345678 gives 78 56 34 12), most significant first otherwise.
+        /// </summary>
+        public static byte[] DWordToByteArray(uint value, bool littleendian)
+        {
+            byte[] bytes = new byte[4];
+            for (int i = 0; i < 4; i++)
+            {
+                bytes[littleendian ? i : 3 - i] = (byte)((value >> (8 * i)) & 0xff);
+            }
+            return bytes;
         }
         #endregion
 

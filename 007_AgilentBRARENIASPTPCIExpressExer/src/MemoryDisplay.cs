@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Runtime.InteropServices;
 using Agilent.BRARENIA.SPT.Widgets;
-using Agilent.BRARENIA.SPT.Tools;
 using Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets;
 using Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.MemorySetupDialogs;
 using AgtPCIE;

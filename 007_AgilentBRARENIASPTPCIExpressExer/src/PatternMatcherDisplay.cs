@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using AgtPCIE;
-using Agilent.BRARENIA.SPT.HwModelSupport;
 using Agilent.BRARENIA.SPT.SerialProtocolSuite.Communication;
 using Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets;
 using Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data;
@@ -287,10 +286,10 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 			// dialog owned by an outer operation is not closed here.
 			bool local=this.DisplayFather.TestFather.ProgressF.startProgress("Write Pattern Matcher To Hardware",10,true);
 			
-			// Hardware is only written in manufacturing test mode; in any other mode only the
+			// Hardware is only written online; in any other mode only the
 			// progress dialog is shown.
 			switch(this.DisplayFather.TestFather.TestMode) {
-				case ExerciserTest.TEST_MODES.MANUFACTURING_TEST:
+				case ExerciserTest.TEST_MODES.TEST_MODE_ONLINE:
 					this.write_PatternMatcherLines_nonthreading();
 					break;
 			}
@@ -518,7 +517,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 		#region Winproc event handler and Helper Functions
 		private void TestFather_modeStatusChanged(ExerciserTest sender, ExerciserTest.TEST_MODES mode) {
 			switch(mode) {
-				case ExerciserTest.TEST_MODES.MANUFACTURING_TEST:
+				case ExerciserTest.TEST_MODES.TEST_MODE_ONLINE:
 					((IAgtPCIEExerciser)this.DisplayFather.TestFather.Exerciser).PatternRun(this.DisplayFather.TestFather.PortHandle);
 					break;
 			}

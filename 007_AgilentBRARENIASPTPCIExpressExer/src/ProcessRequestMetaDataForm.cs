@@ -62,7 +62,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
             this.testfather = testfather;
 
             //create the packetviewer
-            pv = new PacketViewer(PacketViewerMode.NORMAL, HelperFunctions.HelpNamespaceGet());
+            pv = new PacketViewer(PacketViewerMode.AnalyzerMode, HelperFunctions.HelpNamespaceGet());
 
             //create protocol wrapper for communication with the Analyzer
             this.pw = new ProtocolWrapper();

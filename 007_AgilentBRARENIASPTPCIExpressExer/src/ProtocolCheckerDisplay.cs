@@ -4,10 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Agilent.AGTDMOD.AGTIO.Interfaces;
-using Agilent.RM.PCIeExe;
 using AgtPCIE;
-using AgtPCIe;
 using Agilent.BRARENIA.SPT.Widgets;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
@@ -1318,12 +1315,12 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 		}
 
 		/// <summary>
-		/// Only clears when the exerciser is running, then rereads status so the table reflects the
+		/// Only clears while an exerciser is bound (online), then rereads status so the table reflects the
 		/// cleared state.
 		/// </summary>
 		private void b_clear_status_Click(object sender, System.EventArgs e)
 		{
-			if (TestFather.TestMode == Exerciser.TEST_MODES.EXERCISING)
+			if (TestFather.TestMode == ExerciserTest.TEST_MODES.TEST_MODE_ONLINE)
             {
                 protocolCheckerData.ClearStatus(TestFather.Exerciser,
                     TestFather.PortHandle);
@@ -1384,8 +1381,32 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 		}
 
 		private void testFatherModeChangedHandler(
-            ExerciserTest.TEST_MODES newmode, ExerciserTest.TEST_PAGE fromPage)
+            ExerciserTest sender, ExerciserTest.TEST_MODES newmode)
         {
+			// Going online reads the rules and their status back from the device.
+			if (newmode == ExerciserTest.TEST_MODES.TEST_MODE_ONLINE)
+			{
+				TestFather.ProgressF.nextStep("Reading Protocol Checker Settings From Hardware");
+				b_refresh_status_Click(this, new EventArgs());
+				ChangedStatus = false;
+			}
         }
+
+		private AgtPCIEExerciser _exerciser = null;
+
+		/// <summary>
+		/// Moves the status event subscription from the previous exerciser to the new one.
+		/// </summary>
+		public AgtPCIEExerciser Exerciser
+		{
+			set
+			{
+				if (_exerciser != null)
+					_exerciser.ProtErrInternalGUIStatusChanged -= Exerciser_ProtErrInternalGUIStatusChanged;
+				_exerciser = value;
+				if (_exerciser != null)
+					_exerciser.ProtErrInternalGUIStatusChanged += Exerciser_ProtErrInternalGUIStatusChanged;
+			}
+		}
     }
 }

@@ -12,15 +12,6 @@ using System.Threading;
 using System.IO;
 using System.Xml;
 using Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs;
-using Agilent.BRARENIA.SPT.ExerciserCommunication;
-using Agilent.BRARENIA.Protocol.PCIExpress.Common.Attributes;
-using Agilent.BRARENIA.Protocol.PCIExpress.GenerationOne_24.AttributeParameterConstants;
-using Agilent.BRARENIA.Protocol.PCIExpress.GenerationTwo_25.AttributeParameterConstants;
-using Agilent.BRARENIA.Protocol.PCIExpress.GenerationOne_24.Packets;
-using Agilent.BRARENIA.Protocol.PCIExpress.GenerationTwo_25.Packets;
-using Agilent.BRARENIA.SPT.SerialProtocolSuiteTools.Common;
-using Agilent.BRARENIA.Protocol.PCIExpress.GenerationOne_24;
-using Agilent.BRARENIA.Protocol.PCIExpress.GenerationTwo_25;
 
 namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 {
@@ -778,7 +769,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
         #region read & write functions
         private void read_from_hardware()
         {
-            if (TestFather.TestMode == ExerciserTest.TestModeT.EXERCISER_TEST_MODE_HW)
+            if (TestFather.TestMode == ExerciserTest.TEST_MODES.TEST_MODE_ONLINE)
             {
                 if(mode == MODE.BLOCK_MEMORY)
                 {
@@ -811,7 +802,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 
         private void write_to_hardware()
         {
-            if (TestFather.TestMode == ExerciserTest.TestModeT.EXERCISER_TEST_MODE_HW)
+            if (TestFather.TestMode == ExerciserTest.TEST_MODES.TEST_MODE_ONLINE)
             {
                 if(mode == MODE.BLOCK_MEMORY)
                 {
@@ -968,7 +959,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
             // channels that were edited.
             savesettings.Append(getContentAsXML(SaveControl.ALL_SAVEITEMS) + "\n");
             savesettings.Append("</exerciser_setup>\n");
-            if (TestFather.TestMode == ExerciserTest.TestModeT.EXERCISER_TEST_MODE_HW)
+            if (TestFather.TestMode == ExerciserTest.TEST_MODES.TEST_MODE_ONLINE)
             {
                 if (write_hw && block_channels != null)
                 {

@@ -385,9 +385,9 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 				// the write. It is reset in finally, so a failed write cannot leave the handlers
 				// disabled.
 				updating=true;
-				// Outside TEST mode nothing is written, and the method returns without any
+				// Offline nothing is written, and the method returns without any
 				// message.
-				if(testFather.TestMode==TEST_MODE.TEST)
+				if(testFather.TestMode==ExerciserTest.TEST_MODES.TEST_MODE_ONLINE)
 				{
 					testFather.Exerciser.TriggerOutSet(testFather.PortHandle,EPCIETriggerOut.EPCIETriggerOutDataCompareError, (dataCompareErrorCheckBox.Checked?1:0));
 					testFather.Exerciser.TriggerOutSet(testFather.PortHandle,EPCIETriggerOut.EPCIETriggerOutPatternMatcher,  (patternMatcherCheckBox.Checked?1:0));
@@ -699,7 +699,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 		/// </summary>
 		private void b_clear_status_Click(object sender, System.EventArgs e)
 		{
-			if(TestFather.TestMode==TEST_MODE.TEST)
+			if(TestFather.TestMode==ExerciserTest.TEST_MODES.TEST_MODE_ONLINE)
 			{
 				testFather.Exerciser.TriggerOutStatusClear(testFather.PortHandle);
 				// When called off the UI thread, the refresh is marshalled back with BeginInvoke,
@@ -713,7 +713,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 
 		private void b_refresh_status_Click(object sender, System.EventArgs e)
 		{
-			if(TestFather.TestMode==TEST_MODE.TEST)
+			if(TestFather.TestMode==ExerciserTest.TEST_MODES.TEST_MODE_ONLINE)
 			{
 				// Two separate status reads: the first-event part and the accumulated-events part.
 				// Both use the bit layout 1 = protocol error, 4 = pattern matcher, 8 = data

@@ -9,11 +9,6 @@ using System.IO;
 using System.Text;
 using System.Xml;
 
-using Agilent.EVVODEX.Common.Debug;
-using Agilent.EVVODEX.Common.Utility;
-using Agilent.EVVODEX.PCIE.ProtocolClasses;
-using Agilent.EVVODEX.PCIE.ProtocolClasses.TLP;
-using Agilent.EVVODEX.PCIE.ProtocolClasses.Link;
 using FEATURES = Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.FeatureTable.FEATURES;
 
 namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.CompletionSetupDialogs
@@ -282,7 +277,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.CompletionSetupDialogs
 		{
 
 			protocolwrapper  = new SerialProtocolSuite.Communication.ProtocolWrapper();
-			packetviewer = new SerialProtocolSuite.Widgets.PacketViewer(SerialProtocolSuite.Widgets.PacketViewerMode.Full, HelperFunctions.HelpNamespaceGet() );
+			packetviewer = new SerialProtocolSuite.Widgets.PacketViewer(SerialProtocolSuite.Widgets.PacketViewerMode.ExerciserMode, HelperFunctions.HelpNamespaceGet() );
 
 			packetviewer.Wrapper    = protocolwrapper;
 			packetviewer.Dock = DockStyle.Fill;
@@ -384,7 +379,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.CompletionSetupDialogs
 			
 			// GetBuffer returns the whole internal buffer, which can be longer than the written
 			// data.
-			DisplayFather.TestFather.Master_AnalyzerControl_Config.storeAnalyzerConfiguration(AnalyzerControlConfig.AnalyzerControlTypes.COMPLETION_PACKETVIEWER, System.Text.Encoding.ASCII.GetString(ms.GetBuffer()));
+			DisplayFather.TestFather.Master_AnalyzerControl_Config.storeAnalyzerConfiguration(AnalyzerControlConfig.AnalyzerControlTypes.COMPLETION_PACKETVIEWER, System.Text.Encoding.ASCII.GetString(ms.GetBuffer(), 0, (int)ms.Length));
 			
 			updateAnalyzerConfiguration();
 		
@@ -396,7 +391,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.CompletionSetupDialogs
 			// Record which line is being edited before applying the change; applyLineChanges
 			// refreshes only this line and then resets the value to -1.
 			current_line_editing = (int)e.FieldPosition.PacketIdx;
-			string val_str = protocolwrapper.GetField( e.FieldPosition.PacketIdx, e.FieldPosition.FieldID, SerialProtocolSuite.ProtocolClasses.DisplayTypes.eBin);
+			string val_str = protocolwrapper.GetField( e.FieldPosition.PacketIdx, e.FieldPosition.FieldID, SerialProtocolSuite.ProtocolClasses.DisplayTypes.Binary);
 			// The field arrives as a binary string and is parsed in base 2, so its value must fit
 			// in 32 bits.
 			uint val = Convert.ToUInt32( val_str, 2);

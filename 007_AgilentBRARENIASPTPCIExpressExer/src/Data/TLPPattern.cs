@@ -178,7 +178,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data
 		public PatternValue pattern_CFG_DEVNUM // device number
 		{
 			get { return getPatternValue(9, 0xF8, 0x03, 0x00); }
-			set { setPatternValue(value, 9, 0x03, 0x1F, 3); }
+			set { setPatternValue(value, 9, 0x07, 0x1F, 0, 3); }
 		}
 
 		public PatternValue pattern_CFG_BUSNUM // bus number
@@ -894,8 +894,8 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data
 			MemoryStream bs = new MemoryStream();
 			doc.Save(bs);
 			// GetBuffer returns the whole internal buffer, which can be longer than the written
-			// data.
-			return System.Text.Encoding.ASCII.GetString(bs.GetBuffer());
+			// data, so only bs.Length bytes are decoded.
+			return System.Text.Encoding.ASCII.GetString(bs.GetBuffer(), 0, (int)bs.Length);
 		}
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Text;
 
-using Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Tools;
 using Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data;
 using AgtPCIE;
 

@@ -181,7 +181,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.MemorySetupDialogs
 			// 
 			// nvb_StartAddress
 			// 
-			this.nvb_StartAddress.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.DECIMAL;
+			this.nvb_StartAddress.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.DEC;
 			this.nvb_StartAddress.Location = new System.Drawing.Point(120, 32);
 			this.nvb_StartAddress.Name = "nvb_StartAddress";
 			this.nvb_StartAddress.SignificantBits = 22;
@@ -201,7 +201,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.MemorySetupDialogs
 			// 
 			// nvb_StopAddress
 			// 
-			this.nvb_StopAddress.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.DECIMAL;
+			this.nvb_StopAddress.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.DEC;
 			this.nvb_StopAddress.Location = new System.Drawing.Point(120, 56);
 			this.nvb_StopAddress.Name = "nvb_StopAddress";
 			this.nvb_StopAddress.SignificantBits = 22;

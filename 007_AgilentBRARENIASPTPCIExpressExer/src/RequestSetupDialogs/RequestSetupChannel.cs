@@ -664,7 +664,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
 			//#                                               PCI INITIALISATIONS                                            #
 			//################################################################################################################
 			SerialProtocolSuite.Widgets.PacketViewer gb_requestview = 
-				new SerialProtocolSuite.Widgets.PacketViewer(SerialProtocolSuite.Widgets.PacketViewerMode.Fixed,HelperFunctions.HelpNamespaceGet()); 
+				new SerialProtocolSuite.Widgets.PacketViewer(SerialProtocolSuite.Widgets.PacketViewerMode.ExerciserMode,HelperFunctions.HelpNamespaceGet()); 
 			gb_requestview.Dock = System.Windows.Forms.DockStyle.Fill;
 			gb_requestview.Location = new System.Drawing.Point(0, 0);
 			gb_requestview.ScaleFactor=1.0f;
@@ -687,7 +687,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
 			gb_requestview.QueryContinueDrag+=new QueryContinueDragEventHandler(packetviewer_QueryContinueDrag);
 			gb_requestview.GiveFeedback+=new GiveFeedbackEventHandler(packetviewer_giveFeedback);
 			SerialProtocolSuite.Widgets.PacketViewer gb_requestbehaviorview = 
-				new SerialProtocolSuite.Widgets.PacketViewer(SerialProtocolSuite.Widgets.PacketViewerMode.Fixed,HelperFunctions.HelpNamespaceGet()); 
+				new SerialProtocolSuite.Widgets.PacketViewer(SerialProtocolSuite.Widgets.PacketViewerMode.ExerciserMode,HelperFunctions.HelpNamespaceGet()); 
 			gb_requestbehaviorview.Dock = System.Windows.Forms.DockStyle.Fill;
 			gb_requestbehaviorview.Location = new System.Drawing.Point(0, 0);
 			gb_requestbehaviorview.ScaleFactor=1.0f;
@@ -818,7 +818,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
 				xd.Save(ms);
 				// GetBuffer returns the whole internal buffer, which can include unused trailing
 				// bytes past the saved XML.
-				DisplayFather.TestFather.Master_AnalyzerControl_Config.storeAnalyzerConfiguration(AnalyzerControlConfig.AnalyzerControlTypes.SI_BEHAVIOR_PACKETVIEWER,System.Text.Encoding.ASCII.GetString(ms.GetBuffer()));
+				DisplayFather.TestFather.Master_AnalyzerControl_Config.storeAnalyzerConfiguration(AnalyzerControlConfig.AnalyzerControlTypes.SI_BEHAVIOR_PACKETVIEWER,System.Text.Encoding.ASCII.GetString(ms.GetBuffer(), 0, (int)ms.Length));
 			}
 			else
 			{
@@ -865,7 +865,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
 
 				MemoryStream ms = new MemoryStream();
 				xd.Save(ms);
-				DisplayFather.TestFather.Master_AnalyzerControl_Config.storeAnalyzerConfiguration(AnalyzerControlConfig.AnalyzerControlTypes.BLOCK_BEHAVIOR_PACKETVIEWER,System.Text.Encoding.ASCII.GetString(ms.GetBuffer()));
+				DisplayFather.TestFather.Master_AnalyzerControl_Config.storeAnalyzerConfiguration(AnalyzerControlConfig.AnalyzerControlTypes.BLOCK_BEHAVIOR_PACKETVIEWER,System.Text.Encoding.ASCII.GetString(ms.GetBuffer(), 0, (int)ms.Length));
 			}
 			updateAnalyzerConfiguration(AnalyzerControlConfig.AnalyzerControlTypes.REQUEST_PACKETVIEWER);
 			updateAnalyzerConfiguration(AnalyzerControlConfig.AnalyzerControlTypes.BLOCK_BEHAVIOR_PACKETVIEWER);
@@ -905,7 +905,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
 			{
 
 				current_req_beh_line_editing=(int)e.FieldPosition.PacketIdx;
-				string value=ChannelContent.beh_pw.GetField(e.FieldPosition.PacketIdx,e.FieldPosition.FieldID,SerialProtocolSuite.ProtocolClasses.DisplayTypes.Bin);
+				string value=ChannelContent.beh_pw.GetField(e.FieldPosition.PacketIdx,e.FieldPosition.FieldID,SerialProtocolSuite.ProtocolClasses.DisplayTypes.Binary);
 					
 				// Spaces are removed from the binary field text before the base-2 parse.
 				for (int i=0;i<value.Length;)
@@ -1175,7 +1175,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
 			if (line < ChannelContent.lines.Count)
 			{
 				PCIExpress.ExerciserGui.Data.Request selected_request = (PCIExpress.ExerciserGui.Data.Request)ChannelContent.lines[(int)line];
-				if ((selected_request.getRequestType() == PCIExpress.ExerciserGui.Data.Request.PCIE_REQUEST_TYPE.TLP))
+				if ((selected_request.getRequestType() == PCIExpress.ExerciserGui.Data.Request.REQUEST_TYPE.REQUEST_TYPE_TLP))
 				{
 					p_req_metadata_visible = true;
 					
@@ -1299,7 +1299,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
 						// The length field width follows the maximum allowed value. For example, a
 						// maximum of 1024 is "10000000000" in binary, which gives 11 significant
 						// bits.
-						nvtb_length.SignificantBits				= System.Convert.ToString((long)((PCIExpress.ExerciserGui.Data.TLPRequest)selected_request).showMaxLengthValue(), 2).Length;
+						nvtb_length.SignificantBits				= (uint)System.Convert.ToString((long)((PCIExpress.ExerciserGui.Data.TLPRequest)selected_request).showMaxLengthValue(), 2).Length;
 						nvtb_length.UInt32Value					= ((PCIExpress.ExerciserGui.Data.TLPRequest)selected_request).blockp_LEN;	
 					}
 					catch
@@ -1720,7 +1720,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
 										switch ((AgtPCIE.EPCIESiValResource)((uint)plist_req[p_cnt].blockp_RESOURCE))
 										{
 											case AgtPCIE.EPCIESiValResource.EPCIESiValResourceSiMemory :
-												DisplayFather.TestFather.getFriendInformation(ExerciserTest.TEST_PAGE.REQUEST_SETUP, new object [] { 1, (int)plist_req[p_cnt].blockp_INTADDR, plist_respl_req[p_cnt] });
+												DisplayFather.TestFather.getFriendInformation(ExerciserTest.TEST_PAGE.TEST_PAGE_MEMORY, new object [] { 1, (int)plist_req[p_cnt].blockp_INTADDR, plist_respl_req[p_cnt] });
 												break;
 										}
 									}
@@ -1729,7 +1729,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
 										switch ((AgtPCIE.EPCIEBlockValResource)((uint)plist_req[p_cnt].blockp_RESOURCE))
 										{
 											case AgtPCIE.EPCIEBlockValResource.EPCIEBlockValResourceDataMemory :
-												DisplayFather.TestFather.getFriendInformation(ExerciserTest.TEST_PAGE.REQUEST_SETUP, new object [] { 1, (int)plist_req[p_cnt].blockp_INTADDR, plist_respl_req[p_cnt] });
+												DisplayFather.TestFather.getFriendInformation(ExerciserTest.TEST_PAGE.TEST_PAGE_MEMORY, new object [] { 1, (int)plist_req[p_cnt].blockp_INTADDR, plist_respl_req[p_cnt] });
 												break;
 										}
 									}

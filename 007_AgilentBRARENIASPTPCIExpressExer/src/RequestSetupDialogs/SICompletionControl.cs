@@ -9,10 +9,8 @@ using System.Windows.Forms;
 
 using System.Drawing;
 
-using ExerciserCommunication;
 
 using Agilent.BRARENIA.SPT.Widgets;
-using Agilent.BRARENIA.SPT.GeneralTools.HelperFunctions;
 
 using Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets;
 using Agilent.BRARENIA.SPT.SerialProtocolSuite.Communication;
@@ -329,7 +327,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
         private void initown()
 		{
             // instantiate PacketViewer
-            packetviewer= new PacketViewer(PacketViewerMode.Record,
+            packetviewer= new PacketViewer(PacketViewerMode.AnalyzerMode,
                                               HelperFunctions.HelpNamespaceGet());
 
             // set property settings
