@@ -152,6 +152,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Communication
 
 		public void RemovePacket(uint packetIdx)
 		{
+			if (packetIdx >= packets.Count)
+				return;
 			Entry(packetIdx).Packet.DataChanged -= packetDataChangedHandler;
 			packets.RemoveAt((int)packetIdx);
 			fireDataChanged(uint.MaxValue);

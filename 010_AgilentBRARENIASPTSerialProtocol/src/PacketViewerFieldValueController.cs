@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using System.Collections;
-using Agilent.BRARENIA.SPT.Tools;
 using Agilent.BRARENIA.SPT.Widgets;
 using Agilent.BRARENIA.SPT.SerialProtocolSuite.Communication;
 using Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses;
@@ -166,10 +165,10 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
 					switch ((uint)currentWrapper.GetDisplayFormat(fp.Name))
 					{
-						case (uint)DisplayTypes.BITFIELD:
+						case (uint)DisplayTypes.Binary:
 							ep_FieldValue.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.BIN;
 							break;
-						case (uint)DisplayTypes.HEXADECIMAL:
+						case (uint)DisplayTypes.Hex:
 							ep_FieldValue.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.HEX;
 							break;
 						default:
@@ -323,12 +322,13 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
 						// The value, the 'X' mask and the 'Y' mask are all sized to the field's
 						// significant bit count.
-						data = GlobalFunctions.BinStringToBitArray(binString, Convert.ToUInt16(numbits));
+						// Masked bits ('X', 'Y') are 0 in the value; the masks below carry them.
+						data = GlobalFunctions.BinStringToBitArray(binString.ToUpper().Replace(GlobalFunctions.MASK_CHAR_NORMAL, '0').Replace(GlobalFunctions.MASK_CHAR_DYNAMIC, '0'), Convert.ToUInt16(numbits));
 						mask = GlobalFunctions.BinStringToMaskArray(binString, 'X', Convert.ToUInt16(numbits));
 						bitMask = GlobalFunctions.BinStringToMaskArray(binString, 'Y', Convert.ToUInt16(numbits));
 
 						// Check if variability allows for a non-masked (with XXXXXX) to be set
-						if (!ExerciserMode && currentEditField.FieldInfo.Variability == FieldInformation.FieldVariability.INVARIABLE)
+						if (!ExerciserMode && currentEditField.FieldInfo.Variability == FieldInformation.FieldVariability.Always)
 						{
 							foreach (bool b in mask)
 							{
@@ -499,19 +499,19 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		#region Handlers for display coding etc.
 		private void ep_FieldValue_DisplayCodingChanged(object sender, EventArgs e)
 		{
-			// Codings other than BIN and HEX are stored as ASCII. When a field is loaded, formats
-			// other than BITFIELD and HEXADECIMAL are shown as DEC.
-			DisplayTypes displayType = DisplayTypes.ASCII;
+			// Codings other than BIN and HEX are stored as Decimal. When a field is loaded, formats
+			// other than Binary and Hex are shown as DEC.
+			DisplayTypes displayType = DisplayTypes.Decimal;
 			switch (ep_FieldValue.DisplayCoding)
 			{
 				case NUMERIC_VALUE_TEXTBOX_CODING.BIN:
-					displayType = DisplayTypes.BITFIELD;
+					displayType = DisplayTypes.Binary;
 					break;
 				case NUMERIC_VALUE_TEXTBOX_CODING.HEX:
-					displayType = DisplayTypes.HEXADECIMAL;
+					displayType = DisplayTypes.Hex;
 					break;
 				default:
-					displayType = DisplayTypes.ASCII;
+					displayType = DisplayTypes.Decimal;
 					break;
 			}
 

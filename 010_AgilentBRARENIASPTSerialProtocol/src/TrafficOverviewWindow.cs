@@ -4,7 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Timers;
-using Agilent.BRARENIA.SPT.Tools;
 using Agilent.BRARENIA.SPT.SerialProtocolSuite.Communication;
 using Agilent.BRARENIA.SPT.Widgets;
 
@@ -18,7 +17,15 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		AnalyzerMode = 0,
 		TriggerMode = 1,
 		ExerciserMode = 2,
-		SinglePacketMode = 3
+		SinglePacketMode = 3,
+		/// <summary>
+		/// The names the viewers' callers use: packets shown for analysis (NORMAL, Record) or
+		/// edited for the exerciser (Fixed, Full).
+		/// </summary>
+		NORMAL = AnalyzerMode,
+		Record = AnalyzerMode,
+		Fixed = ExerciserMode,
+		Full = ExerciserMode
 	}
 
 	/// <summary> 
