@@ -2,6 +2,9 @@ using System.Windows.Forms;
 using Agilent.BRARENIA.SPT.Widgets;
 using Xunit;
 
+// Windows Forms under Mono is not thread-safe: run the widget tests one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Widgets.Tests
 {
 	public class AgtTableTests
