@@ -1347,9 +1347,6 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
                         // XmlValidationEventHandler. That aborts the load and, on step 0, triggers
                         // the conversion retry, so any schema mismatch counts as a failed read.
                         reader.ValidationType = ValidationType.Schema;
-                        // With a null resolver, external entities and DTDs are not fetched. The
-                        // schema always comes from the embedded resource.
-                        reader.XmlResolver = null;
                         reader.ValidationEventHandler += new ValidationEventHandler(XmlValidationEventHandler);
                         // This URI must match the default namespace written in
                         // SETUP_XML_START_TEXT, or the elements of a saved file would not be
@@ -1388,7 +1385,6 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
                             reader = new XmlValidatingReader(new XmlTextReader(new StringReader(new_exs)));
                         }
                         reader.ValidationType = ValidationType.Schema;
-                        reader.XmlResolver = null;
                         reader.ValidationEventHandler += new ValidationEventHandler(XmlValidationEventHandler);
                         schemapath = "http://tempuri.org/exerciser_setup.xsd";
                         xRdr = new XmlTextReader(getXMLSchemaStream());

@@ -21,6 +21,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 	    private int _porthandle = -1;
 	    private IAgtPCIEExerciserEvents_ExerciserStatusChangedEventHandler _exerciserStatusChangedEventHandler;
 	    private IAgtPCIEExerciserEvents_ExerciserChangedEventHandler _exerciserChangedEventHandler;
+	    private IAgtPCIEExerciserEvents_ProtErrInternalGUIStatusChangedEventHandler _protErrInternalGUIStatusChangedEventHandler;
 	    #endregion // DataMembers
 
 	    #region Events
@@ -87,8 +88,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 		}
 
 		/// <summary>
-		/// Filled word by word in refreshFlowControl; these arrays must already hold at least one
-		/// uint per 4 returned bytes.
+		/// Filled word by word in refreshFlowControl, one uint per 4 returned bytes.
 		/// </summary>
 		private uint[] flowcontrol_status_hwa;
 		public uint[] Flowcontrol_Status_HWA
@@ -305,6 +305,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 			// Copy the COM array into byte[] so the bytes can be indexed directly.
 			byte[] read = new byte[hwaresult.Length];
 			Array.Copy(hwaresult, read, hwaresult.Length);
+			this.flowcontrol_status_hwa = new uint[read.Length / 4];
 			
 			// Little-endian assembly; trailing bytes beyond a multiple of 4 are dropped. Bytes 01
 			// 00 00 00 give 1.
@@ -319,6 +320,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 
 			read = new byte[hwbresult.Length];
 			Array.Copy(hwbresult, read, hwbresult.Length);
+			this.flowcontrol_status_hwb = new uint[read.Length / 4];
 
 			for(int i = 0; i < read.Length / 4; i++)
 			{
@@ -388,6 +390,48 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 
 		public HardwareStatusContainer()
 		{
+			this._exerciserStatusChangedEventHandler = new IAgtPCIEExerciserEvents_ExerciserStatusChangedEventHandler(this._exerciser_ExerciserStatusChanged);
+			this._exerciserChangedEventHandler = new IAgtPCIEExerciserEvents_ExerciserChangedEventHandler(this._exerciser_ExerciserChanged);
+			this._protErrInternalGUIStatusChangedEventHandler = new IAgtPCIEExerciserEvents_ProtErrInternalGUIStatusChangedEventHandler(this._exerciser_ProtErrInternalGUIStatusChanged);
+		}
+
+		/// <summary>
+		/// The exerciser this container reads; null while the test is offline.
+		/// </summary>
+		public AgtPCIE.AgtPCIEExerciser Exerciser
+		{
+			get { return this._exerciser; }
+		}
+
+		/// <summary>
+		/// Hands the container the exerciser and port of its test (null when the test goes
+		/// offline): moves the event subscriptions from the old exerciser to the new one and
+		/// raises ExerciserChangedEvent.
+		/// </summary>
+		public void bindToPort(AgtPCIE.AgtPCIEExerciser exerciser, int porthandle)
+		{
+			if(this._exerciser != null)
+			{
+				this._exerciser.ExerciserStatusChanged -= this._exerciserStatusChangedEventHandler;
+				this._exerciser.ExerciserChanged -= this._exerciserChangedEventHandler;
+				this._exerciser.ProtErrInternalGUIStatusChanged -= this._protErrInternalGUIStatusChangedEventHandler;
+			}
+			this._exerciser = exerciser;
+			if(exerciser != null)
+			{
+				this._porthandle = porthandle;
+				exerciser.ExerciserStatusChanged += this._exerciserStatusChangedEventHandler;
+				exerciser.ExerciserChanged += this._exerciserChangedEventHandler;
+				exerciser.ProtErrInternalGUIStatusChanged += this._protErrInternalGUIStatusChangedEventHandler;
+			}
+			else
+			{
+				this._porthandle = -1;
+			}
+			if(this.ExerciserChangedEvent != null)
+			{
+				this.ExerciserChangedEvent(this, new EventArgs());
+			}
 		}
 	}
 }

@@ -1,8 +1,6 @@
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Agilent.BRARENIA.SPT.PCIExpress.ExerciserCommunication;
-using Agilent.BRARENIA.SPT.PCIExpress.Protocol.Utility;
 
 
 namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
@@ -33,7 +31,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 
                 if (_test == null || _test.Exerciser == null)
                 {
-                    if (FeatureTable.FeatureMode != Protocol.Utility.FeatureTable.FEATURE_MODES.DEBUG)
+                    if (FeatureTable.FeatureMode != FeatureTable.FEATURE_MODES.DEBUG)
                     {
                         p_offline.Visible = true;
                         hardwareStatusDisplayer1.Visible = false;

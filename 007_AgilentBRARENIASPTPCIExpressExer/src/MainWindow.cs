@@ -17,6 +17,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 	using Crownwood.DotNetMagic.Menus;
 	using Crownwood.DotNetMagic.Controls.Command;
 	using AGTRESOURCEMANAGERLib;
+	using Agilent.BRARENIA.SPT.Serial_Protocol_Suite;
 
 	/// <summary>
 	/// PCIExpress Exerciser GUI
@@ -992,9 +993,11 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 		static void Main(string[] args) 
 		{
 			// COM is initialised before any COM object is created. [STAThread] and the apartment
-			// setting keep this thread STA for COM and Windows Forms.
+			// setting keep this thread STA for COM and Windows Forms; a thread that is already STA
+			// is left alone (setting it again throws on some runtimes).
 			Agilent.BRARENIA.SPT.SerialProtocolSuite.Communication.CreateCOMObjects.InitializeCOM();
-			Thread.CurrentThread.ApartmentState = System.Threading.ApartmentState.STA;
+			if(Thread.CurrentThread.GetApartmentState() != System.Threading.ApartmentState.STA)
+				Thread.CurrentThread.ApartmentState = System.Threading.ApartmentState.STA;
 
 			SplashScreen frm = null;
 			Application.ThreadException	+= new ThreadExceptionEventHandler(Application_ThreadException);
@@ -1300,20 +1303,20 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 				//--------------------------
 				// show chooser dialog		
 				//--------------------------
-				ConnectionChooser cc = new ConnectionChooser(ConnectionChooser.SESSION_REQUESTOR.STANDARD_REQUEST, HelperFunctions.HelpNamespaceGet(),hostname);
+				ConnectionChooser cc = new ConnectionChooser(ConnectionChooser.SESSION_REQUESTOR.PCIEExerciser, HelperFunctions.HelpNamespaceGet(),hostname);
 				// This literal must stay identical to the value written at the two
 				// SetValue("SessionType", ...) calls below. Otherwise the chooser no longer
 				// preselects offline.
 				if(type=="0ffline")
-					cc.OnlineType = ConnectionChooser.OnlineTypes.OFFLINE;
+					cc.OnlineType = ConnectionChooser.OnlineTypes.Offline;
 
 
 				if(cc.ShowDialog()== DialogResult.OK)
 				{
 					switch(cc.OnlineType)
 					{
-						case ConnectionChooser.OnlineTypes.ONLINE_1:
-						case ConnectionChooser.OnlineTypes.ONLINE_2:
+						case ConnectionChooser.OnlineTypes.Existing:
+						case ConnectionChooser.OnlineTypes.New:
 							try
 							{
 								k.SetValue("SessionType","Online");
@@ -1333,7 +1336,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 								initOfflineMode();
 								return;
 							}
-						case ConnectionChooser.OnlineTypes.OFFLINE:
+						case ConnectionChooser.OnlineTypes.Offline:
 							k.SetValue("SessionType","0ffline");
 							initOfflineMode();
 							break;
@@ -1413,11 +1416,12 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 						break;
 				}
 				// With a session but no setup created, the port chooser is deferred to the first
-				// Paint so it opens over a visible main window.
+				// Paint of the setup area so it opens over a visible main window (the window's own
+				// Paint does not come while its children cover all of it).
 				if(this.openTests.Count == 0)
 				{
 					FirstTimePaintCreateNewTestHandler = new PaintEventHandler(this.FirstTimePaintCreateNewTest);
-					this.Paint += FirstTimePaintCreateNewTestHandler;
+					this.p_CurrentTest.Paint += FirstTimePaintCreateNewTestHandler;
 				}
 
 			}
@@ -2332,7 +2336,7 @@ private void ob_testbar_DragOverSelectContinue(object sender, OutlookBar.Outlook
 			// of opening another.
 			if(pc == null || pc.IsDisposed)
 			{
-				pc				= new PortChooser(HelperFunctions.HelpNamespaceGet());
+				pc				= new PortChooser(host, sessionHandle);
 				pc.Show();
 			}
 			else
@@ -2686,7 +2690,7 @@ private void ob_testbar_DragOverSelectContinue(object sender, OutlookBar.Outlook
 		private void FirstTimePaintCreateNewTest(object sender, PaintEventArgs e)
 		{
 			// Unsubscribes before creating, so later repaints never open the chooser again.
-			this.Paint -= this.FirstTimePaintCreateNewTestHandler;
+			this.p_CurrentTest.Paint -= this.FirstTimePaintCreateNewTestHandler;
 			this.createTest(TEST_CREATE_TYPES.CREATE_ONLINE_TEST_USER_SELECTED_PORT,0);
 		}
 

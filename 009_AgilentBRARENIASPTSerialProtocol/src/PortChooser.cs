@@ -7,6 +7,9 @@ using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using AGTRESOURCEMANAGERLib;
 using AgtSession;
+using Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui;
+using Agilent.BRARENIA.SPT.SerialProtocolSuite.Communication;
+using Agilent.BRARENIA.SPT.Widgets;
 
 
 namespace Agilent.BRARENIA.SPT.Serial_Protocol_Suite
@@ -94,9 +97,7 @@ namespace Agilent.BRARENIA.SPT.Serial_Protocol_Suite
       AGTRESOURCEMANAGERLib.AgtModuleManager modulemgr = null;
       try
       {
-        System.Type agtModuleType = Type.GetTypeFromProgID("Agt.AgtModuleManager", Host, throwOnError: true );
-        object agtModuleObject = Activator.CreateInstance(agtModuleType);
-        modulemgr = (AGTRESOURCEMANAGERLib.AgtModuleManager)Marshal.CreateWrapperOfType(agtModuleObject, agtModuleType);
+        modulemgr = (AGTRESOURCEMANAGERLib.AgtModuleManager)Microsoft.VisualBasic.Interaction.CreateObject("Agt.AgtModuleManager", Host);
       }
 			catch(COMException) //don't provide more specific type here -> COMException is being thrown by many unrelated scenarios (e.g. refused connect(timeout))
 			{

@@ -121,10 +121,9 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
             ChildThread = null; // No sub-thread needed on startup
 
-            // The form is shown and events pumped so that all controls, including the ActiveX
-            // ones, are created and sized before the first session list fetch uses them. Hide()
-            // below undoes this once the defaults are set.
-            Show(); // Force controls to be sized and present on connectionchooser for all controlled activex
+            // The controls are created and events pumped so that all controls, including the ActiveX
+            // ones, are created and sized before the first session list fetch uses them.
+            CreateControl(); // Force controls to be sized and present on connectionchooser for all controlled activex
             Application.DoEvents();
 
             if (defaultHost.Length > 0)
@@ -140,9 +139,6 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
                 else
                     ConnectExisting.Checked = true; // initial session list - so default to connecting to an existing session
             }
-
-            // Cleanup after initial session list fetch and sets proper defaults
-            Hide();
 
         }
 

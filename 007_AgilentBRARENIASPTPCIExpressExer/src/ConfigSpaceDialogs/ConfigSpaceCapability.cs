@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Agilent.BRARENIA.SPT.Widgets;
 
 namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
 {
@@ -49,6 +50,16 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
 		protected ConfigSpaceMaster master = null;
 
 		private System.ComponentModel.Container components = null;
+		/// <summary>
+		/// First child of every capability panel: ConfigSpaceDisplay scrolls it back to the top
+		/// when the tab is selected.
+		/// </summary>
+		protected System.Windows.Forms.Panel p_registers;
+		/// <summary>
+		/// One value box per register dword, named by registerNames, set up by addRegisters.
+		/// </summary>
+		private string[] registerNames = new string[0];
+		private CSValueGroupBox[] registerBoxes = new CSValueGroupBox[0];
 
 		public ConfigSpaceCapability()
 		{
@@ -80,6 +91,12 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
 		private void InitializeComponent()
 		{
 			components = new System.ComponentModel.Container();
+			this.p_registers = new System.Windows.Forms.Panel();
+			this.p_registers.AutoScroll = true;
+			this.p_registers.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.p_registers.Name = "p_registers";
+			this.Controls.Add(this.p_registers);
+			this.Size = new System.Drawing.Size(640, 480);
 		}
 		#endregion
 
@@ -125,12 +142,51 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
 		}
 		#endregion
 		/// <summary>
-		/// No-op here, so derived panels that show register values override it to refresh their
-		/// fields.
+		/// Refreshes the register value boxes from the master's config space at the current base
+		/// address; derived panels with further fields override it and call it.
 		/// </summary>
 		public virtual void updateDisplay()
 		{
+			for (int i=0; i<registerBoxes.Length; i++)
+			{
+				registerBoxes[i].Text = registerNames[i] + " ( " + Convert.ToString(_base_address + 4*i, 16) + "h )";
+				registerBoxes[i].DWOffset = _base_address/4 + i;
+				registerBoxes[i].updateValue();
+			}
+		}
 
+		/// <summary>
+		/// Shows one value box per register dword of the capability, in the order of the names, from
+		/// the top of the panel down.
+		/// </summary>
+		protected void addRegisters(string[] names)
+		{
+			registerNames = names;
+			registerBoxes = new CSValueGroupBox[names.Length];
+			p_registers.SuspendLayout();
+			for (int i=0; i<names.Length; i++)
+			{
+				registerBoxes[i] = new CSValueGroupBox();
+				registerBoxes[i].BackColorMixedMask = System.Drawing.Color.Yellow;
+				registerBoxes[i].BackColorRWMask = System.Drawing.Color.LightBlue;
+				registerBoxes[i].DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.HEX;
+				registerBoxes[i].DWPosMask = 0xFFFFFFFFL;
+				registerBoxes[i].EnabledAllowed = true;
+				registerBoxes[i].CSCapability = this;
+				registerBoxes[i].Location = new System.Drawing.Point(8, 8 + 48*i);
+				registerBoxes[i].Size = new System.Drawing.Size(576, 44);
+				registerBoxes[i].TabStop = false;
+				p_registers.Controls.Add(registerBoxes[i]);
+			}
+			p_registers.ResumeLayout(false);
+		}
+
+		/// <summary>
+		/// Vertical position below the register value boxes.
+		/// </summary>
+		protected int RegistersBottom
+		{
+			get { return 8 + 48*registerBoxes.Length; }
 		}
 
 		public ConfigSpaceCapability(ConfigSpaceMaster master)

@@ -171,7 +171,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
         "VC Negotiation Pending",
         "Port Arbitration Table Status"};
             this.bvgb_vc_resource_status_reg_1_0.CSCapability = null;
-            this.bvgb_vc_resource_status_reg_1_0.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.bvgb_vc_resource_status_reg_1_0.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.bvgb_vc_resource_status_reg_1_0.DWOffset      = 0L;
             this.bvgb_vc_resource_status_reg_1_0.DWPosMask     = ((long)(196608u));
             this.bvgb_vc_resource_status_reg_1_0.EnabledAllowed = true;
@@ -186,7 +186,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
             this.vgb_vc_resource_status_reg_15_2.BackColorMixedMask = System.Drawing.Color.Yellow;
             this.vgb_vc_resource_status_reg_15_2.BackColorRWMask = System.Drawing.Color.LightBlue;
             this.vgb_vc_resource_status_reg_15_2.CSCapability = null;
-            this.vgb_vc_resource_status_reg_15_2.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.vgb_vc_resource_status_reg_15_2.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.vgb_vc_resource_status_reg_15_2.DWOffset      = 0L;
             this.vgb_vc_resource_status_reg_15_2.DWPosMask     = ((long)(4294705152u));
             this.vgb_vc_resource_status_reg_15_2.EnabledAllowed = true;
@@ -227,7 +227,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
         "TC 1",
         "TC 0"};
             this.bvgb_vc_resource_control_reg_map.CSCapability = null;
-            this.bvgb_vc_resource_control_reg_map.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.bvgb_vc_resource_control_reg_map.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.bvgb_vc_resource_control_reg_map.DWOffset      = 0L;
             this.bvgb_vc_resource_control_reg_map.DWPosMask     = ((long)(255u));
             this.bvgb_vc_resource_control_reg_map.Enabled = false;
@@ -243,7 +243,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
             this.vgb_vc_resource_control_reg_id.BackColorMixedMask = System.Drawing.Color.Yellow;
             this.vgb_vc_resource_control_reg_id.BackColorRWMask = System.Drawing.Color.LightBlue;
             this.vgb_vc_resource_control_reg_id.CSCapability = null;
-            this.vgb_vc_resource_control_reg_id.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.vgb_vc_resource_control_reg_id.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.vgb_vc_resource_control_reg_id.DWOffset      = 0L;
             this.vgb_vc_resource_control_reg_id.DWPosMask     = ((long)(117440512u));
             this.vgb_vc_resource_control_reg_id.EnabledAllowed = true;
@@ -258,7 +258,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
             this.vgb_vc_resource_control_reg_30_27.BackColorMixedMask = System.Drawing.Color.Yellow;
             this.vgb_vc_resource_control_reg_30_27.BackColorRWMask = System.Drawing.Color.LightBlue;
             this.vgb_vc_resource_control_reg_30_27.CSCapability = null;
-            this.vgb_vc_resource_control_reg_30_27.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.vgb_vc_resource_control_reg_30_27.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.vgb_vc_resource_control_reg_30_27.DWOffset      = 0L;
             this.vgb_vc_resource_control_reg_30_27.DWPosMask     = ((long)(939524096u));
             this.vgb_vc_resource_control_reg_30_27.EnabledAllowed = true;
@@ -273,7 +273,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
             this.vgb_vc_resource_control_reg_enable.BackColorMixedMask = System.Drawing.Color.Yellow;
             this.vgb_vc_resource_control_reg_enable.BackColorRWMask = System.Drawing.Color.LightBlue;
             this.vgb_vc_resource_control_reg_enable.CSCapability = null;
-            this.vgb_vc_resource_control_reg_enable.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.vgb_vc_resource_control_reg_enable.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.vgb_vc_resource_control_reg_enable.DWOffset      = 0L;
             this.vgb_vc_resource_control_reg_enable.DWPosMask     = ((long)(2147483648u));
             this.vgb_vc_resource_control_reg_enable.EnabledAllowed = true;
@@ -288,7 +288,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
             this.vgb_vc_resource_control_reg_23_20.BackColorMixedMask = System.Drawing.Color.Yellow;
             this.vgb_vc_resource_control_reg_23_20.BackColorRWMask = System.Drawing.Color.LightBlue;
             this.vgb_vc_resource_control_reg_23_20.CSCapability = null;
-            this.vgb_vc_resource_control_reg_23_20.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.vgb_vc_resource_control_reg_23_20.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.vgb_vc_resource_control_reg_23_20.DWOffset      = 0L;
             this.vgb_vc_resource_control_reg_23_20.DWPosMask     = ((long)(15728640u));
             this.vgb_vc_resource_control_reg_23_20.EnabledAllowed = true;
@@ -303,7 +303,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
             this.vgb_vc_resource_control_reg_select.BackColorMixedMask = System.Drawing.Color.Yellow;
             this.vgb_vc_resource_control_reg_select.BackColorRWMask = System.Drawing.Color.LightBlue;
             this.vgb_vc_resource_control_reg_select.CSCapability = null;
-            this.vgb_vc_resource_control_reg_select.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.vgb_vc_resource_control_reg_select.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.vgb_vc_resource_control_reg_select.DWOffset      = 0L;
             this.vgb_vc_resource_control_reg_select.DWPosMask     = ((long)(917504u));
             this.vgb_vc_resource_control_reg_select.EnabledAllowed = true;
@@ -318,7 +318,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
             this.vgb_vc_resource_control_reg_load.BackColorMixedMask = System.Drawing.Color.Yellow;
             this.vgb_vc_resource_control_reg_load.BackColorRWMask = System.Drawing.Color.LightBlue;
             this.vgb_vc_resource_control_reg_load.CSCapability = null;
-            this.vgb_vc_resource_control_reg_load.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.vgb_vc_resource_control_reg_load.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.vgb_vc_resource_control_reg_load.DWOffset      = 0L;
             this.vgb_vc_resource_control_reg_load.DWPosMask     = ((long)(65536u));
             this.vgb_vc_resource_control_reg_load.EnabledAllowed = true;
@@ -333,7 +333,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
             this.vgb_vc_resource_control_reg_15_8.BackColorMixedMask = System.Drawing.Color.Yellow;
             this.vgb_vc_resource_control_reg_15_8.BackColorRWMask = System.Drawing.Color.LightBlue;
             this.vgb_vc_resource_control_reg_15_8.CSCapability = null;
-            this.vgb_vc_resource_control_reg_15_8.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.vgb_vc_resource_control_reg_15_8.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.vgb_vc_resource_control_reg_15_8.DWOffset      = 0L;
             this.vgb_vc_resource_control_reg_15_8.DWPosMask     = ((long)(65280u));
             this.vgb_vc_resource_control_reg_15_8.EnabledAllowed = true;
@@ -361,7 +361,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
             this.vgb_vc_resource_cap_reg_offset.BackColorMixedMask = System.Drawing.Color.Yellow;
             this.vgb_vc_resource_cap_reg_offset.BackColorRWMask = System.Drawing.Color.LightBlue;
             this.vgb_vc_resource_cap_reg_offset.CSCapability = null;
-            this.vgb_vc_resource_cap_reg_offset.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.vgb_vc_resource_cap_reg_offset.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.vgb_vc_resource_cap_reg_offset.DWOffset      = 0L;
             this.vgb_vc_resource_cap_reg_offset.DWPosMask     = ((long)(4278190080u));
             this.vgb_vc_resource_cap_reg_offset.EnabledAllowed = true;
@@ -393,7 +393,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
         "Weighted Round Robin (WRR) arbitration with 32 phases",
         "Non-configurable hardware-fixed arbitration"};
             this.bvgb_vc_resource_cap_reg_15_0.CSCapability = null;
-            this.bvgb_vc_resource_cap_reg_15_0.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.bvgb_vc_resource_cap_reg_15_0.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.bvgb_vc_resource_cap_reg_15_0.DWOffset      = 0L;
             this.bvgb_vc_resource_cap_reg_15_0.DWPosMask     = ((long)(65535u));
             this.bvgb_vc_resource_cap_reg_15_0.EnabledAllowed = true;
@@ -408,7 +408,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
             this.vgb_vc_resource_cap_reg_time_slots.BackColorMixedMask = System.Drawing.Color.Yellow;
             this.vgb_vc_resource_cap_reg_time_slots.BackColorRWMask = System.Drawing.Color.LightBlue;
             this.vgb_vc_resource_cap_reg_time_slots.CSCapability = null;
-            this.vgb_vc_resource_cap_reg_time_slots.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.vgb_vc_resource_cap_reg_time_slots.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.vgb_vc_resource_cap_reg_time_slots.DWOffset      = 0L;
             this.vgb_vc_resource_cap_reg_time_slots.DWPosMask     = ((long)(8323072u));
             this.vgb_vc_resource_cap_reg_time_slots.EnabledAllowed = true;
@@ -423,7 +423,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
             this.vgb_vc_resource_cap_reg_reserved_23.BackColorMixedMask = System.Drawing.Color.Yellow;
             this.vgb_vc_resource_cap_reg_reserved_23.BackColorRWMask = System.Drawing.Color.LightBlue;
             this.vgb_vc_resource_cap_reg_reserved_23.CSCapability = null;
-            this.vgb_vc_resource_cap_reg_reserved_23.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.vgb_vc_resource_cap_reg_reserved_23.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.vgb_vc_resource_cap_reg_reserved_23.DWOffset      = 0L;
             this.vgb_vc_resource_cap_reg_reserved_23.DWPosMask     = ((long)(8388608u));
             this.vgb_vc_resource_cap_reg_reserved_23.EnabledAllowed = true;
@@ -448,7 +448,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs
             this.vgb_vc_reserved_15_0_.BackColorMixedMask = System.Drawing.Color.Yellow;
             this.vgb_vc_reserved_15_0_.BackColorRWMask = System.Drawing.Color.LightBlue;
             this.vgb_vc_reserved_15_0_.CSCapability = null;
-            this.vgb_vc_reserved_15_0_.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.VALUE_STRING_BOX_HEX;
+            this.vgb_vc_reserved_15_0_.DisplayCoding = Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
             this.vgb_vc_reserved_15_0_.DWOffset      = 0L;
             this.vgb_vc_reserved_15_0_.DWPosMask     = ((long)(65535u));
             this.vgb_vc_reserved_15_0_.EnabledAllowed = true;
