@@ -342,7 +342,10 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 
                     case XmlNodeType.EndElement:
                         if (reader.Name == "ConfigSpace")
+                        {
+                            CSM.writeConfigSpaceToHardware();
                             return; //all handled
+                        }
                         break;
                 }
             }

@@ -180,6 +180,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
         public DecoderDisplay(ExerciserTest test)
         {
             InitializeComponent();
+            this.cfgbars.changed += new System.EventHandler(this.cfgbars_changed);
             this.helpProvider1.HelpNamespace = HelperFunctions.HelpNamespaceGet();
             this.helpProvider1.SetHelpKeyword(this, "PCIEExerciserGUI.chm::/topics/Decoder.htm");
             this.helpProvider1.SetHelpNavigator(this, HelpNavigator.Topic);

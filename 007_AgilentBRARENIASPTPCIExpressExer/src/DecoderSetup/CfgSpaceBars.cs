@@ -41,6 +41,11 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.DecoderSetup
 		private CheckBox[] cb_prefetchable = new CheckBox[DECODERS];
 		private UsedBarHelperPanel[] p_used = new UsedBarHelperPanel[DECODERS];
 
+		/// <summary>
+		/// Raised when a shown setting or the applied settings change (ChangedStatus may differ).
+		/// </summary>
+		public event EventHandler changed;
+
 		public CfgSpaceBars()
 		{
 			InitializeComponent();
@@ -182,6 +187,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.DecoderSetup
 
 		/// <summary>
 		/// A decoder after an enabled 64 bit BAR is taken by it and shows the note instead.
+		/// Tells the page that the shown settings have changed.
 		/// </summary>
 		private void setting_Changed(object sender, EventArgs e)
 		{
@@ -191,6 +197,8 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.DecoderSetup
 				used = !used && cb_enable[i-1].Checked && shownValue(i-1, LOCATION) == LOCATION_MEM64;
 				p_used[i].Visible = used;
 			}
+			if (changed != null)
+				changed(this, new EventArgs());
 		}
 		#endregion
 
@@ -269,6 +277,8 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.DecoderSetup
 				}
 			}
 			applied = shown;
+			if (changed != null)
+				changed(this, new EventArgs());
 		}
 
 		/// <summary>
