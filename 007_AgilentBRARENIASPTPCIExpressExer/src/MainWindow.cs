@@ -2346,6 +2346,8 @@ private void ob_testbar_DragOverSelectContinue(object sender, OutlookBar.Outlook
 			}
 		}
 
+		private bool exiting = false;
+
 		private bool closeApplication()
 		{
 			try
@@ -2357,6 +2359,7 @@ private void ob_testbar_DragOverSelectContinue(object sender, OutlookBar.Outlook
 				{	
 					goSessionOffline(true);
 					saveApplicationSettings();
+					exiting = true;
 					Application.Exit();
 					return true;
 				}
@@ -2373,6 +2376,8 @@ private void ob_testbar_DragOverSelectContinue(object sender, OutlookBar.Outlook
 
 		private void MainWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
+			// Application.Exit closes this window again; that close belongs to the exit under way.
+			if(exiting) return;
 			// A refused close cancels the window close as well.
 			e.Cancel = !this.closeApplication();;
 		}

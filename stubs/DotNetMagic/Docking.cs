@@ -149,6 +149,14 @@ namespace Crownwood.DotNetMagic.Docking
 					if (c.panel == null)
 						CreatePanel(c);
 					c.panel.Width = width;
+					// A form scales its controls once, before its Load event; a width restored
+					// earlier is a scaled one already and is set again after that.
+					Form form = container as Form;
+					if (form != null && !form.Created)
+					{
+						Panel panel = c.panel;
+						form.Load += delegate(object sender, EventArgs e) { panel.Width = width; };
+					}
 					if (show)
 						ShowContent(c);
 					else
