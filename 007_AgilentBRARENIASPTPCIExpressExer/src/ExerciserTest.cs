@@ -1680,9 +1680,10 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
                 StringBuilder temp = new StringBuilder();
                 temp.Append(s);
                 temp.Append("\n");
-                // Reading continues until the underlying stream reaches its end. The rest of the
+                // Reading continues until the reader reaches the end of the file (the underlying
+                // stream is already at its end once the reader has buffered it). The rest of the
                 // file is joined with "\n" line endings before the paste.
-                while(input.BaseStream.Position < input.BaseStream.Length) 
+                while(!input.EndOfStream) 
                 {
                     temp.Append(input.ReadLine() + "\n");
                 }
@@ -1888,7 +1889,12 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
                             {
                                 defaultsetup = System.IO.Path.GetDirectoryName(Application.ExecutablePath) + @"\defaultsetup.xml";
                             }
+                            string untitled = this.TestName;
                             this.loadTestFromFile(defaultsetup, SaveControl.ALL_SAVEITEMS, false);                     
+                            // The default setup only fills the pages: the new setup keeps its
+                            // name and has no file, so its first Save asks for one.
+                            this.TestPathInt = null;
+                            this.TestName = untitled;
                             this.StatusBarText = "Default Setup Created";
 
                         }
