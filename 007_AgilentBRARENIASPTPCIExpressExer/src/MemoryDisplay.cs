@@ -1645,12 +1645,12 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 		#region cmp status
 
 		/// <summary>
-		/// Clears the hardware status and reads it back. It does not check Exerciser for null
-		/// before calling ExerciserStatusReset.
+		/// Clears the hardware status and reads it back (offline there is no status to clear).
 		/// </summary>
 		private void b_reset_Click(object sender, System.EventArgs e)
 		{
-			TestFather.Exerciser.ExerciserStatusReset(TestFather.PortHandle);
+			if (TestFather.Exerciser != null)
+				TestFather.Exerciser.ExerciserStatusReset(TestFather.PortHandle);
 			memory_data.ReadDataCmpStatusFromHardware(TestFather.Exerciser, TestFather.PortHandle);
 			updateDisplay();
 			// Also drops any pending compare-enable edit without applying it.

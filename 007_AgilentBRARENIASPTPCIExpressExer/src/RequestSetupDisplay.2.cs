@@ -21,7 +21,8 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
                 if (_exerciser != null)
                     _exerciser.ExerciserStatusChanged -= _exerciserStatusChangedEventhandler;
                 _exerciser = value;
-                if (_exerciser != null)
+                // only the single-packet page has the channel and completion tab these events feed
+                if (_exerciser != null && mode == MODE.SEND_IMMEDIATE)
                     _exerciser.ExerciserStatusChanged += _exerciserStatusChangedEventhandler;
             }
         }

@@ -29,7 +29,7 @@ namespace AgtPCIE
 
         private readonly object sync = new object();
         private readonly Dictionary<int, PortState> ports = new Dictionary<int, PortState>();
-        // (port, family, key, sub-key) -> value; unset registers read 0
+        // (port, family, key, sub-key) -> value; unset registers read their power-up value (powerUp, else 0)
         private readonly Dictionary<string, int> registers = new Dictionary<string, int>();
 
         private readonly DeviceEvent statusChanged = new DeviceEvent();
@@ -61,12 +61,21 @@ namespace AgtPCIE
             }
         }
 
+        // power-up values of the registers that may not read 0: the replay and update timer
+        // periods (in units of 8 symbol times; the GUI accepts 8 and more symbol times)
+        private static readonly Dictionary<string, int> powerUp = new Dictionary<string, int>
+        {
+            { "DllPhy/" + (int)EPCIEDllPhy.EPCIE_DLL_RESEND_PERIOD + "/0", 32 },
+            { "DllPhy/" + (int)EPCIEDllPhy.EPCIE_DLL_UPDATE_PERIOD + "/0", 625 },
+        };
+
         private int Get(int port, string family, int key, int sub)
         {
             lock (sync)
             {
                 int v;
-                registers.TryGetValue(port + "/" + family + "/" + key + "/" + sub, out v);
+                if (!registers.TryGetValue(port + "/" + family + "/" + key + "/" + sub, out v))
+                    powerUp.TryGetValue(family + "/" + key + "/" + sub, out v);
                 return v;
             }
         }
