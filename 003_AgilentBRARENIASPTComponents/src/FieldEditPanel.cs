@@ -44,7 +44,6 @@ namespace Agilent.BRARENIA.SPT.Widgets
 
 		private NumericValueEditPanel nv_value;
 		private ComboBox cb_known;
-		private FieldInformation fieldInfo = null;
 		private int significantBits = 1;
 
 		public FieldEditPanel()
@@ -101,7 +100,6 @@ namespace Agilent.BRARENIA.SPT.Widgets
 		{
 			set
 			{
-				fieldInfo = value;
 				cb_known.Items.Clear();
 				if (value != null && value.KnownValues != null)
 				{
@@ -142,14 +140,6 @@ namespace Agilent.BRARENIA.SPT.Widgets
 				nv_value.BinaryValue = (bin.Length > 0) ? bin : "0";
 				selectKnownValue();
 			}
-		}
-
-		/// <summary>
-		/// The known value picked in the list, or null.
-		/// </summary>
-		public object SelectedKnownValue
-		{
-			get { return cb_known.SelectedItem; }
 		}
 
 		/// <summary>

@@ -20,11 +20,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
 		public struct ColumnSetup
 		{
-			public enum ColumnSetupType { DataConverterColumn }
-
 			private object[] converters;
 			private string header;
-			private ColumnSetupType type;
 
 			public object[] Converters
 			{
@@ -36,12 +33,6 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 			{
 				get { return header; }
 				set { header = value; }
-			}
-
-			public ColumnSetupType Type
-			{
-				get { return type; }
-				set { type = value; }
 			}
 		}
 
@@ -74,10 +65,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 			ColumnSetup[] cols = new ColumnSetup[2];
 			cols[0].Header = "Address";
 			cols[0].Converters = new DataConverter[] { new AddressDataConverter() };
-			cols[0].Type = ColumnSetup.ColumnSetupType.DataConverterColumn;
 			cols[1].Header = "Data";
 			cols[1].Converters = new DataConverter[] { new HexDataConverter() };
-			cols[1].Type = ColumnSetup.ColumnSetupType.DataConverterColumn;
 			Columns = cols;
 		}
 

@@ -566,16 +566,6 @@ namespace OutlookBar
 			return List.Add(button);
 		}
 
-		public void Remove(OutlookBarButton button)
-		{
-			List.Remove(button);
-		}
-
-		public bool Contains(OutlookBarButton button)
-		{
-			return List.Contains(button);
-		}
-
 		public int IndexOf(OutlookBarButton button)
 		{
 			return List.IndexOf(button);

@@ -25,7 +25,6 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Communication
 		{
 			public DecodedPacket Packet;
 			public IAnalyzerProtocol Protocol;
-			public Hashtable Variables;
 			public long PacketNr;
 		}
 
@@ -92,7 +91,6 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Communication
 				variables = new Hashtable();
 			PacketEntry pe = new PacketEntry();
 			pe.Protocol = NewProtocol(protocol);
-			pe.Variables = variables;
 			pe.PacketNr = packetNr;
 			pe.Protocol.ProcessPacket(bits, mask, port, 0, 0, packetNr, false, variables);
 			pe.Packet = pe.Protocol.GetDecodedPacket();

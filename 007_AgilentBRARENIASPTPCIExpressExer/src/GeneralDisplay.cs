@@ -72,11 +72,6 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 			ChangedStatus = false;
 		}
 
-		protected override void Dispose(bool disposing)
-		{
-			base.Dispose(disposing);
-		}
-
 		private void InitializeComponent()
 		{
 			this.p_view = new System.Windows.Forms.Panel();

@@ -30,8 +30,6 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		{
 			/// <summary>Select the packet with this index (uint; uint.MaxValue = none).</summary>
 			SelectPacket,
-			/// <summary>Move the cursor to this index (uint).</summary>
-			SetCursorToIndex,
 			/// <summary>Packets selected, by packet number (long[]).</summary>
 			SELECTEDPACKET,
 			packetSelected = SELECTEDPACKET,

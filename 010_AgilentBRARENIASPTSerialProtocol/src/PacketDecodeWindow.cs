@@ -56,7 +56,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		}
 
 		/// <summary>
-		/// When set, a newly selected packet is shown once the current event has been handled.
+		/// Accepted; a newly selected packet is always shown at once.
 		/// </summary>
 		public bool DelayUpdate
 		{
@@ -92,14 +92,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		{
 			if (e.Type != AnalyzerControlEventArgs.AnalyzerControlEventType.SelectPacket)
 				return;
-			uint idx = (uint)e.Arguments;
-			if (delayUpdate && IsHandleCreated)
-				BeginInvoke(new ShowPacketDelegate(ShowPacket), new object[] { idx });
-			else
-				ShowPacket(idx);
+			ShowPacket((uint)e.Arguments);
 		}
-
-		private delegate void ShowPacketDelegate(uint idx);
 
 		private void ShowPacket(uint idx)
 		{

@@ -24,20 +24,17 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 			private uint packetIdx;
 			private ulong fieldID;
 			private string name;
-			private int layer;
 
-			public FieldPosition(uint packetIdx, ulong fieldID, string name, int layer)
+			public FieldPosition(uint packetIdx, ulong fieldID, string name)
 			{
 				this.packetIdx = packetIdx;
 				this.fieldID = fieldID;
 				this.name = name;
-				this.layer = layer;
 			}
 
 			public uint PacketIdx { get { return packetIdx; } }
 			public ulong FieldID { get { return fieldID; } }
 			public string Name { get { return name; } }
-			public int Layer { get { return layer; } }
 		}
 
 		/// <summary>
@@ -99,8 +96,6 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		private const int CellPadding = 4;
 		private const int IndexWidth = 40;
 
-		private PacketViewerMode mode;
-		private string helpNamespace;
 		private ProtocolWrapper wrapper = null;
 		private ProtocolWrapper.DataChangedEventHandler wrapperDataChangedHandler;
 		private ArrayList layouts = new ArrayList();
@@ -117,8 +112,6 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
 		public PacketViewer(PacketViewerMode mode, string helpNamespace)
 		{
-			this.mode = mode;
-			this.helpNamespace = helpNamespace;
 			this.SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.DoubleBuffer | ControlStyles.ResizeRedraw, true);
 			this.BackColor = Color.White;
 			this.AutoScroll = true;
@@ -269,7 +262,6 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 			switch (e.Type)
 			{
 				case AnalyzerControlEventArgs.AnalyzerControlEventType.SelectPacket:
-				case AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToIndex:
 					selected.Clear();
 					uint idx = (uint)e.Arguments;
 					if (wrapper != null && idx < wrapper.PacketCount)
@@ -484,7 +476,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 					if (c.Rect.Contains(p))
 					{
 						if (FieldClick != null)
-							FieldClick(this, new FieldPosition(u, c.FieldID, c.FieldName, 0));
+							FieldClick(this, new FieldPosition(u, c.FieldID, c.FieldName));
 						break;
 					}
 			}

@@ -80,7 +80,7 @@ namespace AgtPCIE
         EPCIEProtRule_ReplayNumRollover, EPCIEProtRule_PoisonedTLP, EPCIEProtRule_ECRCError }
     public enum EPCIEPerformanceCounterStatus { epciePerfTLPCount, epciePerfDLLPCount, epciePerfPayloadBytes }
     public enum EPCIEDec { epcieDecBar0, epcieDecBar1, epcieDecBar2, epcieDecBar3, epcieDecBar4, epcieDecBar5, epcieDecExpRom }
-    public enum EPCIEDecProp { epcieDecPropEnable, epcieDecPropSize, epcieDecPropLocation, epcieDecPropPrefetchable, epcieDecPropBase }
+    public enum EPCIEDecProp { epcieDecPropEnable, epcieDecPropSize, epcieDecPropLocation, epcieDecPropPrefetchable }
 
     // ---- event delegates ----
     public delegate void _IAgtPCIEExerciserEvents_StatusChangedEventHandler(int porthandle, EPCIEExerciserStatusEvent prop, int propvalue);

@@ -20,7 +20,7 @@ namespace AgtPCIE
             public readonly Dictionary<int, byte[]> dataMem = new Dictionary<int, byte[]>();
             public byte[] siReqMem = new byte[0];
             public byte[] siCompMem = new byte[0];
-            public bool running, patternRunning, rxErrorRunning;
+            public bool running, rxErrorRunning;
             public int linkState, linkWidth;
             public int protFirst, protAccu;
             public int triggerFirst, triggerViolated;
@@ -201,8 +201,8 @@ namespace AgtPCIE
             exerciserStatusChanged.Raise(port, EPCIEExerciserStatusEvent.EPCIEExerciserStatusEvent_HardwareStatusChanged, PackedChannelStates(port));
         }
 
-        public void PatternRun(int port) { Port(port).patternRunning = true; }
-        public void PatternStop(int port) { Port(port).patternRunning = false; }
+        public void PatternRun(int port) { }
+        public void PatternStop(int port) { }
         public void RxErrorStart(int port) { Port(port).rxErrorRunning = true; }
         public void RxErrorStop(int port) { Port(port).rxErrorRunning = false; }
 

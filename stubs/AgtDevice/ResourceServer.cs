@@ -51,7 +51,6 @@ namespace AGTRESOURCEMANAGERLib
         {
             public int Id;
             public string Type;
-            public string Label;
             public readonly Dictionary<string, int> Guis = new Dictionary<string, int>();
             public readonly List<int> Ports = new List<int>();
             public readonly AgtPCIEExerciserClass Exerciser = new AgtPCIEExerciserClass();
@@ -85,7 +84,6 @@ namespace AGTRESOURCEMANAGERLib
                 Session s = new Session();
                 s.Id = ++lastSession;
                 s.Type = type;
-                s.Label = type;
                 sessions[s.Id] = s;
                 return s.Id;
             }
@@ -233,7 +231,7 @@ namespace AGTRESOURCEMANAGERLib
         public int OpenSession(string type, EAgtSessionMode mode) { return ResourceServer.OpenSession(type); }
         public void CloseSession(int session) { ResourceServer.CloseSession(session); }
         public string GetSessionType(int session) { return ResourceServer.GetSession(session).Type; }
-        public void SetSessionLabel(int session, string label) { ResourceServer.GetSession(session).Label = label; }
+        public void SetSessionLabel(int session, string label) { ResourceServer.GetSession(session); }
         public int GetSessionPid(int session)
         {
             ResourceServer.GetSession(session);

@@ -19,7 +19,6 @@ namespace Crownwood.DotNetMagic.Docking
 	/// </summary>
 	public class Content
 	{
-		internal DockingManager manager;
 		internal Control control;
 		internal string title;
 		internal State state = State.DockLeft;
@@ -29,7 +28,6 @@ namespace Crownwood.DotNetMagic.Docking
 
 		public Content(DockingManager manager, Control control, string title)
 		{
-			this.manager = manager;
 			this.control = control;
 			this.title = title;
 		}
