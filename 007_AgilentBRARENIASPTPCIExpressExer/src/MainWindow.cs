@@ -1038,6 +1038,9 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 				// window is moved so it does not extend past the right or bottom edge.
 				this.Width = Math.Min((int)appvalues["Width"],Screen.GetWorkingArea(this).Width);
 				this.Height = Math.Min((int)appvalues["Height"],Screen.GetWorkingArea(this).Height);
+				// The form scales itself once, before its Load event; the restored size is set again there.
+				Size restored = this.Size;
+				this.Load += delegate { this.Size = restored; };
 				// "Maximized" is stored as the text of a bool ("True" or "False").
 				if(bool.Parse(appvalues["Maximized"].ToString()))
 					this.WindowState = FormWindowState.Maximized;

@@ -54,6 +54,30 @@ namespace ExerciserGui.Session.Tests
         }
 
         [Fact]
+        public void StartWithASavedWidthAsWideAsTheWorkingAreaShowsTheWholeWindow()
+        {
+            Gui.Run(120, delegate
+            {
+                System.Drawing.Rectangle area = Screen.PrimaryScreen.WorkingArea;
+                using (RegistryKey k = Gui.UserKey())
+                {
+                    k.SetValue("Width", area.Width);
+                    k.SetValue("Height", area.Height / 2);
+                    k.SetValue("Maximized", "False");
+                }
+                MainWindow mw = Gui.Start("/offline");
+                try
+                {
+                    Assert.True(area.Contains(mw.Bounds), mw.Bounds + " outside " + area);
+                }
+                finally
+                {
+                    Gui.Exit(mw);
+                }
+            });
+        }
+
+        [Fact]
         public void ChooserStartsOfflineAsLastTimeOrEndsQuietlyOnExit()
         {
             Gui.Run(120, delegate
