@@ -112,7 +112,8 @@ namespace Crownwood.DotNetMagic.Menus
 		public Shortcut Shortcut
 		{
 			get { return shortcut; }
-			set { shortcut = value; item.ShortcutKeys = (Keys)value; }
+			// The keys act only while the command stands in a menu.
+			set { shortcut = value; item.ShortcutKeys = owner != null ? (Keys)value : Keys.None; }
 		}
 
 		public MenuCommandCollection MenuCommands
@@ -178,6 +179,7 @@ namespace Crownwood.DotNetMagic.Menus
 		{
 			MenuCommand c = (MenuCommand)value;
 			c.owner = this;
+			c.Shortcut = c.Shortcut;
 			items.Insert(index, c.Item);
 		}
 
@@ -185,13 +187,17 @@ namespace Crownwood.DotNetMagic.Menus
 		{
 			MenuCommand c = (MenuCommand)value;
 			c.owner = null;
+			c.Shortcut = c.Shortcut;
 			items.Remove(c.Item);
 		}
 
 		protected override void OnClear()
 		{
 			foreach (MenuCommand c in List)
+			{
 				c.owner = null;
+				c.Shortcut = c.Shortcut;
+			}
 			items.Clear();
 		}
 	}
@@ -219,6 +225,12 @@ namespace Crownwood.DotNetMagic.Menus
 		public MenuCommandCollection MenuCommands
 		{
 			get { return commands; }
+		}
+
+		// A menu bar opens by mnemonic only with Alt; plain letters go to the focused control.
+		protected override bool ProcessMnemonic(char charCode)
+		{
+			return (ModifierKeys & Keys.Alt) == Keys.Alt && base.ProcessMnemonic(charCode);
 		}
 
 		protected override void OnParentChanged(EventArgs e)

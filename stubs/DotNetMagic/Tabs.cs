@@ -94,6 +94,10 @@ namespace Crownwood.DotNetMagic.Controls
 
 		public void Clear()
 		{
+			// Mono hands the focus of a removed page on to the tab control, whose Enter reads the
+			// selected page of the emptied collection; the focus moves there first.
+			if (owner.ContainsFocus)
+				owner.Focus();
 			owner.TabPages.Clear();
 		}
 
