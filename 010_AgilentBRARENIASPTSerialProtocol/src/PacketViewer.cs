@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
+using System.Xml;
 using Agilent.BRARENIA.SPT.SerialProtocolSuite.Communication;
 using Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses;
 
@@ -107,6 +108,10 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		private float scaleFactor = 1.0f;
 		private Font baseFont;
 		private string configuration = "";
+		// The field lists of the configuration: hidden fields are not shown; a closed packet shows
+		// its summary fields (all its first line where the configuration names none).
+		private ArrayList hiddenFields = new ArrayList();
+		private ArrayList summaryFields = null;
 		private bool dragInProgress = false;
 		private Point lastMousePosition = new Point(-1, -1);
 
@@ -189,10 +194,21 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 			}
 		}
 
+		/// <summary>
+		/// The layout the viewer follows: &lt;Configuration&gt;&lt;PacketViewer&gt;&lt;protocol&gt; with
+		/// HiddenFields and SummaryFields, each a comma-separated list of field names. In the
+		/// summary, "Line No" is the packet index and "Errors" the errors of the packet's fields.
+		/// </summary>
 		public string Configuration
 		{
 			get { return configuration; }
-			set { configuration = value == null ? "" : value; }
+			set
+			{
+				configuration = value == null ? "" : value;
+				hiddenFields = ConfiguredFields("HiddenFields") ?? new ArrayList();
+				summaryFields = ConfiguredFields("SummaryFields");
+				RebuildLayout();
+			}
 		}
 
 		/// <summary>
@@ -290,6 +306,25 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		#endregion
 
 		#region Layout
+		/// <summary>
+		/// The names of a field list of the configuration, null where it has none.
+		/// </summary>
+		private ArrayList ConfiguredFields(string list)
+		{
+			if (configuration.Length == 0)
+				return null;
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml(configuration);
+			XmlNode node = doc.SelectSingleNode("Configuration/PacketViewer/*/" + list);
+			if (node == null)
+				return null;
+			ArrayList names = new ArrayList();
+			foreach (string name in node.InnerText.Split(','))
+				if (name.Trim().Length > 0)
+					names.Add(name.Trim());
+			return names;
+		}
+
 		private void wrapper_DataChangedEvent(object sender, uint packetIdx)
 		{
 			if (InvokeRequired)
@@ -329,11 +364,16 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 					bool open = openPackets.ContainsKey(wrapper.GetPacketNr(p));
 					int x = IndexWidth;
 					int top = y;
+					string errors = "";
 					foreach (DataTransport dt in wrapper[p])
 					{
 						FieldDisplayEventArgs fde = new FieldDisplayEventArgs((int)p, dt.Name, dt.Value, dt.Error);
 						if (FieldDisplayEvent != null)
 							FieldDisplayEvent(this, fde);
+						if (fde.FieldError != null && fde.FieldError.Length > 0)
+							errors += (errors.Length > 0 ? ", " : "") + fde.FieldError;
+						if (hiddenFields.Contains(dt.Name) || (!open && summaryFields != null && !summaryFields.Contains(dt.Name)))
+							continue;
 						Cell c = new Cell();
 						c.FieldID = dt.ID;
 						c.FieldName = dt.Name;
@@ -352,6 +392,17 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 						pl.Cells.Add(c);
 						x += w;
 						maxX = Math.Max(maxX, x);
+					}
+					if (!open && summaryFields != null && summaryFields.Contains("Errors"))
+					{
+						Cell c = new Cell();
+						c.Name = "Errors";
+						c.Value = errors;
+						c.Error = errors;
+						int w = Math.Max(TextWidth(c.Name), TextWidth(c.Value)) + 2 * CellPadding;
+						c.Rect = new Rectangle(x, y, w, rowHeight);
+						pl.Cells.Add(c);
+						maxX = Math.Max(maxX, x + w);
 					}
 					y += rowHeight;
 					pl.Rect = new Rectangle(0, top, Math.Max(maxX, width), y - top);
@@ -473,7 +524,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 				Invalidate();
 				fireAnalyzerControlEvent(AnalyzerControlEventArgs.AnalyzerControlEventType.SELECTEDPACKET, SelectedPacketNrs());
 				foreach (Cell c in ((PacketLayout)layouts[idx]).Cells)
-					if (c.Rect.Contains(p))
+					if (c.Rect.Contains(p) && c.FieldName != null)
 					{
 						if (FieldClick != null)
 							FieldClick(this, new FieldPosition(u, c.FieldID, c.FieldName));

@@ -94,10 +94,11 @@ namespace Crownwood.DotNetMagic.Controls
 
 		public void Clear()
 		{
-			// Mono hands the focus of a removed page on to the tab control, whose Enter reads the
-			// selected page of the emptied collection; the focus moves there first.
-			if (owner.ContainsFocus)
-				owner.Focus();
+			// Mono hands the active control of a removed page on to the tab control, whose Enter
+			// reads the selected page of the emptied collection; it is made the active one first.
+			ContainerControl container = owner.GetContainerControl() as ContainerControl;
+			if (container != null && owner.Contains(container.ActiveControl))
+				owner.Select();
 			owner.TabPages.Clear();
 		}
 

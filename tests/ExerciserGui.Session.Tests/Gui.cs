@@ -204,6 +204,25 @@ namespace ExerciserGui.Session.Tests
                 mw.Dispose();
         }
 
+        /// <summary>The insert button of a request channel, the first template chosen.</summary>
+        public static void InsertRequest(object channel)
+        {
+            using (Answer(delegate (Form f) { return f is TemplateChooserDialog && Press(f, "OK"); }))
+            {
+                channel.GetType().GetMethod("b_insert_below_line_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(channel, new object[] { null, EventArgs.Empty });
+                Pump();
+            }
+        }
+
+        /// <summary>The names of the fields a packet viewer shows of a packet.</summary>
+        public static List<string> ShownFields(PacketViewer pv, int packet)
+        {
+            List<string> names = new List<string>();
+            foreach (object cell in Get<System.Collections.ArrayList>(Get<System.Collections.ArrayList>(pv, "layouts")[packet], "Cells"))
+                names.Add(Get<string>(cell, "FieldName"));
+            return names;
+        }
+
         public static System.Collections.ArrayList Tests(MainWindow mw)
         {
             return Get<System.Collections.ArrayList>(mw, "openTests");

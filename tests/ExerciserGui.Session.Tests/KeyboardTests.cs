@@ -94,11 +94,7 @@ namespace ExerciserGui.Session.Tests
                     int firstCount = firstLines.Count;
                     Gui.Click(Gui.Get<object>(mw, "mc_file_new_test"));
                     object channel = SinglePacketChannel(mw);
-                    using (Gui.Answer(delegate (Form f) { return f is TemplateChooserDialog && Gui.Press(f, "OK"); }))
-                    {
-                        channel.GetType().GetMethod("b_insert_below_line_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(channel, new object[] { null, EventArgs.Empty });
-                        Gui.Pump();
-                    }
+                    Gui.InsertRequest(channel);
                     ArrayList lines = Gui.Get<ArrayList>(Gui.Get<object>(channel, "ChannelContent"), "lines");
                     Assert.Single(lines);
                     // the line selected, as a click selects it
@@ -126,6 +122,10 @@ namespace ExerciserGui.Session.Tests
                 {
                     object channel = SinglePacketChannel(mw);
                     Xdotool("mousemove --window " + Gui.Get<PacketViewer>(Gui.Get<object>(channel, "ChannelContent"), "pv").Handle + " 40 40 click 1");
+                    // the focus on another window meanwhile
+                    Gui.Click(Gui.Get<object>(mw, "mc_view_preferences"));
+                    Xdotool("windowfocus --sync " + Gui.Get<AnalyzerControlConfig>(mw, "analyzercontrolconfig").PreferencesWindow.Handle);
+                    Assert.True(Gui.Press(Gui.Get<AnalyzerControlConfig>(mw, "analyzercontrolconfig").PreferencesWindow, "OK"));
                     Gui.Click(Gui.Get<object>(mw, "mc_file_userlevel_user"));
                     Gui.Pump();
                     System.Windows.Forms.TabControl tabs = Gui.Get<System.Windows.Forms.TabControl>(Gui.Get<object>(Gui.Tests(mw)[0], "sendimmediatesetupdisplay"), "tab_channels");

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui;
 using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Menus;
+using Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets;
 using Xunit;
 
 namespace ExerciserGui.Session.Tests
@@ -89,6 +91,34 @@ namespace ExerciserGui.Session.Tests
         }
 
         [Fact]
+        public void UserLevelHidesTheBehaviorFieldsItsFeatureTableHidesInNewSinglePacketPages()
+        {
+            Gui.Run(120, delegate
+            {
+                MainWindow mw = Gui.Start("/offline");
+                try
+                {
+                    foreach (string level in new[] { "mc_file_userlevel_user", "mc_file_userlevel_expert" })
+                    {
+                        Gui.Click(Gui.Get<object>(mw, level));
+                        Gui.Click(Gui.Get<object>(mw, "mc_file_new_test"));
+                        object channel = Gui.Get<object>(Gui.Get<object>(Gui.Tests(mw)[Gui.Tests(mw).Count - 1], "sendimmediatesetupdisplay"), "si_channel");
+                        Gui.InsertRequest(channel);
+                        List<string> shown = Gui.ShownFields(Gui.Get<PacketViewer>(Gui.Get<object>(channel, "ChannelContent"), "beh_pv"), 0);
+                        // User hides Priority, Gap, Automatic Tag and Tag; Expert only Priority and Gap
+                        Assert.DoesNotContain("Priority", shown);
+                        Assert.Equal(level.EndsWith("expert"), shown.Contains("Automatic Tag"));
+                        Assert.Contains("Payload Size", shown);
+                    }
+                }
+                finally
+                {
+                    Gui.Exit(mw);
+                }
+            });
+        }
+
+        [Fact]
         public void HardwareStatusWindowSaysOfflineOrShowsTheStatusOfTheOnlineTest()
         {
             Gui.Run(120, delegate
@@ -135,6 +165,9 @@ namespace ExerciserGui.Session.Tests
         {
             Gui.Run(60, delegate
             {
+                // the request layout of the first start
+                using (Microsoft.Win32.RegistryKey k = Gui.UserKey().CreateSubKey("RequestAnalyzerControl"))
+                    k.DeleteValue("pv", false);
                 MainWindow mw = Gui.Start("/offline");
                 try
                 {
@@ -143,12 +176,21 @@ namespace ExerciserGui.Session.Tests
                     AnalyzerControlConfig config = Gui.Get<AnalyzerControlConfig>(mw, "analyzercontrolconfig");
                     PreferencesWindow p = config.PreferencesWindow;
                     Assert.True(p.Visible);
-                    Gui.Get<TextBox[]>(p, "tb_hidden")[0].Text = "TC";
-                    Assert.True(Gui.Press(p, "OK"));
-                    Assert.Contains("<HiddenFields>TC</HiddenFields>", config.readAnalyzerControlConfiguration(AnalyzerControlConfig.AnalyzerControlTypes.REQUEST_PACKETVIEWER));
-                    // the request viewer of the test's Send Single Packet page follows
                     object channel = Gui.Get<object>(Gui.Get<object>(Gui.Tests(mw)[0], "sendimmediatesetupdisplay"), "si_channel");
-                    Assert.Contains("<HiddenFields>TC</HiddenFields>", Gui.Get<Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets.PacketViewer>(Gui.Get<object>(channel, "ChannelContent"), "pv").Configuration);
+                    Gui.InsertRequest(channel);
+                    Gui.InsertRequest(channel);
+                    PacketViewer pv = Gui.Get<PacketViewer>(Gui.Get<object>(channel, "ChannelContent"), "pv");
+                    // the first line closed, as a double click closes it
+                    Gui.Get<System.Collections.Hashtable>(pv, "openPackets").Remove(pv.Wrapper.GetPacketNr(0));
+                    Gui.Get<TextBox[]>(p, "tb_hidden")[0].Text = "Traffic Class";
+                    Gui.Get<TextBox[]>(p, "tb_summary")[0].Text = "Line No,Fmt,Errors";
+                    Assert.True(Gui.Press(p, "OK"));
+                    // a closed line shows its summary, the errors last
+                    Assert.Equal(new string[] { "Fmt", null }, Gui.ShownFields(pv, 0));
+                    Assert.Contains("<HiddenFields>Traffic Class</HiddenFields>", config.readAnalyzerControlConfiguration(AnalyzerControlConfig.AnalyzerControlTypes.REQUEST_PACKETVIEWER));
+                    // the request viewer of the test's Send Single Packet page follows
+                    Assert.DoesNotContain("Traffic Class", Gui.ShownFields(pv, 1));
+                    Assert.Contains("Type", Gui.ShownFields(pv, 1));
                 }
                 finally
                 {
@@ -157,7 +199,7 @@ namespace ExerciserGui.Session.Tests
                 mw = Gui.Start("/offline");
                 try
                 {
-                    Assert.Contains("<HiddenFields>TC</HiddenFields>", Gui.Get<AnalyzerControlConfig>(mw, "analyzercontrolconfig").readAnalyzerControlConfiguration(AnalyzerControlConfig.AnalyzerControlTypes.REQUEST_PACKETVIEWER));
+                    Assert.Contains("<HiddenFields>Traffic Class</HiddenFields>", Gui.Get<AnalyzerControlConfig>(mw, "analyzercontrolconfig").readAnalyzerControlConfiguration(AnalyzerControlConfig.AnalyzerControlTypes.REQUEST_PACKETVIEWER));
                 }
                 finally
                 {
