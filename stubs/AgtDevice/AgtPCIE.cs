@@ -9,11 +9,14 @@ namespace AgtPCIE
     public enum EPCIEHwChannel { PCIE_HW_CHANNEL_A = 0, PCIE_HW_CHANNEL_B = 1, PCIE_HW_CHANNEL_C = 2,
         Channel_A = 0, Channel_B = 1, Channel_C = 2, EPCIE_CHA = 0, EPCIE_CHB = 1, EPCIEHwChannel_A = 0, EPCIEHwChannel_B = 1 }
     public enum EPCIECompQueue { epcieCompQueue0 = 0, epcieCompQueue1 = 1, agtePCIECompQueue0 = 0, agtePCIECompQueue1 = 1 }
-    public enum EPCIESiValResource { EPCIESiValResourceSiMemory = 0, EPCIESiValResourceDiscard = 1, EPCIESiValResourceGen = 2,
-        EPCIE_SIVALRES_NORMAL_BLOCK = 0, EPCIE_SIVALRES_SINGLE_BLOCK = 1, EPCIE_SIVAL_DATA_GEN = 2,
-        epciesiValResourceSiMem = 0, epciesiValResourceInt = 3 }
-    public enum EPCIEBlockValResource { EPCIEBlockValResourceDataMemory = 0, EPCIEBlockValResourceSiMemory = 1, EPCIEBlockValResourceGen = 2,
-        EPCIE_BLOCKRES_NORMAL_BLOCK = 0, EPCIE_BLOCKRES_SINGLE_BLOCK = 1, EPCIE_BLOCKRES_DATAGEN = 2 }
+    // data source of a line, numbered as the GUI's TLPRequest reads it: single packet 0 single-packet
+    // memory, 1 data memory, 2 data generator; block 1 data memory, 2 data generator, 3 discard. Each
+    // member has the number of the data-source radio button the GUI sets it from.
+    public enum EPCIESiValResource { EPCIESiValResourceSiMemory = 1, EPCIESiValResourceDiscard = 0, EPCIESiValResourceGen = 2,
+        EPCIE_SIVALRES_NORMAL_BLOCK = 1, EPCIE_SIVALRES_SINGLE_BLOCK = 0, EPCIE_SIVAL_DATA_GEN = 2,
+        epciesiValResourceSiMem = 0, epciesiValResourceInt = 1 }
+    public enum EPCIEBlockValResource { EPCIEBlockValResourceDataMemory = 1, EPCIEBlockValResourceSiMemory = 3, EPCIEBlockValResourceGen = 2,
+        EPCIE_BLOCKRES_NORMAL_BLOCK = 1, EPCIE_BLOCKRES_SINGLE_BLOCK = 3, EPCIE_BLOCKRES_DATAGEN = 2 }
     // serialised as one byte in line records: values must be distinct, 0..254
     public enum EPCIEBlock { epcieBlockFmt, epcieBlockTyp, epcieBlockTc, epcieBlockAttr, epcieBlockLen, epcieBlock1stDwBe,
         epcieBlockLastDwBe, epcieBlockMem32Addr, epcieBlockMem64AddrHi, epcieBlockMem64AddrLo, epcieBlockIoAddr, epcieBlockMsgCode,

@@ -118,7 +118,7 @@ namespace ExerciserGui.Setup.Tests
                 }
                 Assert.Equal(before + 1, lines.Count);
                 string request = Xml(lines[before]);
-                Assert.Contains("<BLOCK_RESOURCE>0</BLOCK_RESOURCE>", request);
+                Assert.Contains("<BLOCK_RESOURCE>1</BLOCK_RESOURCE>", request);
                 Assert.Contains("<BLOCK_INTADDR>64</BLOCK_INTADDR>", request);
                 string memory = Gui.Settings(t)[8];
                 int start = memory.IndexOf("<Data>") + 6;
@@ -130,6 +130,49 @@ namespace ExerciserGui.Setup.Tests
             {
                 File.Delete(trace);
             }
+        }
+
+        /// <summary>A Memory Write 32 line inserted into a request channel, as the insert button and the template chooser do.</summary>
+        static Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data.TLPRequest InsertWrite(object channel)
+        {
+            using (new Dialogs(Dialogs.Pick(2)))
+                Gui.Click(channel, "b_insert_below_line_Click");
+            ArrayList lines = (ArrayList)Gui.Get(Gui.Get(channel, "ChannelContent"), "lines");
+            return (Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data.TLPRequest)lines[lines.Count - 1];
+        }
+
+        static void Choose(object channel, string radio)
+        {
+            ((RadioButton)Gui.Get(channel, radio)).Checked = true;
+        }
+
+        [Fact]
+        public void EachDataSourceRadioSetsTheResourceTheDataFieldAndTheAddressFollow()
+        {
+            MainWindow mw = Gui.StartOffline();
+            ExerciserTest t = Gui.Current(mw);
+            object block = ((Array)Gui.Get(Gui.Get(t, "blockmemorysetupdisplay"), "block_channels")).GetValue(0);
+            var line = InsertWrite(block);
+            Choose(block, "rb_gen");
+            Assert.Equal("use data from data generator", line.getFieldValue("Data", "payload"));
+            Choose(block, "rb_mem");
+            Agilent.BRARENIA.SPT.Widgets.NumericValueEditPanel at = (Agilent.BRARENIA.SPT.Widgets.NumericValueEditPanel)Gui.Get(block, "nvtb_internal_address");
+            Assert.True(at.Enabled);
+            // 100 typed (hex) and entered
+            ((TextBox)Gui.Get(at, "tb_value")).Text = "100";
+            Gui.Call(at, "commitText");
+            Assert.Equal("use data from memory at address 0x100", line.getFieldValue("Data", "payload"));
+            Assert.Contains("<BLOCK_RESOURCE>1</BLOCK_RESOURCE>", Xml(line));
+            Assert.Contains("<BLOCK_INTADDR>256</BLOCK_INTADDR>", Xml(line));
+
+            object si = Gui.Get(Gui.Get(t, "sendimmediatesetupdisplay"), "si_channel");
+            line = InsertWrite(si);
+            Choose(si, "rb_mem");
+            Assert.True(((Control)Gui.Get(si, "nvtb_internal_address")).Enabled);
+            Assert.StartsWith("use data from memory at address", line.getFieldValue("Data", "payload"));
+            Choose(si, "rb_simem_discard");
+            Assert.False(((Control)Gui.Get(si, "nvtb_internal_address")).Enabled);
+            Assert.Equal("payload", line.getFieldValue("Data", "payload"));
         }
     }
 }

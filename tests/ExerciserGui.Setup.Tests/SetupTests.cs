@@ -185,7 +185,7 @@ namespace ExerciserGui.Setup.Tests
         {
             const string head = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<exerciser_setup xmlns=\"http://tempuri.org/exerciser_setup.xsd\">\n"
                 + "<BlockMemorySetup>\n<HWChannel channel=\"0\">\n<TLPRequest>";
-            const string tail = "<BLOCK_LEN>1</BLOCK_LEN>\n<BLOCK_RESOURCE>0</BLOCK_RESOURCE>\n<BLOCK_INTADDR>0</BLOCK_INTADDR>\n<BLOCK_PATTERN_TERM>0</BLOCK_PATTERN_TERM>\n"
+            const string tail = "<BLOCK_LEN>1</BLOCK_LEN>\n<BLOCK_RESOURCE>1</BLOCK_RESOURCE>\n<BLOCK_INTADDR>0</BLOCK_INTADDR>\n<BLOCK_PATTERN_TERM>0</BLOCK_PATTERN_TERM>\n"
                 + "<BLOCK_REPEAT>0</BLOCK_REPEAT>\n<BLOCK_WAITREPEAT>0</BLOCK_WAITREPEAT>\n</TLPRequest>\n<Repeat>2</Repeat>\n</HWChannel>\n</BlockMemorySetup>\n</exerciser_setup>";
             // the pages read setup files as the program writes them: one element a line
             string current = Temp("current.exs"), old = Temp("old.exs");
