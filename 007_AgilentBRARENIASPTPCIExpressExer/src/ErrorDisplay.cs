@@ -1462,8 +1462,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 
 		#region GUI-Event Handler
 		private void b_apply_Click(object sender, System.EventArgs e) {
-			// The credit combo boxes are editable text, and their TextChanged handler only marks
-			// the page as changed. So the credit values reach error_data only here, just before
+			// The credit combo boxes are editable text; their values are checked here, just before
 			// writing to the device.
 			ComboBox container = readCompleteCreditsFromGUI();
 			if (container != null) {
@@ -1513,6 +1512,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 		private void cb_credits_TextChanged(object sender, System.EventArgs e) {
 			if (updating)
 				return;
+			readCompleteCreditsFromGUI();
 			ChangedStatus = true;
 		}
 
@@ -2304,9 +2304,10 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 		/// Sets the content of this from a XML-Format.
 		/// </summary>
 		public void setContentFromXML(XmlValidatingReader reader, SaveControl.SAVEITEMS[] itemstoload) {
-			// Loaded values are applied to the device at once. ChangedStatus is set first so the
-			// apply flow runs as after a user edit.
+			// Loaded values are shown and applied to the device at once. ChangedStatus is set first
+			// so the apply flow runs as after a user edit.
 			error_data.ReadFromXML(reader, itemstoload);
+			updateDisplay();
 			ChangedStatus = true;
 			b_apply_Click(this, new EventArgs());
 

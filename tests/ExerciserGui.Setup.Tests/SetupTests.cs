@@ -206,5 +206,25 @@ namespace ExerciserGui.Setup.Tests
             }
             Assert.Equal(expected[3], Gui.Settings(Gui.Current(mw))[3]);
         }
+
+        [Fact]
+        public void ErrorInsertionKeepsTheCreditsOfAnOpenedSetupAndACreditTypedBeforeAPeriodChange()
+        {
+            string file = Temp("credits.exs");
+            File.WriteAllText(file, File.ReadAllText(rich).Replace("<flowcontrol_hwa_ph>64<", "<flowcontrol_hwa_ph>32<"));
+            MainWindow mw = Gui.StartOffline();
+            Open(mw, file);
+            ExerciserTest t = Gui.Current(mw);
+            TestPage page = Gui.Page(t, "errordisplay");
+            Assert.Equal("32", ((ComboBox)Gui.Get(page, "cb_hwa_ph")).Text);
+            Assert.Contains("<flowcontrol_hwa_ph>32</flowcontrol_hwa_ph>", Gui.Settings(t)[7]);
+
+            ((ComboBox)Gui.Get(page, "cb_hwa_cd")).Text = "16";
+            ((NumericUpDown)Gui.Get(page, "nud_resend_period")).Value = 400;
+            Assert.Equal("16", ((ComboBox)Gui.Get(page, "cb_hwa_cd")).Text);
+            Gui.Click(page, "b_apply_Click");
+            Assert.Contains("<flowcontrol_hwa_cd>16</flowcontrol_hwa_cd>", Gui.Settings(t)[7]);
+            Assert.Contains("<fc_resend_period>400</fc_resend_period>", Gui.Settings(t)[7]);
+        }
     }
 }
