@@ -468,10 +468,13 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		public void wrapper_DataChangedEventHandler(object sender, uint packetIdx)
 		{
 			// Reloads only for the wrapper being edited and only while the panel is enabled, using
-			// the last clicked field position.
+			// the last clicked field position; the field of a removed packet is no longer edited.
 			if (sender == currentWrapper && this.Enabled)
 			{
-				packetviewer_FieldClicked(this, fieldposition);
+				if (fieldposition.PacketIdx < currentWrapper.PacketCount)
+					packetviewer_FieldClicked(this, fieldposition);
+				else
+					ClearValues();
 			}
 		}
 

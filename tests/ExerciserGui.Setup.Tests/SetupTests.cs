@@ -226,5 +226,33 @@ namespace ExerciserGui.Setup.Tests
             Assert.Contains("<flowcontrol_hwa_cd>16</flowcontrol_hwa_cd>", Gui.Settings(t)[7]);
             Assert.Contains("<fc_resend_period>400</fc_resend_period>", Gui.Settings(t)[7]);
         }
+
+        [Fact]
+        public void AfterAKnownValueIsPickedAndAppliedASetupOpens()
+        {
+            MainWindow mw = Gui.StartOffline();
+            TestPage display = Gui.Page(Gui.Current(mw), "completiondisplay");
+            object queue = ((Array)Gui.Get(display, "queues")).GetValue(0);
+            var pv = (Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets.PacketViewer)Gui.Get(queue, "packetviewer");
+            var pw = (Agilent.BRARENIA.SPT.SerialProtocolSuite.Communication.ProtocolWrapper)Gui.Get(queue, "protocolwrapper");
+            // a click on the Completion Status of the first line, then Completer Abort picked in
+            // the field editor's list of known values
+            Gui.Call(queue, "packetviewer_FieldClicked", pv, new Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets.PacketViewer.FieldPosition(0, pw[0].IDforField("Completion Status"), "Completion Status"));
+            object editor = Gui.Get(Gui.Get(queue, "fieldvaluecontroller"), "ep_FieldValue");
+            ComboBox known = (ComboBox)Gui.Get(editor, "cb_known");
+            for (int i = 0; i < known.Items.Count; i++)
+                if (known.Items[i].ToString().Contains("Completer Abort"))
+                    known.SelectedIndex = i;
+            Gui.Call(editor, "cb_known_SelectionChangeCommitted", known, EventArgs.Empty);
+            Assert.Contains("<BEH_COMPSTATUS>4</BEH_COMPSTATUS>", Gui.Settings(Gui.Current(mw))[6]);
+            Gui.Click(display, "b_apply_Click");
+
+            using (Dialogs d = new Dialogs(Dialogs.File(rich), Dialogs.Sections(null, null)))
+            {
+                Gui.Click(mw, "mi_file_opentestport_Click");
+                Assert.Equal(2, d.Seen.Count);
+            }
+            Assert.Equal(new object[] { "rich", "Setup Opened" }, new object[] { Gui.Current(mw).TestName, Gui.Get(mw, "StatusBarText") });
+        }
     }
 }
