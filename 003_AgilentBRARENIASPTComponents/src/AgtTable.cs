@@ -123,9 +123,10 @@ namespace Agilent.BRARENIA.SPT.Widgets
 			if (autoLayout)
 			{
 				int y = 0;
+				// A header counts while the table is not shown yet, too.
 				foreach (Control c in Controls)
 				{
-					if (c is AgtTableHeaderRow && c.Visible)
+					if (c is AgtTableHeaderRow)
 						y += c.Height;
 				}
 				foreach (Control c in Controls)
@@ -159,6 +160,16 @@ namespace Agilent.BRARENIA.SPT.Widgets
 		public void Clear()
 		{
 			Clear(false);
+		}
+
+		/// <summary>
+		/// The form's scaling scales the cells; the columns they stand in are scaled with them.
+		/// </summary>
+		protected override void ScaleCore(float dx, float dy)
+		{
+			base.ScaleCore(dx, dy);
+			foreach (ColumnInfo ci in ColumnList)
+				ci.width = (int)Math.Round(ci.width * dx);
 		}
 
 		#region Layout helpers

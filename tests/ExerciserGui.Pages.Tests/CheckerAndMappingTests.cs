@@ -55,5 +55,25 @@ namespace ExerciserGui.Pages.Tests
 				Assert.False(page.applyChangesNeeded());
 			}
 		}
+
+		// the rules of the default setup lie below the Protocol Checker's column header, and the
+		// Trigger Out check boxes stand in the Enabled column after the form's scaling
+		[Fact]
+		public void TableRowsLieBelowTheHeaderWithEachCellInItsColumn()
+		{
+			using (Gui g = Gui.Offline())
+			{
+				ProtocolCheckerDisplay page = g.Page<ProtocolCheckerDisplay>("protocol_checker_display", ExerciserTest.TEST_PAGE.TEST_PAGE_PROTOCOL_CHECKER);
+				int header = ((Control)R.Get(page, "agtTableHeaderRow")).Bottom, below = 0;
+				foreach (Control c in ((Control)R.Get(page, "agtTable")).Controls)
+					if (c is Agilent.BRARENIA.SPT.Widgets.AgtTableRow && c.Top >= header)
+						below++;
+				Assert.Equal(13, below);
+
+				object triggerout = R.Get(g.Page<GeneralDisplay>("generaldisplay", ExerciserTest.TEST_PAGE.TEST_PAGE_GENERAL), "triggerout");
+				Agilent.BRARENIA.SPT.Widgets.AgtTable table = (Agilent.BRARENIA.SPT.Widgets.AgtTable)R.Get(triggerout, "agtTable");
+				Assert.Equal(table.ColumnList[0].ColumnWidth, ((Control)R.Get(triggerout, "protocolErrorCheckBox")).Left);
+			}
+		}
 	}
 }
