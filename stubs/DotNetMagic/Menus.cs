@@ -112,8 +112,15 @@ namespace Crownwood.DotNetMagic.Menus
 		public Shortcut Shortcut
 		{
 			get { return shortcut; }
-			// The keys act only while the command stands in a menu.
-			set { shortcut = value; item.ShortcutKeys = owner != null ? (Keys)value : Keys.None; }
+			set { shortcut = value; UpdateShortcutKeys(); }
+		}
+
+		/// <summary>
+		/// The shortcut keys act only while the command stands in a menu.
+		/// </summary>
+		internal void UpdateShortcutKeys()
+		{
+			item.ShortcutKeys = owner != null ? (Keys)shortcut : Keys.None;
 		}
 
 		public MenuCommandCollection MenuCommands
@@ -179,7 +186,7 @@ namespace Crownwood.DotNetMagic.Menus
 		{
 			MenuCommand c = (MenuCommand)value;
 			c.owner = this;
-			c.Shortcut = c.Shortcut;
+			c.UpdateShortcutKeys();
 			items.Insert(index, c.Item);
 		}
 
@@ -187,7 +194,7 @@ namespace Crownwood.DotNetMagic.Menus
 		{
 			MenuCommand c = (MenuCommand)value;
 			c.owner = null;
-			c.Shortcut = c.Shortcut;
+			c.UpdateShortcutKeys();
 			items.Remove(c.Item);
 		}
 
@@ -196,7 +203,7 @@ namespace Crownwood.DotNetMagic.Menus
 			foreach (MenuCommand c in List)
 			{
 				c.owner = null;
-				c.Shortcut = c.Shortcut;
+				c.UpdateShortcutKeys();
 			}
 			items.Clear();
 		}

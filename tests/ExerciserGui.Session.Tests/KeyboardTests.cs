@@ -1,6 +1,4 @@
-using System;
 using System.Collections;
-using System.Reflection;
 using System.Windows.Forms;
 using Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui;
 using Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets;
