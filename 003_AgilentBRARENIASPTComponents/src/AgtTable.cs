@@ -163,13 +163,12 @@ namespace Agilent.BRARENIA.SPT.Widgets
 		}
 
 		/// <summary>
-		/// The form's scaling scales the cells; the columns they stand in are scaled with them.
+		/// The form's scaling scales the cells as well; they are put back into their columns.
 		/// </summary>
 		protected override void ScaleCore(float dx, float dy)
 		{
 			base.ScaleCore(dx, dy);
-			foreach (ColumnInfo ci in ColumnList)
-				ci.width = (int)Math.Round(ci.width * dx);
+			layoutRows();
 		}
 
 		#region Layout helpers
