@@ -196,7 +196,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
 		/// <summary>
 		/// The layout the viewer follows: &lt;Configuration&gt;&lt;PacketViewer&gt;&lt;protocol&gt; with
-		/// HiddenFields and SummaryFields, each a comma-separated list of field names. In the
+		/// HiddenFields and SummaryFields, each a comma-separated list of field names, and
+		/// &lt;PacketViewer&gt;&lt;LineFeed&gt;, the LineWrap where the layout has one. In the
 		/// summary, "Line No" is the packet index and "Errors" the errors of the packet's fields.
 		/// </summary>
 		public string Configuration
@@ -207,6 +208,9 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 				configuration = value == null ? "" : value;
 				hiddenFields = ConfiguredFields("HiddenFields") ?? new ArrayList();
 				summaryFields = ConfiguredFields("SummaryFields");
+				XmlNode lineFeed = ConfiguredNode("LineFeed");
+				if (lineFeed != null)
+					lineWrap = lineFeed.InnerText.Trim().ToLower() == "true";
 				RebuildLayout();
 			}
 		}
@@ -307,15 +311,23 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
 		#region Layout
 		/// <summary>
-		/// The names of a field list of the configuration, null where it has none.
+		/// The node at path below Configuration/PacketViewer, null where the configuration has none.
 		/// </summary>
-		private ArrayList ConfiguredFields(string list)
+		private XmlNode ConfiguredNode(string path)
 		{
 			if (configuration.Length == 0)
 				return null;
 			XmlDocument doc = new XmlDocument();
 			doc.LoadXml(configuration);
-			XmlNode node = doc.SelectSingleNode("Configuration/PacketViewer/*/" + list);
+			return doc.SelectSingleNode("Configuration/PacketViewer/" + path);
+		}
+
+		/// <summary>
+		/// The names of a field list of the configuration, null where it has none.
+		/// </summary>
+		private ArrayList ConfiguredFields(string list)
+		{
+			XmlNode node = ConfiguredNode("*/" + list);
 			if (node == null)
 				return null;
 			ArrayList names = new ArrayList();

@@ -182,6 +182,18 @@ namespace ExerciserGui.Session.Tests
                     PacketViewer pv = Gui.Get<PacketViewer>(Gui.Get<object>(channel, "ChannelContent"), "pv");
                     // the first line closed, as a double click closes it
                     Gui.Get<System.Collections.Hashtable>(pv, "openPackets").Remove(pv.Wrapper.GetPacketNr(0));
+                    // Line Wrap lays the open second line out on one row unticked, on more ticked
+                    Func<int> rows = delegate
+                    {
+                        HashSet<int> tops = new HashSet<int>();
+                        foreach (object cell in Gui.Get<System.Collections.ArrayList>(Gui.Get<System.Collections.ArrayList>(pv, "layouts")[1], "Cells"))
+                            tops.Add(Gui.Get<System.Drawing.Rectangle>(cell, "Rect").Y);
+                        return tops.Count;
+                    };
+                    Gui.Get<CheckBox[]>(p, "cb_linewrap")[0].Checked = false;
+                    Assert.True(Gui.Press(p, "Apply"));
+                    Assert.Equal(1, rows());
+                    Gui.Get<CheckBox[]>(p, "cb_linewrap")[0].Checked = true;
                     Gui.Get<TextBox[]>(p, "tb_hidden")[0].Text = "Traffic Class";
                     Gui.Get<TextBox[]>(p, "tb_summary")[0].Text = "Line No,Fmt,Errors";
                     Assert.True(Gui.Press(p, "OK"));
@@ -191,6 +203,7 @@ namespace ExerciserGui.Session.Tests
                     // the request viewer of the test's Send Single Packet page follows
                     Assert.DoesNotContain("Traffic Class", Gui.ShownFields(pv, 1));
                     Assert.Contains("Type", Gui.ShownFields(pv, 1));
+                    Assert.True(rows() > 1);
                 }
                 finally
                 {
