@@ -113,14 +113,14 @@ namespace Agilent.BRARENIA.SPT.Components
 			// BinMask is always a binary string cut or padded to the bit count, so it parses as
 			// base 2 here.
 			get{return Convert.ToUInt32(BinMask, 2);}
-			set{BinMask = NumericValueEditPanel.UINT32ToBin(value);}
+			set{setBinaryMask(NumericValueEditPanel.UINT32ToBin(value));}
 		}
 
 
 		public UInt64 ULong64Mask
 		{
 			get{return Convert.ToUInt64(BinMask, 2);}
-			set{BinMask = NumericValueEditPanel.ULONG64ToBin(value);}
+			set{setBinaryMask(NumericValueEditPanel.ULONG64ToBin(value));}
 		}
 
 
@@ -159,21 +159,29 @@ namespace Agilent.BRARENIA.SPT.Components
 				{
 					throw new FormatException("illegal format for a mask use 10101b or 0x1234");
 				}
-				// Padding or cutting to the bit count keeps mask index i in step with checkbox
-				// index Length-1-i.
-				newBinMask = GlobalFunctions.SetToBitLength(newBinMask, bitcb.Length);
-				// MaskChanged fires only on a real change, but the colors are redrawn either way.
-				if(_binmask.CompareTo(newBinMask) != 0)
-				{
-					_binmask = newBinMask;
-					if(MaskChanged != null)
-						MaskChanged(this, new EventArgs());
-				}
-				updateCheckBoxesMask();
+				setBinaryMask(newBinMask);
 			}
 		}
 
 	
+		/// <summary>
+		/// stores a mask given as a binary string, whatever the display coding is
+		/// </summary>
+		private void setBinaryMask(string newBinMask)
+		{
+			// Padding or cutting to the bit count keeps mask index i in step with checkbox
+			// index Length-1-i.
+			newBinMask = GlobalFunctions.SetToBitLength(newBinMask, bitcb.Length);
+			// MaskChanged fires only on a real change, but the colors are redrawn either way.
+			if(_binmask.CompareTo(newBinMask) != 0)
+			{
+				_binmask = newBinMask;
+				if(MaskChanged != null)
+					MaskChanged(this, new EventArgs());
+			}
+			updateCheckBoxesMask();
+		}
+
 		[CategoryAttribute("Appearance")]
 		public NUMERIC_VALUE_TEXTBOX_CODING DisplayCoding
 		{
@@ -372,10 +380,10 @@ namespace Agilent.BRARENIA.SPT.Components
 				if(sender == mi_defaults[i])
 				{
 					char[] mask = this.BinMask.ToCharArray();
-					// Clearing the bit in the mask goes through the BinMask setter, which raises
+					// Clearing the bit in the mask goes through setBinaryMask, which raises
 					// MaskChanged and redraws.
 					mask[mask.Length-1-i] = '0';
-					BinMask = new string(mask);
+					setBinaryMask(new string(mask));
 				}
 			}
 		}
@@ -393,7 +401,7 @@ namespace Agilent.BRARENIA.SPT.Components
 				{
 					char[] mask = this.BinMask.ToCharArray();
 					mask[mask.Length-1-i] = '1';
-					BinMask = new string(mask);
+					setBinaryMask(new string(mask));
 				}
 			}
 		}

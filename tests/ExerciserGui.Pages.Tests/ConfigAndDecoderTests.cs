@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using AgtPCIE;
 using Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui;
+using Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.ConfigSpaceDialogs;
 using Xunit;
 
 namespace ExerciserGui.Pages.Tests
@@ -52,7 +53,26 @@ namespace ExerciserGui.Pages.Tests
 				Pump.Until(() => ((uint[])R.Get(master, "configspace"))[1] == (uint)(command & ~4));
 				Assert.Contains("MasterEnableBit not set", Modal.Answer("No", () => answer = (bool)R.Call(g.Test, "checkForMasterEnableBit")));
 				Assert.False(answer);
+
+				// a bit made read-write from the menu of a box that shows hex reaches the
+				// device's mask as that bit
+				CSValueGroupBox box = HexBox(page);
+				int offset = (int)box.DWOffset, bit = 1 + (int)R.Get(box, "firstbit");
+				Assert.Equal(0, g.Device.ConfigSpaceMaskRead(g.Port, offset) & (1 << bit));
+				R.Call(box, "mi_rw_click", ((MenuItem[])R.Get(box, "mi_rws"))[1], System.EventArgs.Empty);
+				Assert.Equal(1 << bit, g.Device.ConfigSpaceMaskRead(g.Port, offset) & (0x3F << (bit - 1)));
 			}
+		}
+
+		static CSValueGroupBox HexBox(Control c)
+		{
+			CSValueGroupBox box = c as CSValueGroupBox;
+			if (box != null && box.DisplayCoding == Agilent.BRARENIA.SPT.Widgets.NUMERIC_VALUE_TEXTBOX_CODING.HEX && box.UInt32Mask == 0 && box.BitDescription.Length > 4)
+				return box;
+			foreach (Control child in c.Controls)
+				if ((box = HexBox(child)) != null)
+					return box;
+			return null;
 		}
 	}
 }
