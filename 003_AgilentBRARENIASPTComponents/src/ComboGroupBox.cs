@@ -37,9 +37,14 @@ namespace Agilent.BRARENIA.SPT.Components
 			get{return _significantbits;}
 			set
 			{
-				// Only the _values array changes: _significantbits and the combo items are left as
-				// they are.
+				// The _values array is stretched and the combo items and _significantbits are
+				// rebuilt from it.
+				if(value == _significantbits)
+					return;
+				updating = true;
 				stretchvalues(value);
+				initializeValues(_values);
+				updating = false;
 			}
 		}
 		private string[] _values = null;
