@@ -279,10 +279,16 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 			set
 			{
 				// The Format column is added only when the table is first built, so switching
-				// Editable has to rebuild the rows to match.
+				// Editable has to rebuild the table and rows to match.
 				if(editable != value)
 				{
 					base.Editable = value;
+					if(tallalorTable != null)
+					{
+						tallalorTable.Dispose();	//also disposes the tree view it holds
+						tallalorTable = null;
+						tallalorTreeView = null;
+					}
 					parse();	//reparse
 				}
 			}
