@@ -423,7 +423,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
                         if( length < 1)
                             return "";
 
-                        if (length < 64)
+                        if (length <= 64)
                             return ToUlong(field).ToString();
                         else
                             return "Invalid";
@@ -589,12 +589,14 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
                 {
                     // number is in byte[] -- convert each byte into 8 bits and append to returned byte[]
 
+                    returnIndex = (int)Math.Min(0, bitLength - ((byte[])knownValue.Number).Length * 8L);  // skip leading bits beyond bitLength
                     foreach (byte b in (byte[])knownValue.Number)
                     {
                         val = Convert.ToInt64(b);
                         for( int i = 0; i < 8; i++ )
                         {
-                            returnBits[returnIndex] = (byte)(((val & (0x80 >> i)) == 0) ? 0 : 1);
+                            if (returnIndex >= 0)
+                                returnBits[returnIndex] = (byte)(((val & (0x80 >> i)) == 0) ? 0 : 1);
                             returnIndex++;
                         }
                     }
@@ -670,6 +672,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 
             workingVal = workingVal.Replace(MASK_CHAR_NORMAL, '0');  // replace with number
             workingVal = workingVal.Replace(MASK_CHAR_DYNAMIC, '0');  // replace with number
+            workingVal = workingVal.Replace(MASK_CHAR_UNKNOWN, '0');  // replace with number
             if (!ValueIsBin(workingVal)) // make sure the string only contains characters 0 and 1 -- throws exception if not
                 throw new ArgumentException("\"" + workingVal + "\" contains invalid number characters, cannot be converted!");
 
