@@ -449,7 +449,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
           packet.Add(c);
         packet.NotifyDataChanged();
       } else {
-        formattedValue = GlobalFunctions.StringFromField(rawValue, rawLength, mask, DisplayType);
+        formattedValue = GlobalFunctions.StringFromField(rawValue, rawLength, this.mask, DisplayType);
       }
     }
 
