@@ -545,6 +545,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
      
             // Takes the freshly read state as the Cancel baseline without writing it back. Queue
             // Changed flags are left as they are.
+            ChangedStatus = true;
             b_apply_Click_do(false);
         }
 
