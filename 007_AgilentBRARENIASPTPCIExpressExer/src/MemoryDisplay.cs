@@ -872,9 +872,9 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 			tbb_edit_goto.Tooltip				= goto_str;
 			tbb_action_init.Tooltip				= init_str;
 
-			// Opens the key writable and creates it when it is missing, so the GetValue below
+			// Opens the key for reading and creates it when it is missing, so the GetValue below
 			// always has a key to read from.
-			Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(HelperFunctions.RegKeyName, true);
+			Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(HelperFunctions.RegKeyName, false);
 			if(rk == null)
 			{
 				rk = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(HelperFunctions.RegKeyName);

@@ -909,7 +909,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data
             _requestPatterns.Clear();
 
             // open the registry to find the path where to find the xml description files (pcie_protocols/_patterns)
-            Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Agilent\\Agilent E2960 Serial Protocol Tester XC", true);
+            Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Agilent\\Agilent E2960 Serial Protocol Tester XC", false);
             if (key != null)
             {
                 string directory = (string)key.GetValue("PatternDefinitionDirectory");

@@ -1074,7 +1074,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data
 			// content:
 			//	Enum(1 Byte), uint32_t (4 Byte)
 			byte[] b = new byte[23*5];
-			int pos = 0;
+			int pos = 11*5;
 
 			insertBlockPropertyToArray(ref b, 0*5, AgtPCIE.EPCIEBlock.epcieBlockLen);
 			insertBlockPropertyToArray(ref b, 1*5, AgtPCIE.EPCIEBlock.epcieBlockRsvd023);
@@ -1089,7 +1089,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data
 			insertBlockPropertyToArray(ref b, 10*5, AgtPCIE.EPCIEBlock.epcieBlockLastDwBe);
 
 			// These tests are not exclusive, and the first match wins. A completion with TYPE 0x0A
-			// matches none of them, so it exports no address fields and pos stays 0.
+			// matches none of them, so it exports no address fields and pos stays at slot 11.
 			if (isCfgRequest())
 			{
 				insertBlockPropertyToArray(ref b, 11*5, AgtPCIE.EPCIEBlock.epcieBlockCfgRsvd111);
@@ -1125,8 +1125,8 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data
 				pos = 12*5;
 			}
 
-			// When no type matched, pos is still 0 here. The trailing properties are then written
-			// from slot 0, over the header fields written above.
+			// When no type matched, pos is still slot 11 here. The trailing properties are then
+			// written right after the common header fields.
 			insertBlockPropertyToArray(ref b, pos, AgtPCIE.EPCIEBlock.epcieBlockResource);
 			pos += 5;
 
@@ -2406,9 +2406,9 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data
         _requestPatterns.Clear();
 
         const string REG_KEY = @"Software\Agilent\Agilent E2960 Serial Protocol Tester XC";
-        // The key is opened for writing although it is only read. A missing key leaves the pattern
+        // The key is opened for reading only. A missing key leaves the pattern
         // list empty.
-        RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(REG_KEY, true);
+        RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(REG_KEY, false);
 
         if (registryKey != null)
         {
@@ -2588,7 +2588,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data
         // iterate over all fields of the pattern
         foreach (Agilent.BRARENIA.SPT.SerialProtocolSuite.Tools.XMLPatternParser.PatternField field in pattern.Fields)
         {
-            System.Console.WriteLine(field.Name + ": " + fieldToUInt32(field));
+            System.Console.WriteLine(field.Name + ": " + fieldToUInt64(field));
 
             // fill tlp rquest with relevant values
 
