@@ -44,8 +44,11 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 			byte[] payload = null;
 
 			XmlNodeList tlpNodes = (XmlNodeList)requestNode.SelectNodes("*");
+			XmlNode[] tlpArray = new XmlNode[tlpNodes.Count];
+			for(int i = 0; i < tlpArray.Length; ++i)
+				tlpArray[i] = tlpNodes[i];
 
-			foreach(XmlNode n in tlpNodes) 
+			foreach(XmlNode n in tlpArray) 
 			{
 				string name = n.Name;
 
@@ -297,24 +300,24 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 				// outDoc is null whenever nothing changed, so callers leave the file as it is.
 				if(changed)
 				{
-					// Finagle the namespace back in if there was one.
-					if(uri.Length > 0)
-					{
-						XmlNode rootNode = doc.SelectSingleNode("/exerciser_setup");
-						XmlAttribute xmlns = doc.CreateAttribute("xmlns");
-						xmlns.Value = uri;
-						// The namespace returns as a plain xmlns attribute on the root after the
-						// conversion.
-						rootNode.Attributes.Append(xmlns);
-					}
-
 					// Convert the document into a string.
 					os = new StringWriter();
 					XmlTextWriter writer = new XmlTextWriter(os);
 					writer.Formatting = System.Xml.Formatting.Indented;
 					doc.WriteTo(writer);
+					writer.Flush();
 					os.Flush();
 					docTemp = os.ToString();
+
+					// Finagle the namespace back in if there was one.
+					if(uri.Length > 0)
+					{
+						// The namespace returns as a plain xmlns attribute on the root after the
+						// conversion.
+						int rootIdx = docTemp.IndexOf("<exerciser_setup");
+						if(rootIdx >= 0)
+							docTemp = docTemp.Insert(rootIdx + "<exerciser_setup".Length, " xmlns=\"" + uri + "\"");
+					}
 
 					// Return the document.
 					outDoc = docTemp;
