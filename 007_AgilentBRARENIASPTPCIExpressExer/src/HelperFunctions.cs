@@ -16,8 +16,8 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
         #endregion
         #region RegKeyName
         /// <summary>
-        /// This path sits under HKEY_LOCAL_MACHINE and is opened writable, so the lookups below
-        /// need write access to that hive.
+        /// This path sits under HKEY_LOCAL_MACHINE; the help file lookup opens it writable and
+        /// needs write access to that hive.
         /// </summary>
         private static string regkeyname = @"Software\Agilent\Agilent E2960A Protocol Exerciser for PCI Express";
         /// <summary>
@@ -103,7 +103,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
             RegistryKey regkey = null;
             try
             {
-                regkey = Registry.LocalMachine.OpenSubKey(regkeyname, true);
+                regkey = Registry.LocalMachine.OpenSubKey(regkeyname, false);
                 if (regkey == null)
                 {
                     return UNKOWN_STRING;
@@ -137,7 +137,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
             RegistryKey regkey = null;
             try
             {
-                regkey = Registry.LocalMachine.OpenSubKey(regkeyname, true);
+                regkey = Registry.LocalMachine.OpenSubKey(regkeyname, false);
                 if (regkey == null)
                 {
                     return UNKOWN_STRING;
