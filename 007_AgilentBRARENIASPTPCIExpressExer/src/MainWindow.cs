@@ -1196,18 +1196,31 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 			{
 				DetectedFrameworkVersion_Controller = frameWorkVersionController;
 			}
-			string[] controllerVersion 			= frameWorkVersionController.Split('.');
-			ulong basecontrollerversion  		= ulong.Parse(controllerVersion[0]) << 48
-												 |ulong.Parse(controllerVersion[1]) << 32
-												 |ulong.Parse(controllerVersion[2]) << 16
-												 |ulong.Parse(controllerVersion[3]); 
+			// A version that cannot be read as four numbers gives no warning.
+			ulong basecontrollerversion  		= ulong.MaxValue;
+			try
+			{
+				string[] controllerVersion 			= frameWorkVersionController.Split('.');
+				basecontrollerversion  				= ulong.Parse(controllerVersion[0]) << 48
+													 |ulong.Parse(controllerVersion[1]) << 32
+													 |ulong.Parse(controllerVersion[2]) << 16
+													 |ulong.Parse(controllerVersion[3]); 
+			}
+			catch(Exception)
+			{}
 			string frameWorkVersionClient 		= getClientPCFrameworkVersion();
 			DetectedFrameworkVersion_Client = frameWorkVersionClient;
-			string[] clientVersion 				= frameWorkVersionClient.Split('.');
-			ulong baseclientversion 			= ulong.Parse(clientVersion[0]) << 48
-												 |ulong.Parse(clientVersion[1]) << 32
-												 |ulong.Parse(clientVersion[2]) << 16
-												 |ulong.Parse(clientVersion[3]); 
+			ulong baseclientversion 			= ulong.MaxValue;
+			try
+			{
+				string[] clientVersion 				= frameWorkVersionClient.Split('.');
+				baseclientversion 					= ulong.Parse(clientVersion[0]) << 48
+													 |ulong.Parse(clientVersion[1]) << 32
+													 |ulong.Parse(clientVersion[2]) << 16
+													 |ulong.Parse(clientVersion[3]); 
+			}
+			catch(Exception)
+			{}
 			string[] requiredVersion 			= RequiredFrameworkVersion.Split('.');
 			ulong baserequiredversion	 		= ulong.Parse(requiredVersion[0]) << 48
 												 |ulong.Parse(requiredVersion[1]) << 32
