@@ -358,6 +358,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 				this.patterns[i]=newPattern;
 				byte[] bitStream,mask;
 				newPattern.exportToProtocolWrapper(out bitStream,out mask);
+				this.protocolwrapper[i].RemovePacket(0);
 				this.protocolwrapper[i].InsertPacket(0,0,bitStream,mask,0,"PCI Express",this.getProtocolVars());
 			}
 			// The editor is detached first so the selection handler below re-attaches the wrapper
