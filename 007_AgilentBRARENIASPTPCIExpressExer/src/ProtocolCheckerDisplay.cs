@@ -36,6 +36,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
             private const int ERROR_CLOCK_INVALID = -2147220982;
 
             public  bool isWritingProtocolCheckerSettingToHardware = false;
+            public bool lastWriteFailed = false;
             public ArrayList rules = new ArrayList();
 
 			public ProtocolCheckerData()
@@ -208,6 +209,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 			/// </summary>
 			public void WriteToHardware(AgtPCIEExerciser exerciser, int porthandle)
 			{
+				lastWriteFailed = false;
 				if (exerciser == null)
 					return;
 
@@ -230,9 +232,10 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 				catch (Exception ex)
 				{
 					bool handled = false;
+					lastWriteFailed = true;
 
 					// Errors are reported to the user and not rethrown. Callers such as Apply
-					// therefore carry on and clear status and snapshot as if the write succeeded.
+					// check lastWriteFailed to stop before clearing status and taking a snapshot.
 					if (ex is COMException)
 					{
 						COMException comexception = (COMException)ex;
@@ -1183,7 +1186,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 		}
 
 		/// <summary>
-		/// Restores the snapshot taken at the last Apply. Rows are recreated, so the table must be
+		/// Restores the snapshot taken at the last Apply or refresh. Rows are recreated, so the table must be
 		/// rebuilt.
 		/// </summary>
 		private void b_discard_Click(object sender, System.EventArgs e)
@@ -1204,6 +1207,8 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 			{
 				ignoreChangedEvent = true;
                 protocolCheckerData.WriteToHardware(TestFather.Exerciser, TestFather.PortHandle);
+				if (protocolCheckerData.lastWriteFailed)
+					return;
 				protocolCheckerData.ClearStatus(TestFather.Exerciser, TestFather.PortHandle);
                 protocolCheckerData.CopyTo(ref protocolCheckerData_copy);
 				Application.DoEvents();
@@ -1377,6 +1382,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 		private void b_refresh_status_Click(object sender, System.EventArgs e)
 		{
 			protocolCheckerData.ReadFromHardware(TestFather.Exerciser, TestFather.PortHandle);
+			protocolCheckerData.CopyTo(ref protocolCheckerData_copy);
 			updateDisplay();
 		}
 

@@ -18,6 +18,11 @@ namespace ExerciserGui.Pages.Tests
 				ProtocolCheckerDisplay page = g.Page<ProtocolCheckerDisplay>("protocol_checker_display", ExerciserTest.TEST_PAGE.TEST_PAGE_PROTOCOL_CHECKER);
 				ICollection rules = (ICollection)R.Get(R.Get(page, "protocolCheckerData"), "rules");
 				Assert.NotEmpty(rules);
+				// Cancel before any Apply goes back to the rules as read
+				int count = rules.Count;
+				R.Click(page, "b_mask_all_Click");
+				R.Click(page, "b_discard_Click");
+				Assert.Equal(count, ((ICollection)R.Get(R.Get(page, "protocolCheckerData"), "rules")).Count);
 				R.Click(page, "b_mask_all_Click");
 				Assert.True(page.applyChangesNeeded());
 				R.Click(page, "b_apply_Click");
