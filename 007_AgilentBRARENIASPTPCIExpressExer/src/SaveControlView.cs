@@ -91,6 +91,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 		/// </summary>
 		public void initDisplay ()
 		{
+			agtTreeView1.Clear();
 			groups = super_save_control.getAllSaveItemGroups();
 			group_nodes = new Agilent.BRARENIA.SPT.Widgets.AgtTreeViewNode[groups.Length];
 			items = new SaveControl.SAVEITEMS[groups.Length][];
