@@ -286,11 +286,12 @@ namespace Agilent.BRARENIA.SPT.Serial_Protocol_Suite
                     this.ResumeLayout(false);
                     return; //exit the try
                 }
+
+                // Enable the control
+                this.Enabled = true;
             }
             finally
             {
-                // Enable the control
-                this.Enabled = true;
                 // Reset in finally so that an exception cannot leave selection events suppressed.
                 ignoreSelectedIndexChangedEvents = false;
                 this.ResumeLayout(false);
@@ -521,7 +522,7 @@ namespace Agilent.BRARENIA.SPT.Serial_Protocol_Suite
         /// </summary>
         private void cb_Direction_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.currentEditField.isDirection)
+            if (this.currentEditField != null && this.currentEditField.isDirection && this.cb_Direction.SelectedItem != null)
             {
                 if (ignoreSelectedIndexChangedEvents) return;
                 this.b_FieldEditSet.Enabled = false; //cant change the value, until the ComboBox value is committed
