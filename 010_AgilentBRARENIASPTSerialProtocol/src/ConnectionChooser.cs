@@ -32,6 +32,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
         /// </summary>
         private ArrayList FoundSessionsType = new ArrayList();
         private ArrayList FoundSessionsNumbers = new ArrayList();
+        private ArrayList FoundSessionsText = new ArrayList();
 
         private string SubThreadErrors;
         private Thread ChildThread = null;
@@ -460,15 +461,6 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
             int NumberOfSessions = 0;
             System.Array FoundSessions = null;
 
-            this.AcceptButton = StartButton; // It is actually valid at this time to click 'Start'
-
-            // An empty server name falls back to "localhost" and is written back to the box. That
-            // fires ServerNameBox_TextChanged.
-            if (ServerNameBox.Text.Length == 0)
-                ServerNameBox.Text = "localhost";
-            // HOST is read by GetSessionManager, so it must be assigned first.
-            CreateCOMObjects.HOST = ServerNameBox.Text;
-
             AgtSessionManager sessionMgr = CreateCOMObjects.GetSessionManager();
             if (sessionMgr != null)
             {
@@ -485,7 +477,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
                         break;
                 } // Switch
 
-                this.SessionList.Items.Clear();
+                this.FoundSessionsText.Clear();
                 this.FoundSessionsType.Clear();
                 this.FoundSessionsNumbers.Clear();
                 
@@ -530,11 +522,11 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
                                     string[] resultstrings = new string[AssociatedPortsString.Count];
                                     AssociatedPortsString.CopyTo(resultstrings);
 
-                                    this.SessionList.Items.Add(SessionNumber + "(" + SessionTypeToUserString(type) + ")(" + string.Join(",", resultstrings) + ")");
+                                    this.FoundSessionsText.Add(SessionNumber + "(" + SessionTypeToUserString(type) + ")(" + string.Join(",", resultstrings) + ")");
                                 }
                                 else
                                 {   // No ports associated - i.e. no traces
-                                    this.SessionList.Items.Add(SessionNumber + "(" + SessionTypeToUserString(type) + ")(No ports)");
+                                    this.FoundSessionsText.Add(SessionNumber + "(" + SessionTypeToUserString(type) + ")(No ports)");
                                 }
                                 // Appended right after the row is added, so the indexes match
                                 // SelectedIndex.
@@ -543,22 +535,6 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
                             } // If acceptable number of GUI connections
                         } // foreach
                     }
-                }
-                // When sessions are found, the first one is selected, which fills sessionNumber
-                // and sessionType through SelectedIndexChanged.
-                if (this.FoundSessionsNumbers.Count > 0)
-                {
-                    this.SessionList.SelectedIndex = 0;
-                    this.StartButton.Enabled = true;
-                    this.AcceptButton = StartButton;
-                }
-                else if (this.ConnectExisting.Checked)
-                {
-                    //When there is no open session to connect to, disable the Start button.
-                    StartButton.Enabled = false; 
-                    // With nothing to join, Enter in Existing mode fetches the list again instead
-                    // of pressing the disabled Start.
-                    this.AcceptButton = button1;
                 }
                 // Null signals success to the caller. It is cleared only on this path, and the
                 // failure path sets the message.
@@ -575,6 +551,15 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
         {
             ProgressForm pf = new ProgressForm(this, "Getting list of open sessions from " + this.ServerNameBox.Text, false, true);
             pf.Show();
+
+            this.AcceptButton = StartButton; // It is actually valid at this time to click 'Start'
+
+            // An empty server name falls back to "localhost" and is written back to the box. That
+            // fires ServerNameBox_TextChanged.
+            if (ServerNameBox.Text.Length == 0)
+                ServerNameBox.Text = "localhost";
+            // HOST is read by GetSessionManager, so it must be assigned first.
+            CreateCOMObjects.HOST = ServerNameBox.Text;
 
             ChildThread = new Thread(new ThreadStart(GetSessionList));
             ChildThread.Name = "Get session list thread";
@@ -599,6 +584,28 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
                 MessageBox.Show(Form.ActiveForm, SubThreadErrors, "Error getting session list");
                 this.AcceptButton = button1;
             }
+            else
+            {
+                this.SessionList.Items.Clear();
+                foreach (string row in this.FoundSessionsText)
+                    this.SessionList.Items.Add(row);
+                // When sessions are found, the first one is selected, which fills sessionNumber
+                // and sessionType through SelectedIndexChanged.
+                if (this.FoundSessionsNumbers.Count > 0)
+                {
+                    this.SessionList.SelectedIndex = 0;
+                    this.StartButton.Enabled = true;
+                    this.AcceptButton = StartButton;
+                }
+                else if (this.ConnectExisting.Checked)
+                {
+                    //When there is no open session to connect to, disable the Start button.
+                    StartButton.Enabled = false; 
+                    // With nothing to join, Enter in Existing mode fetches the list again instead
+                    // of pressing the disabled Start.
+                    this.AcceptButton = button1;
+                }
+            }
         }
 
         private void StartButton_Click(object sender, System.EventArgs e)
@@ -613,6 +620,10 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
                 ProgressForm p = new ProgressForm(this, "Connecting to server, please wait", false, true);
                 p.Show();
+
+                if (ServerNameBox.Text.Length == 0)
+                    ServerNameBox.Text = "localhost";
+                CreateCOMObjects.HOST = ServerNameBox.Text;
 
                 SubThreadErrors = null;
                 ChildThread = new Thread(new ThreadStart(ConnectToServer));
@@ -645,10 +656,6 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
         private void ConnectToServer()
         {
-            if (ServerNameBox.Text.Length == 0)
-                ServerNameBox.Text = "localhost";
-            CreateCOMObjects.HOST = ServerNameBox.Text;
-
             AgtSessionManager sessionMgr = CreateCOMObjects.GetSessionManager();
             if (sessionMgr != null)
             {
