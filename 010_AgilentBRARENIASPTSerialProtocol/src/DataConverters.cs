@@ -77,8 +77,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets {
                             if (foundByte) {
                                 // The first byte number of the item stands for the whole line's
                                 // address.
-                                dataValue = vli.ByteNumbers[0];
-                                vli.Value = string.Format("{0:X4} {1:X4}", dataValue / 4 >> 16, dataValue / 4 & (ushort)0xffff);
+                                dataValue = ((vli.ByteNumbers[0] - this.offset) / this.lineLength) * (this.lineLength / 4) + this.offset;
+                                vli.Value = string.Format("{0:X4} {1:X4}", dataValue >> 16, dataValue & (ushort)0xffff);
                             }
                         }
                     }
@@ -268,11 +268,11 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets {
                                 }
                             }
                             if (foundByte) {
-                                // The stored byte number is used directly as the index into data,
+                                // The stored byte number less offset is the index into data,
                                 // so the lookup and the 0x4000 check must match those in
                                 // convertData().
-                                qwIndex = (ushort)(this.data[vli.ByteNumbers[0]] & 0x01ff);
-                                if ((this.data[vli.ByteNumbers[0]] & 0x4000) == 0) {
+                                qwIndex = (ushort)(this.data[vli.ByteNumbers[0] - this.offset] & 0x01ff);
+                                if ((this.data[vli.ByteNumbers[0] - this.offset] & 0x4000) == 0) {
                                     vli.Value = KDList[qwIndex];
                                 }
                                 else {
