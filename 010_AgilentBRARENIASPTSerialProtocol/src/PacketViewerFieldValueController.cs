@@ -189,13 +189,13 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 					this.ResumeLayout(false);
 					return;
 				}
+				Enabled = true;
 			}
 			finally
 			{
 				// Cleared here as well because setCurrentFieldValue calls this method while its
 				// guard is set.
 				inSetCurrentFieldValue = false;
-				Enabled = true;
 				ignoreSelectedIndexChangedEvents = false;
 				this.ResumeLayout(false);
 			}
@@ -379,6 +379,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 			finally
 			{
 				inSetCurrentFieldValue = false;
+				this.ResumeLayout(false);
 			}
 
 			return success;
@@ -388,7 +389,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
 		private void cb_Direction_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (currentEditField.isDirection)
+			if (currentEditField != null && currentEditField.isDirection && cb_Direction.SelectedItem != null)
 			{
 				if (ignoreSelectedIndexChangedEvents) return;
 
