@@ -150,10 +150,10 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
                             if (setItem)
                             {
-                                // The item's recorded position is used directly as the index into
-                                // data, and it is decoded with the same rules as the full
+                                // The item's recorded position, less the converter's offset, is the
+                                // index into data, and it is decoded with the same rules as the full
                                 // conversion so both paths show identical text.
-                                value = data[item.ByteNumbers[0]];
+                                value = data[item.ByteNumbers[0] - offset];
                                 if ((value & 0x4000) == 0)
                                 {
                                     item.Value = TenBCodes[(value & 0x1FF)][((value >> 9) & 0x1)];
