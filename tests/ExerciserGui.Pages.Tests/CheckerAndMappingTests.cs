@@ -8,7 +8,7 @@ namespace ExerciserGui.Pages.Tests
 {
 	public class CheckerAndMappingTests
 	{
-		// C19: the rules are read from the device when the setup binds; Mask all and Apply
+		// the rules are read from the device when the setup binds; Mask all and Apply
 		// write every rule's mask, Unmask all and Cancel leave the device as applied
 		[Fact]
 		public void ProtocolCheckerMasksAreApplied()
@@ -40,7 +40,7 @@ namespace ExerciserGui.Pages.Tests
 			}
 		}
 
-		// C9: a traffic class mapped to another virtual channel reaches the device on Apply and
+		// a traffic class mapped to another virtual channel reaches the device on Apply and
 		// is read back when the setup binds again
 		[Fact]
 		public void TcVcMappingIsWrittenAndReadBack()

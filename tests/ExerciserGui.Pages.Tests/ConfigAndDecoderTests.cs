@@ -8,7 +8,7 @@ namespace ExerciserGui.Pages.Tests
 {
 	public class ConfigAndDecoderTests
 	{
-		// C7: BAR 2 enabled as a 64-bit BAR is written to the decoder on Apply (BAR 3 is then
+		// BAR 2 enabled as a 64-bit BAR is written to the decoder on Apply (BAR 3 is then
 		// shown as taken by it); the device's echo leaves nothing to apply
 		[Fact]
 		public void DecoderSettingsAreWrittenOnApply()
@@ -31,7 +31,7 @@ namespace ExerciserGui.Pages.Tests
 			}
 		}
 
-		// C8 with the rule Send and Run rest on: a command register edited on the config space
+		// with the rule that Send and Run rest on: a command register edited on the config space
 		// page sets the bus master enable bit on the device, so Run asks nothing; a change made
 		// on the device side clears it again and the user is asked
 		[Fact]

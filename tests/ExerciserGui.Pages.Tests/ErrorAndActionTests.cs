@@ -13,7 +13,7 @@ namespace ExerciserGui.Pages.Tests
 			return (bool)R.Get(((IDictionary)R.Get(g.Device, "ports"))[g.Port], field);
 		}
 
-		// C10: a lane skew chosen on Error Insertion reaches the device on Apply; Cancel returns
+		// a lane skew chosen on Error Insertion reaches the device on Apply; Cancel returns
 		// to the applied value
 		[Fact]
 		public void ErrorInsertionIsWrittenOnApplyAndCancelRestores()
@@ -35,7 +35,7 @@ namespace ExerciserGui.Pages.Tests
 			}
 		}
 
-		// C11 and D1-D3: NAK error Start/Stop Now; Link Up; Run restarts the NAK error insertion
+		// NAK error Start/Stop Now; Link Up; Run restarts the NAK error insertion
 		// when it is enabled and starts the exerciser; a page's Apply while it runs is refused by
 		// the device and reported; Stop ends both
 		[Fact]

@@ -7,7 +7,7 @@ namespace ExerciserGui.Pages.Tests
 {
 	public class GeneralPageTests
 	{
-		// C1: the pattern terms are read back from the device when the setup binds to its port,
+		// the pattern terms are read back from the device when the setup binds to its port,
 		// trigger-out enables are edited; Apply writes both, Cancel returns to the applied state
 		[Fact]
 		public void ApplyWritesPatternTermsAndTriggerOutCancelRestores()

@@ -7,7 +7,7 @@ namespace ExerciserGui.Pages.Tests
 {
 	public class LineMemoryTests
 	{
-		// C5: a request inserted on channel B is written to the channel's block and behavior line
+		// a request inserted on channel B is written to the channel's block and behavior line
 		// memories on Apply, the generator enabled, and read back when the setup rebinds
 		[Fact]
 		public void BlockChannelLinesAreWrittenAndReadBack()
@@ -33,7 +33,7 @@ namespace ExerciserGui.Pages.Tests
 			}
 		}
 
-		// C6: a completion behavior added to queue 0 is written to the queue's memory on Apply
+		// a completion behavior added to queue 0 is written to the queue's memory on Apply
 		[Fact]
 		public void CompletionQueueLinesAreWritten()
 		{

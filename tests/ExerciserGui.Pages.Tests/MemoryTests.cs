@@ -33,7 +33,7 @@ namespace ExerciserGui.Pages.Tests
 			return g.Page<MemoryDisplay>("memorydisplay", ExerciserTest.TEST_PAGE.TEST_PAGE_MEMORY);
 		}
 
-		// C12: bytes edited in the hex editor are queued as dwords and written by the update
+		// bytes edited in the hex editor are queued as dwords and written by the update
 		// timer; Apply writes the compare enable; Refresh and Reset read the compare status
 		[Fact]
 		public void EditsReachTheDeviceAndCompareEnableIsApplied()
@@ -59,7 +59,7 @@ namespace ExerciserGui.Pages.Tests
 			}
 		}
 
-		// C13, C14, C17, C18: a file imported at an address, the same range exported, the memory
+		// a file imported at an address, the same range exported, the memory
 		// reloaded from the device, a range filled with a value; the dialogs answered with OK
 		[Fact]
 		public void ImportExportReloadAndInitialize()
@@ -113,7 +113,7 @@ namespace ExerciserGui.Pages.Tests
 			}
 		}
 
-		// C15, C16 (offline): Find marks the next match of the pattern; Go To scrolls the editor
+		// offline: Find marks the next match of the pattern; Go To scrolls the editor
 		// to the address entered; Reset of the compare status has nothing to reset
 		[Fact]
 		public void FindAndGoTo()

@@ -13,7 +13,7 @@ namespace ExerciserGui.Pages.Tests
 			return (ArrayList)R.Get(R.Get(channel, "_channelcontent"), list);
 		}
 
-		// C2 + C3: a request is inserted from the first template (with its behavior), applied,
+		// a request is inserted from the first template (with its behavior), applied,
 		// and sent: the request reaches the single-packet registers, the pending flag clears on
 		// the device's events and the completion shows in "Received Completions"
 		[Fact]
@@ -42,13 +42,13 @@ namespace ExerciserGui.Pages.Tests
 				Assert.Equal((int)request.SI_LEN, g.Device.SiReqGet(g.Port, EPCIESi.epciesiLen));
 				Assert.Equal(g.Device.SiReqGet(g.Port, EPCIESi.epciesiReqTag), g.Device.SiCompGet(g.Port, EPCIESi.epciesiCompTag));
 
-				// C4: Remove empties the received completions
+				// Remove empties the received completions
 				R.Click(received, "b_clear_Click");
 				Assert.Empty((ArrayList)R.Get(received, "lines"));
 			}
 		}
 	
-		// C2 offline: requests are edited and applied, Send Single Packet stays disabled
+		// offline: requests are edited and applied, Send Single Packet stays disabled
 		[Fact]
 		public void OfflineRequestsAreEditedButNotSent()
 		{

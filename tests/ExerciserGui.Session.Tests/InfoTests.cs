@@ -12,7 +12,7 @@ using Xunit;
 
 namespace ExerciserGui.Session.Tests
 {
-    /// <summary>E5-E10: software packages, session, version and about information, help, unhandled exceptions.</summary>
+    /// <summary>Software packages, session, version and about information, help, unhandled exceptions.</summary>
     public class InfoTests
     {
         private static string Texts(Control c)

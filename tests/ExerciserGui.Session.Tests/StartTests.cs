@@ -12,7 +12,7 @@ using Base = Agilent.BRARENIA.SPT.SerialProtocolSuite.Communication.CreateCOMObj
 
 namespace ExerciserGui.Session.Tests
 {
-    /// <summary>A1-A5: start offline, through the connection chooser or to a given session; add a port; exit.</summary>
+    /// <summary>Start offline, through the connection chooser or to a given session; add a port; exit.</summary>
     public class StartTests
     {
         private static readonly string[] PageFields = {

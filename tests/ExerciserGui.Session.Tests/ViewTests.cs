@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ExerciserGui.Session.Tests
 {
-    /// <summary>E1-E4: navigation window, user level, hardware status window, preferences.</summary>
+    /// <summary>Navigation window, user level, hardware status window, preferences.</summary>
     public class ViewTests
     {
         [Fact]

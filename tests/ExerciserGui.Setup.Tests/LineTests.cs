@@ -8,7 +8,7 @@ using Xunit;
 
 namespace ExerciserGui.Setup.Tests
 {
-    /// <summary>C20 copy, paste and drag of request and completion lines; C21 requests from analyzer text.</summary>
+    /// <summary>Copy, paste and drag of request and completion lines; requests from analyzer text.</summary>
     public class LineTests
     {
         static string Xml(object line)

@@ -7,7 +7,7 @@ using ITEMS = Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.SaveControl.SAVEITEMS
 
 namespace ExerciserGui.Setup.Tests
 {
-    /// <summary>B1-B8: new, open, save, save as, close, select, import, export of setups.</summary>
+    /// <summary>New, open, save, save as, close, select, import, export of setups.</summary>
     public class SetupTests : IDisposable
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "exg-setup-" + Guid.NewGuid().ToString("N"));
