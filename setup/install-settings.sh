@@ -5,7 +5,7 @@
 # as another user, export MONO_REGISTRY_PATH=<a writable folder> here and when starting the program.
 set -euo pipefail
 repo="$(cd "$(dirname "$0")/.." && pwd)"
-src="$repo/007_AgilentBRARENIASPTPCIExpressExer/src"
+src="$repo/ExerciserGui/src"
 
 # The key names are the ones the program's code opens; they are read from its sources.
 product_key=$(sed -n 's/.*regkeyname = @"\(.*\)";.*/\1/p' "$src/HelperFunctions.cs")
@@ -26,7 +26,7 @@ mcs -nologo -out:"$tmp/WriteSettings.exe" "$repo/setup/WriteSettings.cs"
 # - client framework version: the one of the device stand-in (stubs/AgtDevice), which its host
 #   manager also reports
 mono "$tmp/WriteSettings.exe" \
-	HKLM "$pattern_key" PatternDefinitionDirectory "$repo/006_AgilentBRARENIASPTSerialProtocol/data" \
+	HKLM "$pattern_key" PatternDefinitionDirectory "$repo/XmlParsers/data" \
 	HKLM "$product_key" HelpFile "$repo/README.md" \
 	HKLM "$product_key" Version "$version" \
 	HKLM "$product_key" Date "$date" \

@@ -126,8 +126,8 @@ public class DefinitionFileTests
     static string DataDir()
     {
         DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-        while (d.GetDirectories("006_*").Length == 0) d = d.Parent;
-        return Path.Combine(d.GetDirectories("006_*")[0].FullName, "data");
+        while (d.GetDirectories("XmlParsers").Length == 0) d = d.Parent;
+        return Path.Combine(d.GetDirectories("XmlParsers")[0].FullName, "data");
     }
 
     // validates a shipped file against the schema the parser embeds
