@@ -43,7 +43,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 			byte[] tlpHdr = new byte[16];
 			byte[] payload = null;
 
-			XmlNodeList tlpNodes = (XmlNodeList)requestNode.SelectNodes("*");
+			XmlNodeList tlpNodes = requestNode.SelectNodes("*");
 			XmlNode[] tlpArray = new XmlNode[tlpNodes.Count];
 			for(int i = 0; i < tlpArray.Length; ++i)
 				tlpArray[i] = tlpNodes[i];
