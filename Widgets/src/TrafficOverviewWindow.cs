@@ -54,8 +54,8 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
 		// Event handling
 		AnalyzerControlEventHandler ad;
-		private delegate void SubDingsDelegate (ProtocolWrapper p, InnerTreeStruct it);
-		SubDingsDelegate SubDings;
+		private delegate void UpdateTreeDelegate (ProtocolWrapper p, InnerTreeStruct it);
+		UpdateTreeDelegate updateTree;
 		private delegate void EnableDelegate ();
 
 		private Agilent.BRARENIA.SPT.Widgets.AgtTable agtTable1;
@@ -70,8 +70,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		public Hashtable GetSettings()
 		{
 			// Always a new empty table, never null, so callers can enumerate it.
-			Hashtable valuesNStuff = new Hashtable();
-			return valuesNStuff;
+			return new Hashtable();
 		}
 
 
@@ -121,15 +120,14 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 				wrapper = value;
 				// A null value is still passed on here, but the enable step below is skipped for
 				// it.
-				SubDingsInst(wrapper, InnerTree);
+				UpdateTree(wrapper, InnerTree);
 				if (wrapper != null)
 				{
 					// The setter may be called off the UI thread; BeginInvoke queues EnableHandler
 					// on the UI thread and returns without waiting for it.
 					if (this.InvokeRequired)
 					{
-						EnableDelegate GingDong = new EnableDelegate(EnableHandler);
-						this.BeginInvoke(GingDong, new object[]{});
+						this.BeginInvoke(new EnableDelegate(EnableHandler), new object[]{});
 					}
 					else
 					{
@@ -144,7 +142,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 			}
 		}
 		#endregion
-		private void SubDingsInst(ProtocolWrapper p, InnerTreeStruct it)
+		private void UpdateTree(ProtocolWrapper p, InnerTreeStruct it)
 		{
 		}
 
@@ -152,16 +150,15 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		private void DataChanged(Object sender, EventArgs e)
 		{
 			// Data events may arrive on a worker thread, so the refresh is marshalled through
-			// SubDings to the UI thread.
+			// updateTree to the UI thread.
 			if (this.InvokeRequired)
 			{
-				SubDingsDelegate gd = SubDings;
-				this.BeginInvoke(gd, new object[]{sender, InnerTree});
+				this.BeginInvoke(updateTree, new object[]{sender, InnerTree});
 			}
 			else
 			{
 				// The sender must be a ProtocolWrapper, otherwise this cast throws.
-				SubDings((ProtocolWrapper)sender, InnerTree);
+				updateTree((ProtocolWrapper)sender, InnerTree);
 			}
 		}
 		#region configurable implementation
@@ -204,9 +201,9 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 			GlobalDisable = false;
 			// Created before any Wrapper assignment so the tree root passed on is never null.
 			InnerTree = new InnerTreeStruct();
-			// SubDings must be set before any DataChanged call, since that handler invokes it
+			// updateTree must be set before any DataChanged call, since that handler invokes it
 			// without a null check.
-			SubDings = new SubDingsDelegate(SubDingsInst);
+			updateTree = new UpdateTreeDelegate(UpdateTree);
 		}
 
 		//--------------------------------------------------------------
@@ -285,8 +282,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 			// Marshalled to the UI thread the same way as in the Wrapper setter.
 			if (this.InvokeRequired)
 			{
-				EnableDelegate GingDong = new EnableDelegate(EnableHandler);
-				this.BeginInvoke(GingDong, new object[]{});
+				this.BeginInvoke(new EnableDelegate(EnableHandler), new object[]{});
 			}
 			else
 			{
