@@ -18,7 +18,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 		/// Builds the window, binds it to the session the arguments name and opens the first setups.
 		/// Arguments: "/offline" (any case) starts offline, "server session" connects to that
 		/// session, none shows the connection chooser. A cancel in the chooser throws
-		/// UserWillNetException, which Main catches.
+		/// UserCanceledException, which Main catches.
 		/// </summary>
 		public MainWindow(string[] args, SplashScreen frm)
 		{

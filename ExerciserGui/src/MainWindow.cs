@@ -39,13 +39,13 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 		public static string DetectedFPGA1Version = UNKNOWN_STRING;
 		
 		[Serializable]
-		public class UserWillNetException : Exception
+		public class UserCanceledException : Exception
 		{
 			/// <summary>
 			/// Signals that the user canceled session or offline selection. Main and
 			/// closeApplication catch it to stop without an error.
 			/// </summary>
-			public UserWillNetException()
+			public UserCanceledException()
 				:base("user canceled the creation of the Testsession while selecting session or offline mode")
 			{
 			}
@@ -1015,7 +1015,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 				// A user cancel during startup ends the program quietly.
 				Application.Run(new MainWindow(args,frm));
 			}
-			catch(UserWillNetException)
+			catch(UserCanceledException)
 			{
 			}
 		}
@@ -1358,7 +1358,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 							break;
 					}
 				}
-				else throw new UserWillNetException();
+				else throw new UserCanceledException();
 			}
 			catch(System.Runtime.InteropServices.COMException coe)
 			{
@@ -1546,7 +1546,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 						t.Overview = new ExerciserTestOverview(t);
 						t.Overview.SettingButtonClicked += new ExerciserTestOverview.settingButtonClickedHandler(this.settings_button_Clicked);
 					}
-					catch(UserWillNetException uce)
+					catch(UserCanceledException uce)
 					{
 						throw uce;
 					}
@@ -2380,7 +2380,7 @@ private void ob_testbar_DragOverSelectContinue(object sender, OutlookBar.Outlook
 					return true;
 				}
 			}
-			catch(UserWillNetException)
+			catch(UserCanceledException)
 			{}
 			return false;
 		}

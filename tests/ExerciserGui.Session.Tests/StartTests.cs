@@ -112,7 +112,7 @@ namespace ExerciserGui.Session.Tests
                 }
 
                 using (Gui.Answer(delegate (Form f) { return f is ConnectionChooser && Gui.Press(f, "Exit"); }))
-                    Assert.Throws<MainWindow.UserWillNetException>(delegate { Gui.Start(); });
+                    Assert.Throws<MainWindow.UserCanceledException>(delegate { Gui.Start(); });
             });
         }
 
