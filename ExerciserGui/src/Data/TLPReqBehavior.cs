@@ -691,11 +691,11 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data
             if (exerciser == null) return -2;
             try
             {
-                Beh_AutoTag = readSingleSIPropertyToHardware(exerciser, porthandle, EPCIESi.eSingleReqUncAutoTag);
-                Beh_Tag = readSingleSIPropertyToHardware(exerciser, porthandle, EPCIESi.eSingleReqUncTag);
-                Beh_TD_Present = readSingleSIPropertyToHardware(exerciser, porthandle, EPCIESi.eSingleReqUncTD);
-                Beh_Poisoned = readSingleSIPropertyToHardware(exerciser, porthandle, EPCIESi.eSingleReqUncEP);
-                uint behaviorp = readSingleSIPropertyToHardware(exerciser, porthandle, EPCIESi.eSingleReqBehavior);
+                Beh_AutoTag = readSingleSIPropertyFromHardware(exerciser, porthandle, EPCIESi.eSingleReqUncAutoTag);
+                Beh_Tag = readSingleSIPropertyFromHardware(exerciser, porthandle, EPCIESi.eSingleReqUncTag);
+                Beh_TD_Present = readSingleSIPropertyFromHardware(exerciser, porthandle, EPCIESi.eSingleReqUncTD);
+                Beh_Poisoned = readSingleSIPropertyFromHardware(exerciser, porthandle, EPCIESi.eSingleReqUncEP);
+                uint behaviorp = readSingleSIPropertyFromHardware(exerciser, porthandle, EPCIESi.eSingleReqBehavior);
                 // Any bit that is set is read back as 1, so a flag that was stored as another
                 // nonzero value comes back as 1.
                 Beh_Incorrect_Disp = ((behaviorp & 0x0001) != 0) ? (uint)1 : (uint)0;
@@ -714,7 +714,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data
             }
         }
 
-        private uint readSingleSIPropertyToHardware(AgtPCIEExerciser exerciser, int porthandle, EPCIESi prop)
+        private uint readSingleSIPropertyFromHardware(AgtPCIEExerciser exerciser, int porthandle, EPCIESi prop)
         {
             uint val = (uint)exerciser.SiReqGet(porthandle, prop);
             return val;
