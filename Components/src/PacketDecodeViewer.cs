@@ -670,7 +670,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
 			AgtTreeViewNode lNode				= null;
 			ArrayList	 list					= null;
-			AgtTableRow AtLR					= null;
+			AgtTableRow row					= null;
 
 			FieldBitpositionInfo temp;			temp = new FieldBitpositionInfo();
 
@@ -727,9 +727,9 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 					// A field with children gets its own row with its children's rows beneath it.
 					// FIELD rows are always created read-only and without mask support, whatever
 					// Editable is set to.
-					AtLR = new AgtPacketTableRow(Font, tallalorTable, data, wrapper, _packetIdx, false, false);
-					AtLR.Click += rowClickHandler;
-					lNode = new AgtTreeViewNode(AtLR);
+					row = new AgtPacketTableRow(Font, tallalorTable, data, wrapper, _packetIdx, false, false);
+					row.Click += rowClickHandler;
+					lNode = new AgtTreeViewNode(row);
 
 					list = new ArrayList();
 					foreach(DataTransport dataElem in data.Children)
@@ -752,11 +752,11 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 			{
 					// Only DATA rows take the Editable and mask settings, so they are the only
 					// rows that can be edited.
-					AtLR = new AgtPacketTableRow(Font, tallalorTable, data, wrapper, _packetIdx,
+					row = new AgtPacketTableRow(Font, tallalorTable, data, wrapper, _packetIdx,
 						this.Editable,
 						SupportsMaskChars);
-					AtLR.Click += rowClickHandler;
-					nodes.Add(new AgtTreeViewNode(AtLR));
+					row.Click += rowClickHandler;
+					nodes.Add(new AgtTreeViewNode(row));
 			}
 
 			// The end is set after all children have been visited, so it covers the whole subtree.

@@ -1857,7 +1857,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 					exerciser.DllPhySet(porthandle, EPCIEDllPhy.EPCIE_DLL_DELAY_COMP_QUEUE1, delay_comp_queue1 / 16);
 
 				} catch (Exception e) {
-					bool mef = false;
+					bool messageShown = false;
 					//check for common error messages
 					if (e is System.Runtime.InteropServices.COMException) {
 						System.Runtime.InteropServices.COMException comex = (System.Runtime.InteropServices.COMException)e;
@@ -1865,15 +1865,15 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 						// COMException.ErrorCode is an int.
 						if (comex.ErrorCode == ERR_LINK_DEACTIVATED) {
 							MessageBox.Show(Form.ActiveForm, "Unable to write Error Settings to Hardware\nError Settings cannot be written while Exerciser is running!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-							mef = true;
+							messageShown = true;
 						} else if (comex.ErrorCode == ERR_CLOCK_NOT_VALID) {
 							MessageBox.Show(Form.ActiveForm, "Unable to write Error Settings to Hardware\nClock is invalid!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-							mef = true;
+							messageShown = true;
 						}
 					}
 					// The generic message is shown only when neither known error code was
 					// recognized.
-					if (mef == false) {
+					if (messageShown == false) {
 						MessageBox.Show(Form.ActiveForm, "Unable to write Error Settings to Hardware!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 				}

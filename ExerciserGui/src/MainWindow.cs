@@ -1003,8 +1003,8 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 			Application.ThreadException	+= new ThreadExceptionEventHandler(Application_ThreadException);
 			frm = new SplashScreen();
 			System.Reflection.Assembly Asm = System.Reflection.Assembly.GetAssembly(typeof (MainWindow));
-			System.IO.Stream strea = Asm.GetManifestResourceStream("Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.images.Splash_Screen_Exerciser.bmp");
-			System.Drawing.Bitmap bit = new System.Drawing.Bitmap(strea);
+			System.IO.Stream imageStream = Asm.GetManifestResourceStream("Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.images.Splash_Screen_Exerciser.bmp");
+			System.Drawing.Bitmap bit = new System.Drawing.Bitmap(imageStream);
 			frm.SetImage(bit);
 			frm.Show();
 			Application.DoEvents();
@@ -2401,8 +2401,8 @@ private void ob_testbar_DragOverSelectContinue(object sender, OutlookBar.Outlook
 		private void mi_help_about_Click(object sender, System.EventArgs e)
 		{
 			System.Reflection.Assembly Asm = System.Reflection.Assembly.GetAssembly(typeof (MainWindow));
-			System.IO.Stream strea = Asm.GetManifestResourceStream("Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.images.About_Box.png");
-			System.Drawing.Bitmap bit = new System.Drawing.Bitmap(strea);
+			System.IO.Stream imageStream = Asm.GetManifestResourceStream("Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.images.About_Box.png");
+			System.Drawing.Bitmap bit = new System.Drawing.Bitmap(imageStream);
 			AboutBox m_AboutBox = new AboutBox(bit, this.Icon,HelperFunctions.VersionGet(), HelperFunctions.ReleaseDateGet());
 			m_AboutBox.ShowDialog(Form.ActiveForm);
 		}

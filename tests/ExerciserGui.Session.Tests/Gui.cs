@@ -174,8 +174,8 @@ namespace ExerciserGui.Session.Tests
                 k.SetValue("DefaultSetup", System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new Uri(typeof(MainWindow).Assembly.CodeBase).LocalPath), "defaultsetup.xml"));
             SplashScreen frm = new SplashScreen();
             Assembly asm = Assembly.GetAssembly(typeof(MainWindow));
-            System.IO.Stream strea = asm.GetManifestResourceStream("Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.images.Splash_Screen_Exerciser.bmp");
-            frm.SetImage(new System.Drawing.Bitmap(strea));
+            System.IO.Stream imageStream = asm.GetManifestResourceStream("Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.images.Splash_Screen_Exerciser.bmp");
+            frm.SetImage(new System.Drawing.Bitmap(imageStream));
             frm.Show();
             Application.DoEvents();
             MainWindow mw = new MainWindow(args, frm);

@@ -1696,11 +1696,11 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
 								byte[][] new_plist_respl_req = new byte[selpack.Length][];
 								bool[] new_plist_resval_req = new bool[selpack.Length];
 								PCIExpress.ExerciserGui.Data.TLPRequest[] new_plist_req = new PCIExpress.ExerciserGui.Data.TLPRequest[selpack.Length];
-								for (int l_datagenmem=0;l_datagenmem<selpack.Length;l_datagenmem++)
+								for (int selIdx=0;selIdx<selpack.Length;selIdx++)
 								{
-									new_plist_respl_req[l_datagenmem] = plist_respl_req[(selpack[l_datagenmem])];
-									new_plist_resval_req[l_datagenmem] = plist_resval_req[(selpack[l_datagenmem])];
-									new_plist_req[l_datagenmem] = plist_req[(selpack[l_datagenmem])];
+									new_plist_respl_req[selIdx] = plist_respl_req[(selpack[selIdx])];
+									new_plist_resval_req[selIdx] = plist_resval_req[(selpack[selIdx])];
+									new_plist_req[selIdx] = plist_req[(selpack[selIdx])];
 
 								}
 								plist_respl_req = new_plist_respl_req;
