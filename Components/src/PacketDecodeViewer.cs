@@ -115,12 +115,12 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		/// Powered by our AgtTreeView control, which in and of itself can be used as a flexible tree/outline
 		/// pane independent and seperate from the PacketDecodeViewer.
 		/// </summary>
-		AgtTreeView tallalorTreeView = null;
+		AgtTreeView agtTreeView = null;
 
 		/// <summary>
-		/// Our AgtTable object that represents our display for manipulating data within the tallalorTreeView object.
+		/// Our AgtTable object that represents our display for manipulating data within the agtTreeView object.
 		/// </summary>
-		AgtTable tallalorTable = null;
+		AgtTable agtTable = null;
 
 		/// <summary>
 		/// Our data transport's header overview which shows "Field", "Value", and various other descriptions of
@@ -270,7 +270,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		/// Sets or gets whether the data transport should be editable (user can manipulate data or not)
 		/// </summary>
 		/// <remarks>_Implementation_ (motivation for re-parsing upon change) because upon viewing, Editable was false, so the
-		/// tallalorTable object had no Format column.  When we then get a click of either bits or hex, we need to reparse too, if we're not parsed.
+		/// agtTable object had no Format column.  When we then get a click of either bits or hex, we need to reparse too, if we're not parsed.
 		/// The other way is true aswell (from hex to bits), hence this cover-up.</remarks>
 		public override bool Editable
 		{
@@ -283,11 +283,11 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 				if(editable != value)
 				{
 					base.Editable = value;
-					if(tallalorTable != null)
+					if(agtTable != null)
 					{
-						tallalorTable.Dispose();	//also disposes the tree view it holds
-						tallalorTable = null;
-						tallalorTreeView = null;
+						agtTable.Dispose();	//also disposes the tree view it holds
+						agtTable = null;
+						agtTreeView = null;
 					}
 					parse();	//reparse
 				}
@@ -421,11 +421,11 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 				if(components != null)
 					components.Dispose();
 
-				if(tallalorTable != null)
-					tallalorTable.Dispose();
+				if(agtTable != null)
+					agtTable.Dispose();
 
-				if(tallalorTreeView != null)
-					tallalorTreeView.Dispose();
+				if(agtTreeView != null)
+					agtTreeView.Dispose();
 			}
 
 			base.Dispose (disposing);
@@ -518,14 +518,14 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		public void Clear()
 		{
 			this.Controls.Clear();
-			if(tallalorTable != null)
+			if(agtTable != null)
 			{
-				tallalorTable.Clear();
-				Controls.Add(tallalorTable);
-				if(tallalorTreeView != null)
+				agtTable.Clear();
+				Controls.Add(agtTable);
+				if(agtTreeView != null)
 				{
-					tallalorTreeView.Clear();
-					tallalorTable.Controls.Add(tallalorTreeView);
+					agtTreeView.Clear();
+					agtTable.Controls.Add(agtTreeView);
 				}
 
 				fireDataChangedEvent(null);
@@ -533,7 +533,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		}
 
 		/// <summary>
-		/// Internal protocol packet parsing method to setup our tallalorTreeView to display a packet correctly, and to invalidate our
+		/// Internal protocol packet parsing method to setup our agtTreeView to display a packet correctly, and to invalidate our
 		/// widget so it will be redrawn.
 		/// This method is responsible for recursively perforimg our parsing of the packet, which should already have been
 		/// created.
@@ -559,43 +559,43 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 				SuspendLayout();
 
 						//add header:
-						if(tallalorTable == null)
+						if(agtTable == null)
 						{
-							tallalorTable = new AgtTable();
-							tallalorTable.Location = new System.Drawing.Point(dataRect.X, dataRect.Y);
-							tallalorTable.Size = new System.Drawing.Size(dataRect.Width, dataRect.Height);
+							agtTable = new AgtTable();
+							agtTable.Location = new System.Drawing.Point(dataRect.X, dataRect.Y);
+							agtTable.Size = new System.Drawing.Size(dataRect.Width, dataRect.Height);
 
-							tallalorTable.ColumnDescriptions.Add("Field");
-							tallalorTable.ColumnDescriptions.Add("Value");
+							agtTable.ColumnDescriptions.Add("Field");
+							agtTable.ColumnDescriptions.Add("Value");
 							// The Format column exists only if the table is first created while
 							// not editable, which is why Editable reparses when it changes.
 							if(!Editable)
-								tallalorTable.ColumnDescriptions.Add("Format");
-							tallalorTable.ColumnDescriptions.Add("Length");
-							tallalorTable.ColumnDescriptions.Add("Error");
-							tallalorTable.ColumnDescriptions.Add("Other");
+								agtTable.ColumnDescriptions.Add("Format");
+							agtTable.ColumnDescriptions.Add("Length");
+							agtTable.ColumnDescriptions.Add("Error");
+							agtTable.ColumnDescriptions.Add("Other");
 						}
 						else
 						{
-							tallalorTable.Clear();
+							agtTable.Clear();
 						}
 
-						if(tallalorTreeView == null)
+						if(agtTreeView == null)
 						{
-							tallalorTreeView = new AgtTreeView();
-							tallalorTreeView.Name = "tallalorTreeView";
-							tallalorTreeView.TabIndex = 0;
-							tallalorTreeView.BackColor = Color.White;
-							tallalorTreeView.AutoScroll = true;
-							tallalorTreeView.Location = new System.Drawing.Point(0, 0);
-							tallalorTreeView.Dock = DockStyle.Fill;
+							agtTreeView = new AgtTreeView();
+							agtTreeView.Name = "agtTreeView";
+							agtTreeView.TabIndex = 0;
+							agtTreeView.BackColor = Color.White;
+							agtTreeView.AutoScroll = true;
+							agtTreeView.Location = new System.Drawing.Point(0, 0);
+							agtTreeView.Dock = DockStyle.Fill;
 						}
 						else
 						{
-							tallalorTreeView.Clear();
+							agtTreeView.Clear();
 						}
 
-						tallalorTable.Controls.Add(tallalorTreeView);
+						agtTable.Controls.Add(agtTreeView);
 
 
 						//For workaround code to make this all draw in the correct order, kind of a bug
@@ -604,12 +604,12 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 						tableHeaderRow.BackColor = System.Drawing.Color.White;
 						tableHeaderRow.Dock = System.Windows.Forms.DockStyle.Top;
 
-						tallalorTable.Controls.Add(tableHeaderRow);
+						agtTable.Controls.Add(tableHeaderRow);
 
 						// Layout is suspended while the rows are built and resumed in finally, so
 						// an exception during parsing does not leave layout suspended.
-						tallalorTable.SuspendLayout();
-						tallalorTreeView.SuspendLayout();
+						agtTable.SuspendLayout();
+						agtTreeView.SuspendLayout();
 						tableHeaderRow.SuspendLayout();
 
 				ArrayList nodeObjects = new ArrayList();
@@ -632,20 +632,20 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 				}
 				foreach(AgtTreeViewNode aNode in nodeObjects)
 				{
-					tallalorTreeView.Add(aNode);
+					agtTreeView.Add(aNode);
 				}
 
-				tallalorTable.SetRequiredColumnWidths();
+				agtTable.SetRequiredColumnWidths();
 
-				Controls.Add(tallalorTable);
+				Controls.Add(agtTable);
 				fireDataChangedEvent(null);
 			}
 			finally
 			{
 				// These would throw a NullReferenceException if table or tree creation had failed,
 				// hiding the original exception.
-				tallalorTreeView.ResumeLayout(true);
-				tallalorTable.ResumeLayout(true);
+				agtTreeView.ResumeLayout(true);
+				agtTable.ResumeLayout(true);
 				ResumeLayout(true);
 			}
 		}
@@ -659,9 +659,9 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 		}
 
 		/// <summary>
-		/// Protocol packet parsing method (recursive call) to setup our tallalorTreeView to display a packet correctly.
+		/// Protocol packet parsing method (recursive call) to setup our agtTreeView to display a packet correctly.
 		/// This method is responsible for <em>recursively</em> performing our parsing of the packet's data transport
-		/// tree into our nested tallalorTable display, which represents then the datatransports in tree form.
+		/// tree into our nested agtTable display, which represents then the datatransports in tree form.
 		/// </summary>
 		/// <param name="data">The data transport whose nodes should be created</param>
 		private AgtTreeViewNode[] createPacketNodeRepresentation(DataTransport data)
@@ -727,7 +727,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 					// A field with children gets its own row with its children's rows beneath it.
 					// FIELD rows are always created read-only and without mask support, whatever
 					// Editable is set to.
-					row = new AgtPacketTableRow(Font, tallalorTable, data, wrapper, _packetIdx, false, false);
+					row = new AgtPacketTableRow(Font, agtTable, data, wrapper, _packetIdx, false, false);
 					row.Click += rowClickHandler;
 					lNode = new AgtTreeViewNode(row);
 
@@ -752,7 +752,7 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 			{
 					// Only DATA rows take the Editable and mask settings, so they are the only
 					// rows that can be edited.
-					row = new AgtPacketTableRow(Font, tallalorTable, data, wrapper, _packetIdx,
+					row = new AgtPacketTableRow(Font, agtTable, data, wrapper, _packetIdx,
 						this.Editable,
 						SupportsMaskChars);
 					row.Click += rowClickHandler;
@@ -783,10 +783,10 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
 			// Invalidating the children on every paint keeps the table and tree in step with the
 			// viewer's own redraw.
-			if(tallalorTreeView != null)
-				tallalorTreeView.Invalidate();
-			if(tallalorTable != null)
-				tallalorTable.Invalidate();
+			if(agtTreeView != null)
+				agtTreeView.Invalidate();
+			if(agtTable != null)
+				agtTable.Invalidate();
 		}
 
 		/// <summary>
@@ -799,12 +799,12 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.Widgets
 
 			paintBorder();
 
-			if(tallalorTable != null)
+			if(agtTable != null)
 			{
 				// Follows the new data area, so the table stays inside the border when the viewer
 				// is resized.
-				tallalorTable.Location = new System.Drawing.Point(dataRect.X, dataRect.Y);
-				tallalorTable.Size = new System.Drawing.Size(dataRect.Width, dataRect.Height);
+				agtTable.Location = new System.Drawing.Point(dataRect.X, dataRect.Y);
+				agtTable.Size = new System.Drawing.Size(dataRect.Width, dataRect.Height);
 			}
 		}
 
