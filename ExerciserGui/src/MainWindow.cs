@@ -1186,6 +1186,22 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 				return UNKNOWN_STRING;
 			}
 		}
+		/// <summary>
+		/// A version "a.b.c.d" as one number, 16 bits a part; a version that cannot be read as four
+		/// numbers gives ulong.MaxValue, so it gives no warning.
+		/// </summary>
+		private static ulong versionNumber(string version)
+		{
+			try
+			{
+				string[] parts = version.Split('.');
+				return ulong.Parse(parts[0]) << 48 | ulong.Parse(parts[1]) << 32 | ulong.Parse(parts[2]) << 16 | ulong.Parse(parts[3]);
+			}
+			catch(Exception)
+			{
+				return ulong.MaxValue;
+			}
+		}
 		private bool checkFrameWorkVersion(string host)
 		{
 			string frameWorkVersionController = getControllerPCFrameworkVersion(host);
@@ -1196,36 +1212,11 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 			{
 				DetectedFrameworkVersion_Controller = frameWorkVersionController;
 			}
-			// A version that cannot be read as four numbers gives no warning.
-			ulong basecontrollerversion  		= ulong.MaxValue;
-			try
-			{
-				string[] controllerVersion 			= frameWorkVersionController.Split('.');
-				basecontrollerversion  				= ulong.Parse(controllerVersion[0]) << 48
-													 |ulong.Parse(controllerVersion[1]) << 32
-													 |ulong.Parse(controllerVersion[2]) << 16
-													 |ulong.Parse(controllerVersion[3]); 
-			}
-			catch(Exception)
-			{}
+			ulong basecontrollerversion  		= versionNumber(frameWorkVersionController);
 			string frameWorkVersionClient 		= getClientPCFrameworkVersion();
 			DetectedFrameworkVersion_Client = frameWorkVersionClient;
-			ulong baseclientversion 			= ulong.MaxValue;
-			try
-			{
-				string[] clientVersion 				= frameWorkVersionClient.Split('.');
-				baseclientversion 					= ulong.Parse(clientVersion[0]) << 48
-													 |ulong.Parse(clientVersion[1]) << 32
-													 |ulong.Parse(clientVersion[2]) << 16
-													 |ulong.Parse(clientVersion[3]); 
-			}
-			catch(Exception)
-			{}
-			string[] requiredVersion 			= RequiredFrameworkVersion.Split('.');
-			ulong baserequiredversion	 		= ulong.Parse(requiredVersion[0]) << 48
-												 |ulong.Parse(requiredVersion[1]) << 32
-												 |ulong.Parse(requiredVersion[2]) << 16
-												 |ulong.Parse(requiredVersion[3]); 
+			ulong baseclientversion 			= versionNumber(frameWorkVersionClient);
+			ulong baserequiredversion	 		= versionNumber(RequiredFrameworkVersion);
 
 			
 			// A controller or client version below the required one only produces a warning. The
