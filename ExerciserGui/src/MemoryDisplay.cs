@@ -872,18 +872,15 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 			tbb_edit_goto.Tooltip				= goto_str;
 			tbb_action_init.Tooltip				= init_str;
 
-			// Opens the key for reading and creates it when it is missing, so the GetValue below
-			// always has a key to read from.
+			// Opens the key for reading only; a missing key gives the default size below.
 			Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(HelperFunctions.RegKeyName, false);
-			if(rk == null)
-			{
-				rk = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(HelperFunctions.RegKeyName);
-			}
 
 			// The memory size comes from the registry in bytes, defaulting to 0x200000 (2 MiB).
 			// The editor keeps one ushort per byte, and only the low 8 bits are ever sent to
 			// hardware or files.
-			int mem_size = (int) rk.GetValue("memsize", DEFAULT_MEM_SIZE);
+			int mem_size = rk == null ? DEFAULT_MEM_SIZE : (int) rk.GetValue("memsize", DEFAULT_MEM_SIZE);
+			if(rk != null)
+				rk.Close();
 			Console.Out.WriteLine("MemoryDisplay: assumed size of data memory: " + mem_size + " bytes\n");
 
 			ushort[] newmemory = new ushort[mem_size];
@@ -982,7 +979,8 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 		}
 		/// <summary>
 		/// Fills memory from the Init dialog in 4-byte steps, starting at StartAddress. A step runs
-		/// while its start is at most StopAddress, which is inclusive, and lies inside the array.
+		/// while its start is at most StopAddress, which is inclusive, and lies inside the array; a
+		/// step at the end of the array writes only the bytes that fit.
 		/// </summary>
 		private void initMem(ushort[] mem)
 		{
@@ -1006,7 +1004,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 						byte[] bytes= HelperFunctions.DWordToByteArray(v,true);
 						// Array.Copy widens each byte into a ushort element, which keeps the
 						// one-byte-per-element layout.
-						Array.Copy(bytes,0,mem,i,bytes.Length);
+						Array.Copy(bytes,0,mem,i,Math.Min(bytes.Length,mem.Length-i));
 					}
 					break;
 				case 1: // Increment
@@ -1015,7 +1013,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 					for(int i=(int)start_addr; ((i<mem.Length) && (i<=stop_addr)); i+=4)
 					{
 						byte[] bytes= HelperFunctions.DWordToByteArray(v,true);
-						Array.Copy(bytes,0,mem,i,bytes.Length);
+						Array.Copy(bytes,0,mem,i,Math.Min(bytes.Length,mem.Length-i));
 						// Unchecked uint arithmetic, so the counter wraps past 0xFFFFFFFF. For
 						// example, a start of 0xFFFFFFFE with increment 1 gives 0xFFFFFFFE,
 						// 0xFFFFFFFF, 0.
@@ -1028,7 +1026,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
 					for(int i=(int)start_addr; ((i<mem.Length) && (i<=stop_addr)); i+=4)
 					{
 						byte[] bytes= HelperFunctions.DWordToByteArray(v,true);
-						Array.Copy(bytes,0,mem,i,bytes.Length);
+						Array.Copy(bytes,0,mem,i,Math.Min(bytes.Length,mem.Length-i));
 						// Swaps the two patterns so that consecutive dwords alternate Pattern1,
 						// Pattern2, Pattern1 and so on.
 						uint x = v;

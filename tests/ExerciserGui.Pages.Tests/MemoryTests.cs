@@ -105,6 +105,12 @@ namespace ExerciserGui.Pages.Tests
 					R.Set(page, "memoryInitForm", init);
 					Modal.Answer("OK", () => R.Click(page, "init_Click"));
 					Assert.Equal(new byte[] { 0x44, 0x33, 0x22, 0x11, 0x44, 0x33, 0x22, 0x11, 0 }, DeviceBytes(g, 0x400, 9));
+
+					// an unaligned start up to the end of memory: the last step fills the bytes left
+					init.StartAddress = 0x401;
+					init.StopAddress = (uint)(mem.Length - 1);
+					Modal.Answer("OK", () => R.Click(page, "init_Click"));
+					Assert.Equal(new byte[] { 0x44, 0x33, 0x22 }, EditorBytes(mem, mem.Length - 3, 3));
 				}
 			}
 			finally
