@@ -1696,8 +1696,11 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 				cb_hwb_cd.Text = error_data.fc_hwb_cd.ToString();
 			}
 
-			nud_resend_period.Value = (decimal)error_data.fc_resend_period;
-			nud_update_period.Value = (decimal)error_data.fc_update_period;
+			// A period or delay outside a control's range is shown at the nearest limit, as
+			// setting it would throw and leave the updating flag set. The value in error_data is
+			// left as it is.
+			nud_resend_period.Value = Math.Max(nud_resend_period.Minimum, Math.Min(nud_resend_period.Maximum, (decimal)error_data.fc_resend_period));
+			nud_update_period.Value = Math.Max(nud_update_period.Minimum, Math.Min(nud_update_period.Maximum, (decimal)error_data.fc_update_period));
 
 			ncb_nak_err_sequencenumber.UInt32Value = (uint)error_data.sequencenumber_to_trigger_nak;
 			ncb_nack_err_times.UInt32Value = (uint)error_data.times_to_trigger_nak;
@@ -1744,8 +1747,8 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 			// offset_seqno is shown as a 12-bit decimal field.
 			nv_offset_seqno.UInt32Value = (uint)error_data.offset_seqno;
 
-			nud_delay_comp_queue0.Value = (decimal)error_data.delay_comp_queue0;
-			nud_delay_comp_queue1.Value = (decimal)error_data.delay_comp_queue1;
+			nud_delay_comp_queue0.Value = Math.Max(nud_delay_comp_queue0.Minimum, Math.Min(nud_delay_comp_queue0.Maximum, (decimal)error_data.delay_comp_queue0));
+			nud_delay_comp_queue1.Value = Math.Max(nud_delay_comp_queue1.Minimum, Math.Min(nud_delay_comp_queue1.Maximum, (decimal)error_data.delay_comp_queue1));
 
 			updating = false;
 		}
@@ -2075,7 +2078,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui {
 										replace_end = int.Parse(reader.ReadElementString());
 										break;
 
-									case "replace_seqno":
+									case "offset_seqno":
 										offset_seqno = int.Parse(reader.ReadElementString());
 										break;
 									case "delay_comp_queue0":

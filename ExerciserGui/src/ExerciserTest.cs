@@ -1284,10 +1284,10 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
             // The second parse applies the sections. Its found-section and description results are
             // not needed.
             bool succ = this.loadAndParseFile(filename, out dummy, out dummydscription, templist, false);
-            if(succ)
+            if(succ && !importing)
             {
-                // TestPath and TestName follow the file only on success. This applies to both open
-                // and import.
+                // TestPath and TestName follow the file only on a successful open. An import keeps
+                // the test's own file, so a later Save writes there.
                 this.TestPathInt = filename;
             }
             return succ;
@@ -1872,7 +1872,8 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
                 {
                     // With no path, a default setup is loaded only when offline. The registry
                     // value DefaultSetup takes precedence over defaultsetup.xml beside the
-                    // executable. The result of that load is not checked.
+                    // executable. A missing file is skipped, and the result of the load is not
+                    // checked.
                     if(this.TestPathInt == null)
                     {
                         if(this.Exerciser == null)
@@ -1890,7 +1891,8 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui
                                 defaultsetup = System.IO.Path.GetDirectoryName(Application.ExecutablePath) + @"\defaultsetup.xml";
                             }
                             string untitled = this.TestName;
-                            this.loadTestFromFile(defaultsetup, SaveControl.ALL_SAVEITEMS, false);                     
+                            if(System.IO.File.Exists(defaultsetup))
+                                this.loadTestFromFile(defaultsetup, SaveControl.ALL_SAVEITEMS, false);                     
                             // The default setup only fills the pages: the new setup keeps its
                             // name and has no file, so its first Save asks for one.
                             this.TestPathInt = null;

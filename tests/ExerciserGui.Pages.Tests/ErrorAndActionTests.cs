@@ -32,6 +32,12 @@ namespace ExerciserGui.Pages.Tests
 				R.Click(page, "b_discard_Click");
 				Assert.Equal(5, ((ComboBox)R.Get(page, "cb_tx_ls_3")).SelectedIndex);
 				Assert.Equal(5, g.Device.LaneSkewRead(g.Port, 3));
+
+				// a resend period the device holds below the page's range leaves the page editable
+				g.Device.DllPhySet(g.Port, EPCIEDllPhy.EPCIE_DLL_RESEND_PERIOD, 0);
+				Modal.Answer("OK", () => R.Call(g.Test, "reloadSettingsFromHardware"));
+				((NumericUpDown)R.Get(page, "nud_update_period")).Value = 800;
+				Assert.True(page.applyChangesNeeded());
 			}
 		}
 

@@ -45,6 +45,15 @@ namespace ExerciserGui.Setup.Tests
                 ExerciserTest t = Gui.Current(mw);
                 Assert.Equal(new object[] { "Untitled1", null, "Default Setup" }, new object[] { t.TestName, t.TestPath, t.Description });
                 Assert.Equal(Gui.Settings(Gui.Test(mw, 0)), Gui.Settings(t));
+
+                // without the default setup file a new setup still opens, with the pages' own values
+                using (Microsoft.Win32.RegistryKey k = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(HelperFunctions.RegKeyName))
+                {
+                    k.SetValue("DefaultSetup", Temp("missing.xml"));
+                    try { Gui.Click(mw, "mc_file_newtest_Click"); }
+                    finally { k.SetValue("DefaultSetup", Gui.Fixture("defaultsetup.xml")); }
+                }
+                Assert.Equal("Untitled2", Gui.Current(mw).TestName);
                 Assert.Empty(d.Seen);
             }
         }
@@ -144,6 +153,7 @@ namespace ExerciserGui.Setup.Tests
                 Gui.Click(block, "mi_file_import_Click");
                 Assert.Equal(new[] { "Import: ", "Import Setup: " }, d.Seen);
             }
+            Assert.Equal(new object[] { "Untitled0", null }, new object[] { t.TestName, t.TestPath });
             string[] imported = Gui.Settings(t);
             Assert.NotEqual(defaults[3], imported[3]);
             imported[3] = defaults[3];
@@ -211,13 +221,14 @@ namespace ExerciserGui.Setup.Tests
         public void ErrorInsertionKeepsTheCreditsOfAnOpenedSetupAndACreditTypedBeforeAPeriodChange()
         {
             string file = Temp("credits.exs");
-            File.WriteAllText(file, File.ReadAllText(rich).Replace("<flowcontrol_hwa_ph>64<", "<flowcontrol_hwa_ph>32<"));
+            File.WriteAllText(file, File.ReadAllText(rich).Replace("<flowcontrol_hwa_ph>64<", "<flowcontrol_hwa_ph>32<").Replace("<offset_seqno>0<", "<offset_seqno>5<"));
             MainWindow mw = Gui.StartOffline();
             Open(mw, file);
             ExerciserTest t = Gui.Current(mw);
             TestPage page = Gui.Page(t, "errordisplay");
             Assert.Equal("32", ((ComboBox)Gui.Get(page, "cb_hwa_ph")).Text);
             Assert.Contains("<flowcontrol_hwa_ph>32</flowcontrol_hwa_ph>", Gui.Settings(t)[7]);
+            Assert.Contains("<offset_seqno>5</offset_seqno>", Gui.Settings(t)[7]);
 
             ((ComboBox)Gui.Get(page, "cb_hwa_cd")).Text = "16";
             ((NumericUpDown)Gui.Get(page, "nud_resend_period")).Value = 400;
