@@ -34,17 +34,25 @@ namespace ExerciserGui.Pages.Tests
 				Assert.False(page.applyChangesNeeded());
 
 				TLPRequest request = (TLPRequest)Lines(si, "lines")[before];
+				// requester ID in header bytes 4 (bus) and 5 (device, function)
+				request.TLPHeader[4] = 0x12;
+				request.TLPHeader[5] = 0x34;
 				Modal.Answer("Yes", () => R.Click(si, "b_send_immediate_clicked"));
 				Assert.True(Pump.Until(() => !(bool)R.Get(si, "_si_pending")));
 				Assert.Empty(Pump.Seen);
 				Assert.True(Pump.Until(() => ((ArrayList)R.Get(received, "lines")).Count == 1));
 				Assert.Empty(Pump.Seen);
 				Assert.Equal((int)request.SI_LEN, g.Device.SiReqGet(g.Port, EPCIESi.epciesiLen));
+				Assert.Equal(0x1234, g.Device.SiReqGet(g.Port, EPCIESi.epciesiReqId));
 				Assert.Equal(g.Device.SiReqGet(g.Port, EPCIESi.epciesiReqTag), g.Device.SiCompGet(g.Port, EPCIESi.epciesiCompTag));
 
 				// Remove empties the received completions
 				R.Click(received, "b_clear_Click");
 				Assert.Empty((ArrayList)R.Get(received, "lines"));
+
+				// the device's ready event reads the page back; the read's progress ends with it
+				Modal.Answer("OK", () => R.Call(g.Test, "reloadSettingsFromHardware"));
+				Assert.Null(R.Get(g.Test.ProgressF, "psf"));
 			}
 		}
 	

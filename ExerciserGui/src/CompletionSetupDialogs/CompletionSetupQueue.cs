@@ -1133,10 +1133,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.CompletionSetupDialogs
 								tlpcompcontent.importFromXML(reader);
 								completions.Add(tlpcompcontent);
 								
-								// The insert position is Count after the Add, one past the new
-								// item's list index; the read and insert paths use Count-1
-								// instead.
-								protocolwrapper.InsertPacket((uint)completions.Count, packet_nr_id++, tlpcompcontent.exportBitStreamToProtocolWrapper(), null, 0x00, "AgtCompletions", getProtocolVars());
+								protocolwrapper.InsertPacket((uint)completions.Count-1, packet_nr_id++, tlpcompcontent.exportBitStreamToProtocolWrapper(), null, 0x00, "AgtCompletions", getProtocolVars());
 								
 							}
 							else

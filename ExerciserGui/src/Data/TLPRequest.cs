@@ -722,11 +722,11 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data
 		/// </summary>
 		public uint SI_REQID
 		{
-			// The requester ID is stored with the low byte in header[4] and the high byte in
-			// header[5]. Example: 0x1234 is written as header[4]=0x34 and header[5]=0x12.
-			get { return (uint)(header[0x5]<<8) + (uint)(header[0x4]) ; } 
-			set { header[0x4]= (byte)(value & 0xff);
-				header[0x5]= (byte)((value & 0xff00)>>8); 	}
+			// The requester ID is stored big endian, as in the header: bus number in header[4],
+			// device and function in header[5]. Example: 0x1234 is header[4]=0x12, header[5]=0x34.
+			get { return (uint)(header[0x4]<<8) + (uint)(header[0x5]) ; } 
+			set { header[0x4]= (byte)((value & 0xff00)>>8);
+				header[0x5]= (byte)(value & 0xff); 	}
 		}
 
 		/// <summary>
@@ -854,8 +854,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.Data
 		/// </summary>
 		public uint SI_COMP_COMPLID
 		{
-			// The completer ID is stored big endian in bytes 4..5. This is the opposite byte order
-			// from SI_REQID, which uses the same two bytes.
+			// The completer ID is stored big endian in bytes 4..5, the same two bytes as SI_REQID.
 			get { return (uint)(header[0x4]<<8) + (uint)(header[0x5]) ; } 
 			set { header[0x4]= (byte)((value & 0xff00)>>8);
 				header[0x5]= (byte)(value & 0xff); 	}

@@ -2264,10 +2264,13 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
 		}
 		public void read_RequestAndBehaviorLines()
 		{
+			// As in write_RequestAndBehaviorLines, the progress is stopped here only when this
+			// call started it.
+			bool progress_by_self = false;
 			try
 			{
 
-				DisplayFather.TestFather.ProgressF.startProgress("Read Block Transfer Memory From Hardware",10,true);
+				progress_by_self = DisplayFather.TestFather.ProgressF.startProgress("Read Block Transfer Memory From Hardware",10,true);
 				if (isSendImmediateSelected())
 					read_SI_RequestAndBehavior_nonthreading();
 				else
@@ -2277,6 +2280,8 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
 			{
 				System.Windows.Forms.MessageBox.Show(this.ParentForm,"Unable to read Single Packet from Hardware!","Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
 			}
+			if (progress_by_self)
+				DisplayFather.TestFather.ProgressF.stopProgress();
 		}
 
 		private void read_RequestAndBehaviorLines_nonthreading()
@@ -2963,7 +2968,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
 								PCIExpress.ExerciserGui.Data.TLPRequest request = new PCIExpress.ExerciserGui.Data.TLPRequest(isSendImmediateSelected(), false);
 								request.importFromXML(reader);
 								ChannelContent.lines.Add(request);
-								ChannelContent.pw.InsertPacket((uint)ChannelContent.lines.Count, packet_nr_id++, request.exportBitStreamToProtocolWrapper(),null,0,"PCI Express",getProtocolVars()); 
+								ChannelContent.pw.InsertPacket((uint)ChannelContent.lines.Count-1, packet_nr_id++, request.exportBitStreamToProtocolWrapper(),null,0,"PCI Express",getProtocolVars()); 
 							}
 						}
 						else
@@ -2976,7 +2981,7 @@ namespace Agilent.BRARENIA.SPT.PCIExpress.ExerciserGui.RequestSetupDialogs
 								PCIExpress.ExerciserGui.Data.TLPReqBehavior behavior = new PCIExpress.ExerciserGui.Data.TLPReqBehavior(isSendImmediateSelected());
 								behavior.importFromXML(reader);
 								ChannelContent.beh_lines.Add(behavior);
-								ChannelContent.beh_pw.InsertPacket((uint)ChannelContent.beh_lines.Count, packet_nr_id++, behavior.exportBitStreamToProtocolWrapper(),null,0,"AgtReqBehavior", getProtocolVars()); 
+								ChannelContent.beh_pw.InsertPacket((uint)ChannelContent.beh_lines.Count-1, packet_nr_id++, behavior.exportBitStreamToProtocolWrapper(),null,0,"AgtReqBehavior", getProtocolVars()); 
 							}
 						}
 						else
