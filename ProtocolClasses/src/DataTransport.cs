@@ -761,16 +761,15 @@ namespace Agilent.BRARENIA.SPT.SerialProtocolSuite.ProtocolClasses
 			ArrayList tmp = new ArrayList();
 			if(dt.Children.Count == 0)
 			{
-				// Leaves not marked for detail contribute no bits, so the stream covers only
-				// detail-visible leaves.
-				if((dt.Location & DisplayLocations.detail) != 0)
-					for(int i = (8 - (dt.RawLength % 8)) % 8; i/8 < dt.RawValue.Length; i++)
-					{
-						// Bits are taken from the most significant end, one output byte per bit,
-						// so the stream can be fed back into InternalSetField.
-						byte bit = (byte)((dt.RawValue[i/8] >> (7-(i%8))) & 0x01);
-						tmp.Add(bit);
-					}
+				// Every leaf contributes its bits, wherever it is shown, so the stream lines up
+				// with Mask.
+				for(int i = (8 - (dt.RawLength % 8)) % 8; i/8 < dt.RawValue.Length; i++)
+				{
+					// Bits are taken from the most significant end, one output byte per bit,
+					// so the stream can be fed back into InternalSetField.
+					byte bit = (byte)((dt.RawValue[i/8] >> (7-(i%8))) & 0x01);
+					tmp.Add(bit);
+				}
 			}
 			else
 				foreach(DataTransport dt2 in dt.Children)
